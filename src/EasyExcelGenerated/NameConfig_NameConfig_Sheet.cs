@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections.Generic;
+namespace EasyExcelGenerated
+{
+    /// <summary>
+    /// Container for the NameConfig sheet; the row type is declared in another file of the
+    /// generated set.
+    /// </summary>
+    public class NameConfig_NameConfig_Sheet : EasyExcel.EERowDataCollection
+    {
+        [SerializeField]
+        List<NameConfig> elements = new List<NameConfig>();
+        public override void AddData(EasyExcel.EERowData data)
+        {
+            // A row that is not a NameConfig is stored as null.
+            elements.Add(data as NameConfig);
+        }
+        public override int GetDataCount()
+        {
+            return elements.Count;
+        }
+        public override EasyExcel.EERowData GetData(int index)
+        {
+            return elements[index];
+        }
+        public override void OnAfterSerialized()
+        {
+            for(int i = 0;i < elements.Count;i++)
+            {
+                elements[i].OnAfterSerialized();
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Carries no code.
+/// </summary>
+public class FlyCutterCollider : MonoBehaviour
+{
+}

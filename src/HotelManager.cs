@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class HotelManager : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// 时间任务，一段时间后执行该任务
+/// </summary>
+public class PETimeTask
+{
+    public int id;
+    public float destTime;
+    public float dest;
+    public Action callBack;
+    public int count;
+    public bool isRealtime;
+
+    //构造函数
+    public PETimeTask(int id, Action callBack, float dest, float destTime, int count, bool isRealtime)
+    {
+        this.id = id;
+        this.callBack = callBack;
+        this.dest = dest;
+        this.destTime = destTime;
+        this.count = count;
+        this.isRealtime = isRealtime;
+    }
+
+    /// <summary>
+    /// Returns true when the task is finished. A null callback finishes at once. An exception is
+    /// logged and still counts as a run.
+    /// </summary>
+    public bool CallCallBack()
+    {
+        if (callBack == null)
+        {
+            Debug.Log("定时任务的回调为空");
+            return true;
+        }
+
+        try
+        {
+            callBack();
+        }
+        catch (Exception e)
+        {
+            Debug.Log("调用定时任务回调出错...:" + e);
+        }
+        // count 1 is the last run. 0 repeats forever and is never decremented.
+        if (count == 1)
+            return true;
+        if (count != 0)
+            this.count--;
+        // The next time advances from the previous target, not from now, so repeats do not drift:
+        // dest 2 after destTime 10 gives 12.
+        this.destTime += this.dest;
+        return false;
+    }
+}
+
+/// <summary>
+/// 帧任务，每隔几帧执行下
+/// </summary>
+public class PEFrameTask
+{
+    public int id;
+    public int destFrame;
+    public int dest;
+    public Action callBack;
+    public int count;
+
+    public PEFrameTask(int id, Action callBack, int dest, int destFrame, int count)
+    {
+        this.id = id;
+        this.callBack = callBack;
+        this.dest = dest;
+        this.destFrame = destFrame;
+        this.count = count;
+    }
+
+    /// <summary>
+    /// 调用回调，并更新调用次数和下次调用时间
+    /// </summary>
+    /// <returns></returns>
+    public bool CallCallBack()
+    {
+        // Same rules as PETimeTask, counted in frames.
+        if (callBack == null)
+        {
+            Debug.Log("定时任务的回调为空");
+            return true;
+        }
+
+        try
+        {
+            callBack();
+        }
+        catch (Exception e)
+        {
+            Debug.Log("调用定时任务回调出错...:" + e);
+        }
+        if (count == 1)
+            return true;
+        if (count != 0)
+            this.count--;
+        this.destFrame += this.dest;
+        return false;
+    }
+}
