@@ -62,7 +62,7 @@ public class VegData
     /// <summary>
     /// Every vegetable starts at level 1 whatever its amount or lock state.
     /// </summary>
-    public VegData(string id, float num, bool l)
+    public VegData(string id, float num, bool l = false)
     {
         vegId=id; vegNum= num;isLock= l;
         level = 1;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -103,5 +104,75 @@ public class PEFrameTask
             this.count--;
         this.destFrame += this.dest;
         return false;
+    }
+}
+
+public enum PETimeUnity
+{
+    Second,
+}
+
+/// <summary>
+/// Runs the time and frame tasks from Update. Ids start at 1 and are never reused, so deleting a
+/// stale id does nothing. A time task fires when its clock (Time.time, or
+/// Time.realtimeSinceStartup when isRealtime) reaches destTime; a frame task when Time.frameCount
+/// reaches destFrame, so a delay of 1 runs on the next frame. count 0 repeats until deleted.
+/// </summary>
+public class TimerSystem : MonoSingleton<TimerSystem>
+{
+    private int lastId;
+    private readonly List<PETimeTask> timeTasks = new List<PETimeTask>();
+    private readonly List<PEFrameTask> frameTasks = new List<PEFrameTask>();
+
+    public int AddTimeTask(Action callBack, float delay, int count = 1, bool isRealtime = false, PETimeUnity unit = PETimeUnity.Second)
+    {
+        float now = isRealtime ? Time.realtimeSinceStartup : Time.time;
+        int id = ++lastId;
+        timeTasks.Add(new PETimeTask(id, callBack, delay, now + delay, count, isRealtime));
+        return id;
+    }
+
+    public int AddTimeTask(Action callBack, float delay, PETimeUnity unit)
+    {
+        return AddTimeTask(callBack, delay, 1, false, unit);
+    }
+
+    /// <summary>
+    /// delay and the repeat interval are counted in frames; unit is not used.
+    /// </summary>
+    public int AddFrameTask(Action callBack, int delay = 1, int count = 1, PETimeUnity unit = PETimeUnity.Second)
+    {
+        int id = ++lastId;
+        frameTasks.Add(new PEFrameTask(id, callBack, delay, Time.frameCount + delay, count));
+        return id;
+    }
+
+    /// <summary>
+    /// Removes the time or frame task with this id, if it is still waiting.
+    /// </summary>
+    public void DeleteTimeTask(int id)
+    {
+        timeTasks.RemoveAll(t => t.id == id);
+        frameTasks.RemoveAll(t => t.id == id);
+    }
+
+    void Update()
+    {
+        // Snapshots: a callback may add or delete tasks; one deleted meanwhile does not run.
+        foreach (PETimeTask task in timeTasks.ToArray())
+        {
+            float now = task.isRealtime ? Time.realtimeSinceStartup : Time.time;
+            if (now >= task.destTime && timeTasks.Contains(task) && task.CallCallBack())
+            {
+                timeTasks.Remove(task);
+            }
+        }
+        foreach (PEFrameTask task in frameTasks.ToArray())
+        {
+            if (Time.frameCount >= task.destFrame && frameTasks.Contains(task) && task.CallCallBack())
+            {
+                frameTasks.Remove(task);
+            }
+        }
     }
 }

@@ -524,7 +524,7 @@ public class VegPlotData : EquipBaseData
     /// <summary>
     /// New plot data starts without a red reward.
     /// </summary>
-    public VegPlotData(EquipType type, bool l, bool plant) : base(type, l)
+    public VegPlotData(EquipType type, bool l, bool plant = false) : base(type, l)
     {
         isPlant = plant;
         isRed = false;

@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+namespace EasyExcelGenerated
+{
+    /// <summary>
+    /// Piggy-bank factor by ads watched: the highest VedioMin reached applies.
+    /// </summary>
+    [Serializable]
+    public class VideoConfig : EasyExcel.EERowData
+    {
+        [EasyExcel.EEKeyField]
+        [SerializeField]
+        private int _Id;
+        [SerializeField]
+        private int _VedioMin;
+        [SerializeField]
+        private float _GetNum;
+        public int Id
+        {
+            get
+            {
+                return _Id;
+            }
+        }
+        public int VedioMin
+        {
+            get
+            {
+                return _VedioMin;
+            }
+        }
+        public float GetNum
+        {
+            get
+            {
+                return _GetNum;
+            }
+        }
+        public override void OnAfterSerialized()
+        {
+        }
+    }
+    public class VideoConfig_VideoConfig_Sheet : EasyExcel.EERowDataCollection
+    {
+        [SerializeField]
+        List<VideoConfig> elements = new List<VideoConfig>();
+        public override void AddData(EasyExcel.EERowData data)
+        {
+            elements.Add(data as VideoConfig);
+        }
+        public override int GetDataCount()
+        {
+            return elements.Count;
+        }
+        public override EasyExcel.EERowData GetData(int index)
+        {
+            return elements[index];
+        }
+        public override void OnAfterSerialized()
+        {
+            for(int i = 0;i < elements.Count;i++)
+            {
+                elements[i].OnAfterSerialized();
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for the Unity engine: Input, fed by the host (PressKey, SetMouse); a press at frame F counts during frame F+1.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+
+    public static class Input
+    {
+        // Frame in which each key was pressed (pressed at F: down during F+1, held until released).
+        static readonly Dictionary<KeyCode, int> pressedAt = new Dictionary<KeyCode, int>();
+        static bool mouseDown;
+        static int mouseChangedAt = int.MinValue;
+
+        public static Vector3 mousePosition { get; private set; }
+
+        /// <summary>Host: presses a key for one frame (down during the next frame).</summary>
+        public static void PressKey(KeyCode k) => pressedAt[k] = Time.frameCount;
+
+        /// <summary>Host: moves the mouse (left button, finger 0) and sets whether it is held.</summary>
+        public static void SetMouse(Vector3 pos, bool down)
+        {
+            mousePosition = pos;
+            if (down != mouseDown) { mouseDown = down; mouseChangedAt = Time.frameCount; }
+        }
+
+        static bool InNextFrame(int at) => Time.frameCount == at + 1;
+
+        public static bool GetKeyDown(KeyCode k) => pressedAt.TryGetValue(k, out int at) && InNextFrame(at);
+        public static bool GetKeyUp(KeyCode k) => pressedAt.TryGetValue(k, out int at) && Time.frameCount == at + 2;
+        public static bool GetKey(KeyCode k) => GetKeyDown(k);
+
+        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown && InNextFrame(mouseChangedAt);
+        public static bool GetMouseButtonUp(int button) => button == 0 && !mouseDown && InNextFrame(mouseChangedAt);
+        public static bool GetMouseButton(int button) => button == 0 && mouseDown;
+
+        // A desktop player has no touch screen: the host's mouse is the mouse only.
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+
+        /// <summary>Forgets every press (for in-process tests).</summary>
+        public static void Reset() { pressedAt.Clear(); mouseDown = false; mouseChangedAt = int.MinValue; mousePosition = Vector3.zero; }
+    }
+}

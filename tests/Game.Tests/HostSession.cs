@@ -1,0 +1,43 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the real start (the host program) in a child process on a save folder, feeding it a typed
+/// command script, and gives back what it printed.
+/// </summary>
+public sealed class HostSession : IDisposable
+{
+    public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    public HostSession() => Directory.CreateDirectory(DataDir);
+
+    public string SavePath(string file) => Path.Combine(DataDir, file);
+
+    public string Run(string script, int timeoutSeconds = 120)
+    {
+        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = DataDir,
+        };
+        info.Environment["GAME_DATA_DIR"] = DataDir;
+        using Process p = Process.Start(info);
+        p.StandardInput.Write(script.Replace("\r", "") + "\nquit\n");
+        p.StandardInput.Close();
+        var err = p.StandardError.ReadToEndAsync();
+        string output = p.StandardOutput.ReadToEnd();
+        Assert.True(p.WaitForExit(timeoutSeconds * 1000), "the host did not quit");
+        return output + err.Result;
+    }
+
+    public void Dispose()
+    {
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
