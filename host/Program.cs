@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -55,6 +56,14 @@ static class Program
             GameObject go = SceneLoad.Build(t, t.Name, "Scene/" + t.Name);
             go.transform.SetParent(root.transform, false);
             uiRoot.m_AllUIs.Add((UIBase)go.GetComponent(t));
+            built.Add(go);
+        }
+        // Scene singletons that have view data of their own hang under UIRoot too.
+        foreach (Type t in game.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>)
+                     && t != typeof(UIRoot) && t != typeof(GameCenter) && File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", "Scene", t.Name + ".json"))).OrderBy(t => t.Name))
+        {
+            GameObject go = SceneLoad.Build(t, t.Name, "Scene/" + t.Name);
+            go.transform.SetParent(root.transform, false);
             built.Add(go);
         }
         built.Add(SceneLoad.Build(typeof(GameCenter), "GameCenter", "Scene/GameCenter"));

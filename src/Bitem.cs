@@ -97,7 +97,7 @@ public class Bitem : MonoBehaviour
     }
 
     /// <summary>
-    /// Food and Veg customers both price the order at the vegetable's SellPrice for its current
+    /// Diners (Normal) and Veg customers both price the order at the vegetable's SellPrice for its current
     /// level. The bubble starts hidden, with type set to Food.
     /// </summary>
     public void InitData(CustomerAndFood c,CustomerType t)
@@ -106,7 +106,7 @@ public class Bitem : MonoBehaviour
         // money is reset first, so reusing the bubble does not carry the previous order's value
         // forward.
         money = 0;
-        if (t == CustomerType.Food)
+        if (t == CustomerType.Normal)
         {
             fConfig = CSingleton<StaticData>.Instance.GetInfo<FoodConfig>(customer.eatFond);
             vConfig = CSingleton<StaticData>.Instance.GetInfo<VegConfig>(fConfig.VegId);

@@ -26,7 +26,7 @@ public class GridManager : MonoSingleton<GridManager>
 
     public Dictionary<CustomerType, GridItem> goInPoint = new Dictionary<CustomerType, GridItem>();
     public Dictionary<CustomerState, int> pathIndex = new Dictionary<CustomerState, int>();
-    public Dictionary<int, GridItem> cellDic = new Dictionary<int, GridItem>();
+    Dictionary<int, GridItem> cellDic = new Dictionary<int, GridItem>();
 
     public Dictionary<DuBaiMainType, int> duMainDic = new Dictionary<DuBaiMainType, int>();
     public Dictionary<DuBaiMainType, List<int>> duTypeDic = new Dictionary<DuBaiMainType, List<int>>();

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class ItemMoveScript : MonoBehaviour
 {
-    public Vector3 offset = new Vector3(0, 20, 0);
-    public float time = 0.5f;
+    private readonly Vector3 offset = new Vector3(0, 20, 0);
+    private const float time = 0.5f;
     private Vector3 startPos;
     private Tween tween;
 

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The loading cover. MainGame.Start shows it once the saves are loaded; it closes itself after
-/// showTime seconds.
+/// The loading cover. MainGame.Start shows it once the saves are loaded; it closes itself a second
+/// later.
 /// </summary>
 public class LoadingScene : MonoBehaviour
 {
     public static LoadingScene mThis;
-    public float showTime = 1f;
+    const float showTime = 1f;
 
     void Awake()
     {

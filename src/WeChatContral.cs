@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using EasyExcelGenerated;
 using UniRx;
 using UnityEngine;
@@ -23,22 +24,27 @@ public class WeChatContral : CSingleton<WeChatContral>
 
     /// <summary>
     /// The amount in yuan a payout key stands for: a wallet tier (WalletConfig.Keys), a sign-in
-    /// day (SignInConfig.key) or a lottery cell (RunLightConfig.Key); 0 for an unknown key.
+    /// day (SignInConfig.key), a lottery cell (RunLightConfig.Key) or a piggy bank tier
+    /// (PiggBankKeys); 0 for an unknown key.
     /// </summary>
     float MoneyOfKey(string key)
     {
         StaticData data = CSingleton<StaticData>.Instance;
-        foreach (WalletConfig c in data.GetInfoList<WalletConfig>())
+        foreach (WalletConfig c in data.GetInfoList<WalletConfig>() ?? new List<WalletConfig>())
         {
             if (c.Keys != null && Array.IndexOf(c.Keys, key) >= 0) return c.Mon;
         }
-        foreach (SignInConfig c in data.GetInfoList<SignInConfig>())
+        foreach (SignInConfig c in data.GetInfoList<SignInConfig>() ?? new List<SignInConfig>())
         {
             if (c.key == key) return c.videoReward;
         }
-        foreach (RunLightConfig c in data.GetInfoList<RunLightConfig>())
+        foreach (RunLightConfig c in data.GetInfoList<RunLightConfig>() ?? new List<RunLightConfig>())
         {
             if (c.Key != null && Array.IndexOf(c.Key, key) >= 0) return c.Num;
+        }
+        foreach (PiggBankKeys c in data.GetInfoList<PiggBankKeys>() ?? new List<PiggBankKeys>())
+        {
+            if (c.key == key) return c.money.TryParseFloat();
         }
         return 0;
     }
