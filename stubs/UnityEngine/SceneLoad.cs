@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 
@@ -42,6 +43,7 @@ namespace UnityEngine
             var comps = new List<Component>();
             foreach (var g in built) comps.AddRange(g.components);
             foreach (var c in comps) Filler.Fill(c);
+            ViewData.ResolveAbsolute();
             Lifecycle.deferredMode = false;
             built = World.objects.FindAll(g => Lifecycle.deferred.Contains(g) && !g.destroyed);
             Lifecycle.deferred.Clear();
@@ -139,6 +141,21 @@ namespace UnityEngine
     internal static class ViewData
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        /// <summary>References written as an absolute path "/Root/child/...": set at SceneLoad.End, once every object is built and filled.</summary>
+        static readonly List<(string path, Type type, Action<object> set)> absolute = new List<(string, Type, Action<object>)>();
+
+        internal static void ResolveAbsolute()
+        {
+            foreach (var (path, type, set) in absolute)
+            {
+                var parts = path.Substring(1).Split(new[] { '/' }, 2);
+                var root = World.Objects().FirstOrDefault(g => g.trans.parentT == null && g.name == parts[0]);
+                var t = root == null ? null : parts.Length > 1 ? root.trans.Find(parts[1]) : root.trans;
+                if (t == null) { Console.Error.WriteLine("view data: no object at " + path); continue; }
+                set?.Invoke(type == typeof(GameObject) ? t.go : (object)t.go.GetComponent(type));
+            }
+            absolute.Clear();
+        }
 
         internal static string FilePath(string path, string ext) => Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
 
@@ -231,7 +248,9 @@ namespace UnityEngine
             var prop = f == null ? target.GetType().GetProperty(key, BindingFlags.Instance | BindingFlags.Public) : null;
             if (prop != null && prop.CanWrite) { prop.SetValue(target, Convert(v, prop.PropertyType, key, owner)); return; }
             if (f == null) { Console.Error.WriteLine("view data: no serialized field " + target.GetType().Name + "." + key); return; }
+            int n = absolute.Count;
             f.SetValue(target, Convert(v, f.FieldType, key, owner));
+            if (absolute.Count > n && absolute[n].set == null) absolute[n] = (absolute[n].path, absolute[n].type, o => f.SetValue(target, o));
         }
 
         static object Convert(JToken v, Type ft, string fieldName, GameObject owner)
@@ -240,6 +259,11 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(ft) || ft == typeof(GameObject))
             {
                 GameObject go;
+                if (v.Type == JTokenType.String && ((string)v).StartsWith("/"))
+                {
+                    absolute.Add(((string)v, ft, null));
+                    return null;
+                }
                 if (v.Type == JTokenType.String)
                 {
                     var t = owner.trans.Find((string)v);
@@ -270,7 +294,12 @@ namespace UnityEngine
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
                 var arr = (JArray)v;
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
-                for (int i = 0; i < arr.Count; i++) list.Add(Convert(arr[i], et, fieldName + i, owner));
+                for (int i = 0; i < arr.Count; i++)
+                {
+                    int n = absolute.Count, at = i;
+                    list.Add(Convert(arr[i], et, fieldName + i, owner));
+                    if (absolute.Count > n && absolute[n].set == null) absolute[n] = (absolute[n].path, absolute[n].type, o => list[at] = o);
+                }
                 if (!ft.IsArray) return list;
                 var a = Array.CreateInstance(et, list.Count);
                 list.CopyTo(a, 0);
