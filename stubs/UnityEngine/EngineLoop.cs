@@ -115,7 +115,17 @@ namespace UnityEngine
         static bool dirty;
 
         internal static void Register(GameObject go) => objects.Add(go);
-        internal static void Clear() { objects.Clear(); behaviours.Clear(); }
+        /// <summary>Forgets every object; each counts as destroyed, so kept references compare equal to null.</summary>
+        internal static void Clear()
+        {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
+            objects.Clear();
+            behaviours.Clear();
+        }
         internal static void MarkDirty() => dirty = true;
         internal static void Compact()
         {
