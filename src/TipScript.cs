@@ -32,7 +32,7 @@ public class TipScript : MonoBehaviour
             // With no box given, the second entry of tipsList is used, so the list needs at least
             // two images.
             if (tiBox == null) tiBox = tipsList[1];
-            Text tipTF = tiBox.transform.GetComponentInChildren<Text>();
+            Text tipTF = tiBox.transform.GetComponentInChildren<Text>(true);
 
             // An overlay kills the running rise and resets position and both colours to opaque,
             // since the old tween may have stopped midway.

@@ -1,13 +1,76 @@
+using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
-/// <summary>Job 1: the game starts on the host and answers its commands.</summary>
+/// <summary>Job 1: the game starts on the host to its main page, resumes from its saves, and the back key asks to quit.</summary>
 public class StartTests
 {
+    const string Start = "wait 3\ntree UIRoot/MainPage";
+
+    static void AssertNoErrors(string output)
+    {
+        Assert.DoesNotContain("Error:", output);
+        Assert.DoesNotContain("调用定时任务回调出错", output);
+    }
+
+    static void Edit(HostSession session, string file, Action<JObject> change)
+    {
+        JObject save = JObject.Parse(File.ReadAllText(session.SavePath(file)));
+        change(save);
+        File.WriteAllText(session.SavePath(file), save.ToString());
+    }
+
     [Fact]
-    public void HostStartsAndAnswersTree()
+    public void NewPlayerSeesTheStartingCounters()
     {
         using var session = new HostSession();
-        string output = session.Run("wait 1\ntree UIRoot");
-        Assert.Contains("UIRoot", output);
+        string output = session.Run(Start);
+        AssertNoErrors(output);
+        Assert.Contains("ShowMainPage", output);
+        Assert.Contains("  goldTF: 0\n", output);
+        Assert.Contains("  starTF: 6\n", output);
+        Assert.Contains("  redTF: 0\n", output);
+        Assert.Contains("  pigTF: 0\n", output);
+        Assert.True(File.Exists(session.SavePath("CenterData.dat")));
+    }
+
+    [Fact]
+    public void SecondStartShowsTheSavedValues()
+    {
+        using var session = new HostSession();
+        session.Run(Start);
+        Edit(session, "WalletData.dat", s => s["money"] = 56);
+        Edit(session, "PiggyBankData.dat", s => s["deposit"] = 78);
+        string output = session.Run(Start);
+        AssertNoErrors(output);
+        Assert.Contains("  redTF: 56\n", output);
+        Assert.Contains("  pigTF: 78\n", output);
+    }
+
+    [Fact]
+    public void BackKeyOpensTheExitConfirmationWhichQuits()
+    {
+        using var session = new HostSession();
+        string output = session.Run("wait 2\nkey Escape\ntree UIRoot/TipsPopUp\nclick UIRoot/TipsPopUp/exitTips/extBt\ntree UIRoot/MainPage");
+        AssertNoErrors(output);
+        Assert.Contains("  exitTips\n    extBt", output);
+        Assert.DoesNotContain("goldTF", output);
+    }
+
+    [Fact]
+    public void SaveFromYesterdayStartsANewDay()
+    {
+        using var session = new HostSession();
+        session.Run(Start);
+        Edit(session, "CenterData.dat", s => s["inGameDate"] = DateTime.Now.AddDays(-1));
+        Edit(session, "PiggyBankData.dat", s => s["deposit"] = 78);
+        AssertNoErrors(session.Run(Start));
+        JObject center = JObject.Parse(File.ReadAllText(session.SavePath("CenterData.dat")));
+        Assert.Equal(2, (int)center["loginTimes"]);
+        Assert.Equal(DateTime.Now.Date, ((DateTime)center["inGameDate"]).Date);
+        JObject pig = JObject.Parse(File.ReadAllText(session.SavePath("PiggyBankData.dat")));
+        Assert.Equal(0, (int)pig["deposit"]);
+        Assert.Equal(78, (int)pig["sendGold"]);
     }
 }
