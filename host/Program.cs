@@ -113,7 +113,7 @@ static class Program
 
     static IEnumerable<Transform> Roots() => UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null);
 
-    /// <summary>Names joined by '/' from a root; among equal names an active object wins.</summary>
+    /// <summary>Names joined by '/' from a root; among equal names an active object wins, unless "#k" picks one.</summary>
     static GameObject Resolve(string path)
     {
         string[] parts = path.Split('/');
@@ -122,10 +122,14 @@ static class Program
         {
             Transform parent = cur;
             cur = null;
+            // "name#k" is the k-th child of that name (from 0), for rows that share a name.
+            string[] nameAt = parts[i].Split('#');
+            int skip = nameAt.Length > 1 ? int.Parse(nameAt[1]) : -1;
             for (int c = 0; c < parent.childCount; c++)
             {
                 Transform child = parent.GetChild(c);
-                if (child.name == parts[i] && (cur == null || (child.gameObject.activeSelf && !cur.gameObject.activeSelf)))
+                if (child.name != nameAt[0]) continue;
+                if (skip >= 0 ? skip-- == 0 : (cur == null || (child.gameObject.activeSelf && !cur.gameObject.activeSelf)))
                     cur = child;
             }
         }
