@@ -41,3 +41,25 @@ public sealed class HostSession : IDisposable
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }
 }
+
+/// <summary>
+/// For tests run in process: a reset engine and a fresh save folder that GAME_DATA_DIR points at
+/// while the test runs.
+/// </summary>
+public abstract class InProcessGame : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    readonly string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+
+    protected InProcessGame()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        UnityEngine.EngineLoop.Reset();
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+    }
+}

@@ -1,27 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The restaurant core: a guest walks the grid to the house, eats, pays and leaves.</summary>
-public class RestaurantTests : IDisposable
+public class RestaurantTests : InProcessGame
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "game-rest-" + Guid.NewGuid().ToString("N"));
-    readonly string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-
-    public RestaurantTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        EngineLoop.Reset();
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void GuestReachesTheHouseEatsAndLeaves()
     {

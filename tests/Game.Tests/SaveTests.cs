@@ -1,27 +1,11 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Util;
 using Xunit;
 
 /// <summary>The modules' saves: what one run saves, the next run loads (in process, on a fresh save folder).</summary>
-public class SaveTests : IDisposable
+public class SaveTests : InProcessGame
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "game-save-" + Guid.NewGuid().ToString("N"));
-    readonly string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-
-    public SaveTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        EngineLoop.Reset();
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-        Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void ModulesSavedByOneRunAreLoadedByTheNext()
     {
