@@ -18,12 +18,7 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Make<Vector3, VectorOptions>(() => target.position, v =>
-            {
-                var p = target.position;
-                p.x = v.x;
-                target.position = p;
-            }, new Vector3(endValue, 0, 0), duration, Lerp.V3, target);
+            return Axis(target, () => target.position, v => target.position = v, true, endValue, duration);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -33,22 +28,23 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Make<Vector3, VectorOptions>(() => target.localPosition, v =>
-            {
-                var p = target.localPosition;
-                p.x = v.x;
-                target.localPosition = p;
-            }, new Vector3(endValue, 0, 0), duration, Lerp.V3, target);
+            return Axis(target, () => target.localPosition, v => target.localPosition = v, true, endValue, duration);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Make<Vector3, VectorOptions>(() => target.localPosition, v =>
+            return Axis(target, () => target.localPosition, v => target.localPosition = v, false, endValue, duration);
+        }
+
+        /// <summary>Tweens one axis (x, else y) of a position; the other axes keep the values they have each frame.</summary>
+        static TweenerCore<Vector3, Vector3, VectorOptions> Axis(Transform target, System.Func<Vector3> get, System.Action<Vector3> set, bool x, float endValue, float duration)
+        {
+            return DOTween.Make<Vector3, VectorOptions>(() => get(), v =>
             {
-                var p = target.localPosition;
-                p.y = v.y;
-                target.localPosition = p;
-            }, new Vector3(0, endValue, 0), duration, Lerp.V3, target);
+                var p = get();
+                if (x) p.x = v.x; else p.y = v.y;
+                set(p);
+            }, x ? new Vector3(endValue, 0, 0) : new Vector3(0, endValue, 0), duration, Lerp.V3, target);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
