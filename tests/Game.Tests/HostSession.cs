@@ -15,6 +15,25 @@ public sealed class HostSession : IDisposable
 
     public HostSession() => Directory.CreateDirectory(DataDir);
 
+    public static string Script(string name) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", name));
+
+    /// <summary>One save folder, made once per test run by playing the whole tutorial on the host.</summary>
+    static readonly Lazy<string> guidedSave = new Lazy<string>(() =>
+    {
+        var session = new HostSession();
+        session.Run(Script("tutorial-to-save-point-8.txt") + Script("tutorial-from-save-point-8.txt"));
+        return session.DataDir;
+    });
+
+    /// <summary>A session on a copy of the save made behind the tutorial.</summary>
+    public static HostSession BehindTutorial()
+    {
+        var session = new HostSession();
+        foreach (string file in Directory.GetFiles(guidedSave.Value))
+            File.Copy(file, session.SavePath(Path.GetFileName(file)));
+        return session;
+    }
+
     public string SavePath(string file) => Path.Combine(DataDir, file);
 
     public string Run(string script, int timeoutSeconds = 120)

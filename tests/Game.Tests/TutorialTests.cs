@@ -9,8 +9,8 @@ using Xunit;
 /// </summary>
 public class TutorialTests
 {
-    static readonly string ToSavePoint8 = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "tutorial-to-save-point-8.txt"));
-    static readonly string FromSavePoint8 = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "tutorial-from-save-point-8.txt"));
+    static readonly string ToSavePoint8 = HostSession.Script("tutorial-to-save-point-8.txt");
+    static readonly string FromSavePoint8 = HostSession.Script("tutorial-from-save-point-8.txt");
 
     static JObject Guide(HostSession session) => JObject.Parse(File.ReadAllText(session.SavePath("GuideData.dat")));
 
