@@ -70,7 +70,7 @@ static class Program
         built.Add(SceneLoad.Build(typeof(Camera), "Main Camera", null));
         // The scene's single objects: every game component built from view data whose type
         // stands once in the scene, so fields of that type point at it.
-        var comps = built.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true)).Where(c => c.GetType().Assembly == game).ToList();
+        var comps = built.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true)).Distinct().Where(c => c.GetType().Assembly == game).ToList();
         foreach (var group in comps.GroupBy(c => c.GetType()).Where(g => g.Count() == 1))
             SceneLoad.MarkSingle(group.First());
         SceneLoad.End();
