@@ -89,6 +89,7 @@ public class Diglett : MonoBehaviour
         // partway through the hit animation.
         if (isUp)
         {
+            isUp = false;
             hole.PlayHammer();
             if (autoDownTweener != null)
             {
