@@ -103,6 +103,9 @@ public class ClockInPage : UIBase
     private void OnItemClick(int i)
     {
         TipScript.mThis.ShowTipTwo("今日提现名额已达上限，请明日再试",null, false);
+        CSingleton<ClockInCtro>.Instance.SetFlayByBit(i);
+        CSingleton<ClockInCtro>.Instance.Save();
+        UpdateUI();
     }
 
     void OnClose()

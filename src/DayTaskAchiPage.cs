@@ -74,6 +74,7 @@ public class DayTaskAchiPage : UIBase
         }
         dayTaskRed.SetActive(DayTaskAchiCtro.Instance.DayTaskPageRedPoint());
         achiRed.SetActive(DayTaskAchiCtro.Instance.AchiPageRedPoint());
+        MainRedPointManager.Instance.RefreshRedPoint(RedPointType.DayTaskAchiPage, DayTaskAchiCtro.Instance.MainRedPoint());
     }
 
     DayTaskAchiItem GetItem(List<DayTaskAchiItem> items, int i, Transform content)

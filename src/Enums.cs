@@ -335,6 +335,7 @@ public enum RedPointType
     ClockInPage,
     CustomerPage,
     EquipPage,
+    DayTaskAchiPage,
 }
 
 public enum PageType

@@ -57,13 +57,13 @@ public class Helper : CSingleton<Helper>
     /// <returns></returns>
     public static bool IsOneDayApart(DateTime t1, DateTime t2)
     {
-        // Compares fields one by one, so a later year, month or day of t1 counts as a new day,
-        // whichever order.
+        // True when t1's date is after t2's: a later field counts only when the fields above it
+        // are equal.
         if (t1.Year > t2.Year)
             return true;
-        if (t1.Month > t2.Month)
+        if (t1.Year == t2.Year && t1.Month > t2.Month)
             return true;
-        if (t1.Day > t2.Day)
+        if (t1.Year == t2.Year && t1.Month == t2.Month && t1.Day > t2.Day)
             return true;
 
         return false;

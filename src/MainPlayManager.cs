@@ -39,8 +39,9 @@ public class MainPlayManager : CSingleton<MainPlayManager>
 
             if (r.num > 0)
             {
-                // Only positive gold counts toward the daily task, with num cast to int.
+                // Only positive gold counts toward the daily task and the main coin task, with num cast to int.
                 CSingleton<DayTaskAchiCtro>.Instance.AddDayTaskSave(DayTaskAndAchiType.GoldCount, (int)r.num);
+                EventSystem.Broadcast(MsgId.CHANGECOIN, (int)r.num);
             }
         }
         else if (r.type == RewType.Red)

@@ -3,8 +3,8 @@ using EasyExcelGenerated;
 using UnityEngine;
 
 /// <summary>
-/// The red points of the main screen's buttons: sign-in, clock-in, customers and equipment. Pages
-/// push a state with RefreshRedPoint when they close; AllRefresh recomputes them all.
+/// The red points of the main screen's buttons: sign-in, clock-in, customers, equipment and daily
+/// tasks. Pages push a state with RefreshRedPoint when they close; AllRefresh recomputes them all.
 /// </summary>
 public class MainRedPointManager : MonoSingleton<MainRedPointManager>
 {
@@ -12,6 +12,7 @@ public class MainRedPointManager : MonoSingleton<MainRedPointManager>
     public GameObject clockInRed;
     public GameObject customerRed;
     public GameObject equipRed;
+    public GameObject dayTaskAchiRed;
 
     public void RefreshRedPoint(RedPointType type, bool show)
     {
@@ -22,6 +23,7 @@ public class MainRedPointManager : MonoSingleton<MainRedPointManager>
             case RedPointType.ClockInPage: red = clockInRed; break;
             case RedPointType.CustomerPage: red = customerRed; break;
             case RedPointType.EquipPage: red = equipRed; break;
+            case RedPointType.DayTaskAchiPage: red = dayTaskAchiRed; break;
         }
         if (red != null)
         {
@@ -35,6 +37,7 @@ public class MainRedPointManager : MonoSingleton<MainRedPointManager>
         RefreshRedPoint(RedPointType.ClockInPage, CSingleton<ClockInCtro>.Instance.MainRedPoint());
         RefreshRedPoint(RedPointType.CustomerPage, CustomerMainRedPoint());
         RefreshRedPoint(RedPointType.EquipPage, EquipManagerRedPoint());
+        RefreshRedPoint(RedPointType.DayTaskAchiPage, CSingleton<DayTaskAchiCtro>.Instance.MainRedPoint());
     }
 
     /// <summary>
