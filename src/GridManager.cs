@@ -167,6 +167,12 @@ public class GridManager : MonoSingleton<GridManager>
     void CreateGuest()
     {
         if (!GuideCtro.guideData.isGuided) return;
+        // While the veg shelf is open a buyer comes to it as well, queued in buyList as the
+        // shelf's buyers are.
+        if (VegSellScript.mThis.isOpen)
+        {
+            CustomerManager.Instance.buyList.Add(CustomerManager.Instance.CreateCustomer(CustomerType.Veg));
+        }
         GlobalConfig pro = StaticData.Instance.GetInfo<GlobalConfig>(Const.CUSTOMER_CREATE);
         bool diner = pro == null || pro.FloatVal[0] >= Random.Range(0f, pro.FloatVal[1]);
         CustomerManager.Instance.CreateCustomer(diner ? CustomerType.Normal : CustomerType.Food);
