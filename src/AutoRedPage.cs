@@ -34,8 +34,8 @@ public class AutoRedPage : UIBase {
             Hide();
             if (pigadd!=0)
             {
-                // The piggy coins were already added to the bank in SeeBtDeal or SignDeal; this
-                // only plays the fly animation.
+                // The piggy coins shown by SeeBtDeal or SignDeal fly to the bank and are added
+                // when they land (MainPlayManager.AddRew).
                 FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Pig, pigadd), 3, 0.5f);
                 pigadd = 0;
             }
@@ -129,7 +129,7 @@ public class AutoRedPage : UIBase {
 
         }
         tarImg.SetNativeSize();
-        // The coins are banked as soon as the page opens, even before the button is tapped.
+        // The coins are only shown here; the Get button flies them into the bank.
         pigadd = ConfigMgr.Instance.GetPigIcon();
         if (pigadd>0)
         {

@@ -137,8 +137,8 @@ public class DogPage : UIBase
         {
             pigNumTF.text = $"+{pigadd}";
             pigAdd.SetActive(true);
-            // The piggy bank is credited when the gift is rolled; the Get button only plays the
-            // animation.
+            // Shown only when the gift is rolled; the Get button flies the coins into the piggy
+            // bank, which counts them when they land.
             PiggyBankData.Instance.UpdatePiggyBank(pigadd);
         }
         else

@@ -55,6 +55,7 @@ public class OrderPage : UIBase
         {
             MonoSingleton<TimerSystem>.Instance.AddTimeTask(() => {
                 ordAni.SetTrigger("start");
+                OrderEventDeal();
             }, 0.5f, 1, false, PETimeUnity.Second);
         }
         else

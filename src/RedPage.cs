@@ -426,8 +426,8 @@ public class RedPage : UIBase
 
     private void UpdateUI()
     {
-        // A positive value is shown and added to the piggy bank here, at display time, before
-        // GetDeal pays it out.
+        // A positive value is only shown here; GetDeal flies it into the piggy bank, which counts
+        // it when it lands.
         pigadd = ConfigMgr.Instance.GetPigIcon();
         if (pigadd > 0)
         {

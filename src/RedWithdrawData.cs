@@ -16,7 +16,8 @@ public class RedWithdrawInfo
 {
     public List<WithdrawRecord> records = new List<WithdrawRecord>();
     public int withdrawTimes;
-    public int redIcon;
+    // The 红包券 (red icons) held: the wallet balance, which OnRedIconWD spends.
+    public int redIcon { get { return (int)WalletCtro.walletData.money; } }
     public int voucher;
     public float voucherPro;
     public float withdrawRmb;

@@ -39,6 +39,11 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         if (runLight.vegDic.Keys.Count == 0)
         {
             var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
+            if (o == null)
+            {
+                var cs = CSingleton<StaticData>.Instance.GetInfoList<EasyExcelGenerated.OrderConfig>();
+                o = cs[cs.Count - 1];
+            }
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))
@@ -60,6 +65,11 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         if (runLight.vegDic.Keys.Count == 0)
         {
             var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
+            if (o == null)
+            {
+                var cs = CSingleton<StaticData>.Instance.GetInfoList<EasyExcelGenerated.OrderConfig>();
+                o = cs[cs.Count - 1];
+            }
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))

@@ -149,7 +149,9 @@ public class WalletPage : UIBase
         
         WalletCtro.walletData.diNum = val;
         // needAd is the whole tier in 券 divided by the reward per ad, rounded up. 0.5 yuan is
-        // 5000, and with redRew 300 that is 16.67, so 17.
+        // 5000, and with redRew 300 that is 16.67, so 17. With no packet rolled yet in this run the
+        // reward per ad is rolled here.
+        if (CSingleton<RedManager>.Instance.redRew == 0) { CSingleton<RedManager>.Instance.RandomRew(RedIn.Order); }
         WalletCtro.walletData.needAd = (int)Mathf.Ceil( WalletCtro.walletData.diNum * 10000 / CSingleton<RedManager>.Instance.redRew);
         WalletCtro.Save();
         EventSystem.Broadcast(InDefine.RedIconWD);
