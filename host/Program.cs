@@ -59,8 +59,7 @@ static class Program
             built.Add(go);
         }
         // Scene singletons that have view data of their own hang under UIRoot too.
-        foreach (Type t in game.GetTypes().Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>)
-                     && t != typeof(UIRoot) && t != typeof(GameCenter) && File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", "Scene", t.Name + ".json"))).OrderBy(t => t.Name))
+        foreach (Type t in game.GetTypes().Where(t => IsMonoSingleton(t) && t != typeof(UIRoot) && t != typeof(GameCenter) && File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", "Scene", t.Name + ".json"))).OrderBy(t => t.Name))
         {
             GameObject go = SceneLoad.Build(t, t.Name, "Scene/" + t.Name);
             go.transform.SetParent(root.transform, false);
@@ -68,13 +67,17 @@ static class Program
         }
         built.Add(SceneLoad.Build(typeof(GameCenter), "GameCenter", "Scene/GameCenter"));
         built.Add(SceneLoad.Build(typeof(Camera), "Main Camera", null));
-        // The scene's single objects: every game component built from view data whose type
-        // stands once in the scene, so fields of that type point at it.
-        var comps = built.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true)).Distinct().Where(c => c.GetType().Assembly == game).ToList();
+        // The scene's single objects: every page and scene singleton built from view data whose
+        // type stands once in the scene, so fields of that type point at it.
+        var comps = built.SelectMany(g => g.GetComponentsInChildren<MonoBehaviour>(true)).Distinct()
+            .Where(c => c.GetType().Assembly == game && (c is UIBase || IsMonoSingleton(c.GetType()))).ToList();
         foreach (var group in comps.GroupBy(c => c.GetType()).Where(g => g.Count() == 1))
             SceneLoad.MarkSingle(group.First());
         SceneLoad.End();
     }
+
+    static bool IsMonoSingleton(Type t) =>
+        t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(MonoSingleton<>);
 
     static void Command(string[] w)
     {
