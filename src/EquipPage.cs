@@ -308,11 +308,12 @@ public class EquipPage : UIBase
         AudioManager.Instance.BtClick();
         switch (page)
         {
-            // None rebuilds the first three tabs, then lands on the facility tab.
+            // None rebuilds every tab, then lands on the facility tab.
             case EquipPageType.None:
                 InitEquipPage();
                 InitVegPage(); 
                 InitFoodPage();
+                InitAssistPage();
                 currentPage = EquipPageType.EquipType;
                 break;
             case EquipPageType.EquipType:
@@ -324,8 +325,8 @@ public class EquipPage : UIBase
             case EquipPageType.FoodType:
                 InitFoodPage();
                 break;
-            // The assistant tab opens without a rebuild.
             case EquipPageType.AssistType:
+                InitAssistPage();
                 break;
         }
         // Uses currentPage, not page, because the None case changes it to EquipType.

@@ -42,7 +42,7 @@ public static class EventID
 public static class EventEnum
 {
     public const int RefreshData = Const.ChangeWeaHouse;            // veg and food rows, also while hidden
-    public const int PageRefresh = Const.RefreshEquipCurrPage;
+    public const int PageRefresh = Const.StarChange;                 // after each unlock, use, hire or upgrade (EventType.UpdataStarValue)
     public const int AllPageRefresh = Const.RefreshEquipAllPage;
     public const int VegNumRefreshData = Const.RefreshEquipVegNumPage;
     public const int PageRefreshByType = Const.RefreshEquipPageByType; // payload: EquipPageType
