@@ -125,7 +125,9 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
         {
             currArray = array2;
         }
-        // The first payout happens 60 seconds after Show, then again every 60 seconds.
+        // The first payout happens 60 seconds after Show, then again every 60 seconds; cancelling
+        // first keeps a repeated Show from running two payouts at once.
+        CancelInvoke("AddGlod");
         InvokeRepeating("AddGlod", 60, 60);
         if (sPar)
         {
