@@ -118,6 +118,7 @@ public class FoodUpItem : MonoBehaviour
         // Without a row for this level the item stays masked with no cost.
         if (upConfig == null)
             return;
+        detailText.text = string.Format("每份售价：{0}", upConfig.Price);
         if(nextUpConfig==null)
         {
             upLevelCost.text = "满级";
@@ -125,7 +126,6 @@ public class FoodUpItem : MonoBehaviour
         }
 
         upLevelCost.text = upConfig.UpCostMon.ConvertMoney();
-        detailText.text = string.Format("每份售价：{0}", upConfig.Price);
         bool canUpdap = true;
         var cost = Instantiate(vegCostPrefab, vegCostGrid);
         cost.gameObject.SetActive(true);
