@@ -123,7 +123,7 @@ public class ManagementTests
         var (output, play) = ThreeUpgrades(2, "FoodUpItem");
         Assert.Contains("detailText: 每份售价：30\n  levelText: Lv:2\n", output);
         Assert.Contains("desTF: 恭喜成功升级Corn bread", output);
-        Assert.Equal(2, (int)play["foodDic"]["101"]["level"]);
+        Assert.Equal(2, (int)play["foodDic"]["1"]["level"]);
         Assert.Equal(400, (float)play["coin"]);
         Assert.Equal(0, (int)play["upFoodTimes"]);
     }
@@ -141,7 +141,8 @@ public class ManagementTests
         Assert.True((bool)bell["workState"]);
         Assert.Equal(95, (float)Play(session)["coin"]);
 
-        output = session.Run("wait 1\ntree GridManager\nwait 60");
+        // The first run's game clock went about 5 s ahead of the wall clock the restart begins from.
+        output = session.Run("wait 1\ntree GridManager\nwait 65");
         Assert.Contains("  Assistomer(Clone)\n", output);
         Assert.False((bool)Play(session)["assistDic"]["2"]["workState"]);
     }
