@@ -38,7 +38,7 @@ public class CircleImage : Image
         float uvWidth = uvVec4.z - uvVec4.x;
         float uvHeight = uvVec4.w - uvVec4.y;
 
-        Vector2 uvCenter = new Vector2(uvWidth * 0.5F, uvHeight * 0.5F);
+        Vector2 uvCenter = new Vector2(uvVec4.x + uvWidth * 0.5F, uvVec4.y + uvHeight * 0.5F);
         Vector2 uvGap = new Vector2(uvWidth / width, uvHeight / height);
 
         // segements must be above zero. 100 gives 3.6 degrees per slice.
