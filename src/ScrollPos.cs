@@ -72,10 +72,10 @@ public class ScrollPos : MonoBehaviour, IPointerDownHandler,
     {
         if (isPointer)
         {
-            if (Input.touchCount >= 1)
+            if (Input.touchCount >= count)
             {
-                // count picks which touch index is watched for release.
-                if (Input.GetTouch(count).phase == TouchPhase.Ended || Input.GetTouch(count).phase == TouchPhase.Canceled)
+                // count picks which touch is watched for release: 1 is the first touch.
+                if (Input.GetTouch(count - 1).phase == TouchPhase.Ended || Input.GetTouch(count - 1).phase == TouchPhase.Canceled)
                 {
                     scrollCircle.OnPointerExit();
                     isPointer = false;

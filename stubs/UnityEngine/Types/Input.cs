@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, fed by the host (PressKey, SetMouse); a press at frame F counts during frame F+1.
+// Stand-in for the Unity engine: Input, fed by the host (PressKey, SetMouse) or a test (SetTouches); a press at frame F counts during frame F+1.
 using System;
 using System.Collections.Generic;
 
@@ -30,6 +30,7 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, int> pressedAt = new Dictionary<KeyCode, int>();
         static bool mouseDown;
         static int mouseChangedAt = int.MinValue;
+        static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -53,11 +54,13 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && !mouseDown && InNextFrame(mouseChangedAt);
         public static bool GetMouseButton(int button) => button == 0 && mouseDown;
 
-        // A desktop player has no touch screen: the host's mouse is the mouse only.
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        /// <summary>Test: the touches on the screen from now on (none by default, as on a desktop player).</summary>
+        public static void SetTouches(params Touch[] now) => touches = now;
+
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => index >= 0 && index < touches.Length ? touches[index] : throw new ArgumentException("Index out of bounds.");
 
         /// <summary>Forgets every press (for in-process tests).</summary>
-        public static void Reset() { pressedAt.Clear(); mouseDown = false; mouseChangedAt = int.MinValue; mousePosition = Vector3.zero; }
+        public static void Reset() { pressedAt.Clear(); mouseDown = false; mouseChangedAt = int.MinValue; mousePosition = Vector3.zero; touches = new Touch[0]; }
     }
 }
