@@ -9,7 +9,7 @@ public class RestaurantTests : InProcessGame
     [Fact]
     public void GuestReachesTheHouseEatsAndLeaves()
     {
-        CSingleton<StaticData>.Instance.InitInfo();
+        if (CSingleton<StaticData>.Instance.globalDic.Count == 0) CSingleton<StaticData>.Instance.InitInfo();
         MainPlayManager.playData = new MainPlay();
         MainPlayManager.playData.vegDic["1"] = new VegData("1", 5);
         CSingleton<GameManager>.Instance.takenOutVegDic["1"] = new VegData("1", 0);
