@@ -183,11 +183,16 @@ public class ComponentTests : InProcessGame
             var recreate = new GameObject("recreate").AddComponent<DeleteAndCreateInSameFrame>();
             recreate.poolPrefab = Resources.Load<SpawnPool>("TempPool");
             EngineLoop.Run(1.5f);
+            // Left and right button down in one frame.
+            Input.SetMouse(Vector3.zero, true, 0);
+            Input.SetMouse(Vector3.zero, true, 1);
+            EngineLoop.Step();
         });
         Assert.Contains("OnCreatedDelegateExample RunMe ran for pool Shapes", log);
         Assert.Contains("OnSpawned running for 'Cube001' in pool 'Shapes'", log);
         Assert.Contains("OnDespawned unning for 'Cube001' in pool 'Shapes'", log);
         Assert.Equal(2, log.Split('\n').Count(l => l == "调用age"));
+        Assert.Equal(1, log.Split('\n').Count(l => l == "调用"));
         Assert.DoesNotContain("Error:", log);
         Assert.Equal(2, audio.transform.childCount);
         Assert.True(particles.transform.childCount >= 3);

@@ -28,8 +28,9 @@ namespace UnityEngine
     {
         // Frame in which each key was pressed (pressed at F: down during F+1, held until released).
         static readonly Dictionary<KeyCode, int> pressedAt = new Dictionary<KeyCode, int>();
-        static bool mouseDown;
-        static int mouseChangedAt = int.MinValue;
+        // Left, right and middle button: held, and the frame it last went down or up.
+        static readonly bool[] mouseDown = new bool[3];
+        static readonly int[] mouseChangedAt = { int.MinValue, int.MinValue, int.MinValue };
         static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; private set; }
@@ -37,11 +38,11 @@ namespace UnityEngine
         /// <summary>Host: presses a key for one frame (down during the next frame).</summary>
         public static void PressKey(KeyCode k) => pressedAt[k] = Time.frameCount;
 
-        /// <summary>Host: moves the mouse (left button, finger 0) and sets whether it is held.</summary>
-        public static void SetMouse(Vector3 pos, bool down)
+        /// <summary>Host or test: moves the mouse and sets whether a button (0 left, 1 right, 2 middle) is held.</summary>
+        public static void SetMouse(Vector3 pos, bool down, int button = 0)
         {
             mousePosition = pos;
-            if (down != mouseDown) { mouseDown = down; mouseChangedAt = Time.frameCount; }
+            if (down != mouseDown[button]) { mouseDown[button] = down; mouseChangedAt[button] = Time.frameCount; }
         }
 
         static bool InNextFrame(int at) => Time.frameCount == at + 1;
@@ -50,9 +51,9 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode k) => pressedAt.TryGetValue(k, out int at) && Time.frameCount == at + 2;
         public static bool GetKey(KeyCode k) => GetKeyDown(k);
 
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown && InNextFrame(mouseChangedAt);
-        public static bool GetMouseButtonUp(int button) => button == 0 && !mouseDown && InNextFrame(mouseChangedAt);
-        public static bool GetMouseButton(int button) => button == 0 && mouseDown;
+        public static bool GetMouseButtonDown(int button) => mouseDown[button] && InNextFrame(mouseChangedAt[button]);
+        public static bool GetMouseButtonUp(int button) => !mouseDown[button] && InNextFrame(mouseChangedAt[button]);
+        public static bool GetMouseButton(int button) => mouseDown[button];
 
         /// <summary>Test: the touches on the screen from now on (none by default, as on a desktop player).</summary>
         public static void SetTouches(params Touch[] now) => touches = now;
@@ -61,6 +62,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => index >= 0 && index < touches.Length ? touches[index] : throw new ArgumentException("Index out of bounds.");
 
         /// <summary>Forgets every press (for in-process tests).</summary>
-        public static void Reset() { pressedAt.Clear(); mouseDown = false; mouseChangedAt = int.MinValue; mousePosition = Vector3.zero; touches = new Touch[0]; }
+        public static void Reset() { pressedAt.Clear(); for (int b = 0; b < 3; b++) { mouseDown[b] = false; mouseChangedAt[b] = int.MinValue; } mousePosition = Vector3.zero; touches = new Touch[0]; }
     }
 }
