@@ -33,6 +33,8 @@ public class ComponentTests : InProcessGame
         return log.ToString();
     }
 
+    static JObject Saved(HostSession session, string file) => JObject.Parse(File.ReadAllText(session.SavePath(file)));
+
     [Fact]
     public void CircleImageDrawsASectorWithUVsInsideItsSprite()
     {
@@ -40,7 +42,7 @@ public class ComponentTests : InProcessGame
         circle.segements = 8;
         circle.showPercent = 0.5f;
         // The sprite is the upper right quarter of its texture: outer UV (0.5, 0.5, 1, 1).
-        circle.sprite = new Sprite { texture = new Texture2D(200, 200), rect = new UnityEngine.Rect(100, 100, 100, 100) };
+        circle.sprite = new Sprite { texture = new Texture2D(200, 200), rect = new Rect(100, 100, 100, 100) };
         VertexHelper mesh = circle.LastMesh;
         Assert.Equal(6, mesh.currentVertCount);
         Assert.Equal(4 * 3, mesh.currentIndexCount);
@@ -267,17 +269,13 @@ public class ComponentTests : InProcessGame
             new[] { "btn2", "btn6", "btn7", "btn13", "btn16", "changeBt", "btn14" }.Select(b => "click UIRoot/EventTest/" + b))
             + "\nwait 1\ntree UIRoot/MainPage\ntree UIRoot/OffLineEarnings\nclick UIRoot/EventTest/refreshBtn\nwait 1");
         Assert.DoesNotContain("Error:", output);
-        Assert.Contains("  goldTF: 90.0M\n", output);
-        Assert.Contains("  desTF: Sell to 3 guests\n", output);
-        Assert.Contains("  ecpm: 100\n", output);
-        Assert.Contains("  totalMoneyText: ×5.2K\n", output);
-        JObject play = JObject.Parse(File.ReadAllText(session.SavePath("MainPlay.dat")));
+        Assert.All(new[] { "  goldTF: 90.0M\n", "  desTF: Sell to 3 guests\n", "  ecpm: 100\n", "  totalMoneyText: ×5.2K\n" }, s => Assert.Contains(s, output));
+        JObject play = Saved(session, "MainPlay.dat");
         Assert.Equal(38, (int)play["starNum"]);
         Assert.Equal(16, (float)play["vegDic"]["1"]["vegNum"]);
-        Assert.Equal(2, (int)JObject.Parse(File.ReadAllText(session.SavePath("TaskData.dat")))["taskNum"]);
-        Assert.Equal(0.8f, (float)JObject.Parse(File.ReadAllText(session.SavePath("CenterData.dat")))["redRate"]);
-        var days = JObject.Parse(File.ReadAllText(session.SavePath("DayTaskAchiData.dat")))["dayTaskDict"];
-        Assert.All(days.Values(), d => Assert.Equal(0, (int)d["dayTaskProgress"]));
+        Assert.Equal(2, (int)Saved(session, "TaskData.dat")["taskNum"]);
+        Assert.Equal(0.8f, (float)Saved(session, "CenterData.dat")["redRate"]);
+        Assert.All(Saved(session, "DayTaskAchiData.dat")["dayTaskDict"].Values(), d => Assert.Equal(0, (int)d["dayTaskProgress"]));
     }
 
     [Fact]
@@ -290,13 +288,9 @@ public class ComponentTests : InProcessGame
             + "send AndroidHelper AndroidToUnityBack showRwAd_complete\ntree UIRoot/MainPage/ecpm\ntree UIRoot/TipScript\nsend AndroidHelper ShowAwake");
         Assert.DoesNotContain("Error:", output);
         Assert.DoesNotContain("单词广告ecpm120", output);
-        Assert.Contains("单词广告ecpm30", output);
-        Assert.Contains("tx_half5=========3", output);
-        Assert.Contains("ecpm: 30\n", output);
-        Assert.Contains("text: no-ad\n", output);
-        Assert.Contains("showRwAd_complete________RUN", output);
-        Assert.Contains("ShowRedPage", output);
-        JObject center = JObject.Parse(File.ReadAllText(session.SavePath("CenterData.dat")));
+        Assert.All(new[] { "单词广告ecpm30", "tx_half5=========3", "ecpm: 30\n", "text: no-ad\n", "showRwAd_complete________RUN", "ShowRedPage" },
+            s => Assert.Contains(s, output));
+        JObject center = Saved(session, "CenterData.dat");
         Assert.Equal(150f, (float)center["ecpm"]);
         Assert.Equal(2.5f, (float)center["redRate"]);
         Assert.Equal(150f, (float)center["addLtv"]);
