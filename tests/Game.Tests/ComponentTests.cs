@@ -217,7 +217,7 @@ public class ComponentTests : InProcessGame
         lane.anchoredPosition = new Vector2(0, 300);
         danMu.posList = new List<RectTransform> { lane };
         EngineLoop.Step();
-        danMu.SendDanMu(DMType.Buy, new FoodData("101", 1, false));
+        danMu.SendDanMu(DMType.Buy, new FoodData("1", 1, false));
         var item = (RectTransform)danMu.transform.Find("DanMuItem");
         Assert.Equal("A guest bought Carrot soup", item.GetComponent<Text>().text);
         Assert.Equal(new Vector2(Screen.width / 2, 300), item.anchoredPosition);
