@@ -143,7 +143,8 @@ static class Program
         Button button = go.GetComponent<Button>();
         if (button != null && button.interactable)
         {
-            button.onClick.Invoke();
+            // A disabled Button gets no pointer events, as in Unity.
+            if (button.IsActive()) button.onClick.Invoke();
             return;
         }
         var e = new PointerEventData(null) { position = go.transform.position };

@@ -202,6 +202,7 @@ public class MainPage : UIBase
         CSingleton<RunLightCtro>.Instance.InitData();
         RunLightCtro.mainOrder.InitData();
         VegSellScript.mThis.Init();
+        SolicitCtro.mThis.Init();
         CSingleton<MainPlayManager>.Instance.VegChangeData();
         // The first-entry event is sent only when MainGame marks this as the first run.
         if(MainGame.m_this.isFir)

@@ -208,11 +208,13 @@ public class SolicitCtro : MonoBehaviour
         MainPlayManager.playData.videoNum++;
         MainPlayManager.SavePlayData();
         CSingleton<ClockInCtro>.Instance.MainSmallBellClick();
+        StartCoroutine(OneKeySolicitEvent());
     }
 
     private IEnumerator OneKeySolicitEvent()
     {
         // 15 charges times 4 taps gives 60 taps, 0.2 seconds apart, which is about 12 seconds.
+        progress = 0;
         for (int i = 0; i < 15; i++)
         {
             for (int j = 0; j < 4; j++)
@@ -222,7 +224,6 @@ public class SolicitCtro : MonoBehaviour
             }
         }
         oneKeyBtn.enabled = true;
-        progress = 0;
         CSingleton<ClockInCtro>.Instance.MainSmallBellClick();
         CSingleton<TaskCtro>.Instance.AddMainTaskTimes(TaskType.OnePropa, 1);
     }
