@@ -34,6 +34,8 @@ public class MoneyBtn : MonoBehaviour
     /// </summary>
     private int redTime;
 
+    private int getTimeId;
+
     /// <param name="isFood">1.飞到菜中心（中心提示，音效，数据变化动画）</param>
     public void InitBtn(float _money, List<MoneyEffect> _list, MoneyEffect r = null, bool isFood = true,
         bool isGuide = false)
@@ -61,6 +63,7 @@ public class MoneyBtn : MonoBehaviour
         // button reused after another path may fire twice.
         btn.onClick.AddListener(() =>
         {
+            TimerSystem.Instance.DeleteTimeTask(getTimeId);
             GetMoney(isFood);
             btn.GetComponent<Image>().raycastTarget = false;
             UIGuidePanel.Instance.TopBtDeal();
@@ -70,7 +73,7 @@ public class MoneyBtn : MonoBehaviour
         // tap is optional.
         if (!isGuide)
         {
-            TimerSystem.Instance.AddTimeTask(() => { GetMoney(isFood); }, isFood ? 1.2f : 0f, 1, false,
+            getTimeId = TimerSystem.Instance.AddTimeTask(() => { GetMoney(isFood); }, isFood ? 1.2f : 0f, 1, false,
                 PETimeUnity.Second);
         }
     }
@@ -132,8 +135,6 @@ public class MoneyBtn : MonoBehaviour
             FlowScript.mThis.GloadGold(transform, new RewData(RewType.Gold, money), 3, 0.3f);
         }
 
-        // Throws if listEffect is already null, for example when the timer fires after a tap has
-        // already collected.
         for (int i = 0; i < listEffect.Count; i++)
         {
             listEffect[i].Unspawn();

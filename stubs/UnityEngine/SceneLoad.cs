@@ -222,7 +222,12 @@ namespace UnityEngine
                     if (Special(k, main, "name")) go.name = (string)v;
                     else if (Special(k, main, "active")) go.activeSelfFlag = (bool)v;
                     else if (Special(k, main, "components"))
-                        foreach (var n in (JArray)v) { var t = Resolve((string)n); if (t != null && go.GetComponent(t) == null) Lifecycle.Add(go, t, false); }
+                        foreach (var n in (JArray)v)
+                        {
+                            // A component is named, or described with "$type" and its own field values.
+                            var d = n as JObject; var t = d != null ? TypeOf(d, null) : Resolve((string)n);
+                            if (t != null && go.GetComponent(t) == null) { var c = Lifecycle.Add(go, t, false); if (d != null) Apply(go, c, d); }
+                        }
                     else if (Special(k, main, "children"))
                         foreach (JObject ch in (JArray)v) Make("GameObject", TypeOf(ch, null), ch, go, go.inScene);
                     else if (Special(k, main, "position") || Special(k, main, "localPosition") || Special(k, main, "anchoredPosition"))
