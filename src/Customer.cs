@@ -273,6 +273,9 @@ public class Customer : MonoBehaviour
 
     public void OnCustLeaveForSteal()
     {
+        isStop = true;
+        GoNextTarByState(CustomerState.OverRun);
+        PlayAnim(BehaviorType.Run);
     }
 
     //坐下吃饭
