@@ -36,6 +36,7 @@ public class RubbishItemScript : MonoBehaviour {
     public void HideItem() {
         par.Play();
         MainPlayManager.playData.rubbishList.Remove(data);
+        MainPlayManager.SavePlayData();
         // Returned to the pool after 0.3 s so the particle effect can play first.
         MonoSingleton<TimerSystem>.Instance.AddTimeTask(delegate ()
         {
