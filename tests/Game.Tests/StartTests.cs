@@ -8,13 +8,13 @@ public class StartTests
 {
     const string Start = "wait 3\ntree UIRoot/MainPage";
 
-    static void AssertNoErrors(string output)
+    internal static void AssertNoErrors(string output)
     {
         Assert.DoesNotContain("Error:", output);
         Assert.DoesNotContain("调用定时任务回调出错", output);
     }
 
-    static void Edit(HostSession session, string file, Action<JObject> change)
+    internal static void Edit(HostSession session, string file, Action<JObject> change)
     {
         JObject save = JObject.Parse(File.ReadAllText(session.SavePath(file)));
         change(save);
