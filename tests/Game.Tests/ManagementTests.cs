@@ -132,7 +132,7 @@ public class ManagementTests
     public void HiredAssistantWorksThenRestsAcrossARestart()
     {
         using var session = Behind(p => { p["starNum"] = 20; p["starIndex"] = 4; });
-        string output = session.Run(Assistant(1, "getButton") + "tree UIRoot/EquipPage/assistCon\ntree GridManager");
+        string output = session.Run(Assistant(1, "getButton") + "tree UIRoot/EquipPage/assistCon\ntree UIRoot/GridManager");
         Assert.DoesNotContain("Error:", output);
         Assert.Contains("nameTF: Bell\n    workImg\n", output);
         Assert.Contains("  Assistomer(Clone)\n", output);
@@ -142,7 +142,7 @@ public class ManagementTests
         Assert.Equal(95, (float)Play(session)["coin"]);
 
         // The first run's game clock went about 5 s ahead of the wall clock the restart begins from.
-        output = session.Run("wait 1\ntree GridManager\nwait 65");
+        output = session.Run("wait 1\ntree UIRoot/GridManager\nwait 65");
         Assert.Contains("  Assistomer(Clone)\n", output);
         Assert.False((bool)Play(session)["assistDic"]["2"]["workState"]);
     }
@@ -151,7 +151,7 @@ public class ManagementTests
     public void ShortHireEndsOnItsTimer()
     {
         using var session = HostSession.BehindTutorial();
-        string output = session.Run(Assistant(1, "shortEmployBtn") + "tree UIRoot/EquipPage/assistCon\ntree GridManager\nwait 61");
+        string output = session.Run(Assistant(1, "shortEmployBtn") + "tree UIRoot/EquipPage/assistCon\ntree UIRoot/GridManager\nwait 61");
         Assert.Contains("nameTF: Bell\n    workImg\n", output);
         Assert.Contains("  Assistomer(Clone)\n", output);
         JObject bell = (JObject)Play(session)["assistDic"]["2"];

@@ -74,7 +74,7 @@ public class RestaurantTests : InProcessGame
         using HostSession session = HostSession.BehindTutorial();
         Setup(session, 100, 3, 95);
         string output = session.Run("wait 0.5\ntree UIRoot/MainPage/SolicitCtro/timesTF\n" + Repeat(Bell, 4) +
-            "wait 1\ntree UIRoot/MainPage/SolicitCtro\ntree GridManager\nwait 30\ntree UIRoot/MainPage/SolicitCtro/timesTF");
+            "wait 1\ntree UIRoot/MainPage/SolicitCtro\ntree UIRoot/GridManager\nwait 30\ntree UIRoot/MainPage/SolicitCtro/timesTF");
         StartTests.AssertNoErrors(output);
         // 95 s away refill one charge per 15 s: 3 become 9; four taps spend one and bring a guest.
         Assert.Contains("timesTF: x9\n", output);
@@ -120,7 +120,7 @@ public class RestaurantTests : InProcessGame
         using HostSession session = HostSession.BehindTutorial();
         Setup(session, 0);
         float coin = (float)Play(session)["coin"];
-        string output = session.Run("wait 0.1\n" + Repeat(Bell, 4) + "wait 4.5\ntree GridManager\nwait 12");
+        string output = session.Run("wait 0.1\n" + Repeat(Bell, 4) + "wait 4.5\ntree UIRoot/GridManager\nwait 12");
         StartTests.AssertNoErrors(output);
         Assert.Contains("talkTF: No food for me...\n", output);
         Assert.Equal(coin, (float)Play(session)["coin"]);
@@ -132,7 +132,7 @@ public class RestaurantTests : InProcessGame
     {
         using HostSession session = HostSession.BehindTutorial();
         Setup(session, 100);
-        string poll = Repeat("wait 1\ntree GridManager\n", 100);
+        string poll = Repeat("wait 1\ntree UIRoot/GridManager\n", 100);
         string output = session.Run(poll + "click UIRoot/MainPage/VegSellScript/sellBt\ntree UIRoot/MainPage/VegSellScript\n" + poll);
         StartTests.AssertNoErrors(output);
         string[] parts = output.Split("\nVegSellScript\n");
@@ -145,7 +145,7 @@ public class RestaurantTests : InProcessGame
     {
         using HostSession session = HostSession.BehindTutorial();
         Assert.Equal(2, Play(session)["rubbishList"].Count());
-        string output = session.Run("wait 0.5\ntree GridManager\nclick GridManager/RubbishItem/iconBt\nwait 1\ntree GridManager");
+        string output = session.Run("wait 0.5\ntree UIRoot/GridManager\nclick UIRoot/GridManager/RubbishItem/iconBt\nwait 1\ntree UIRoot/GridManager");
         StartTests.AssertNoErrors(output);
         string[] trees = output.Split("\nGridManager\n");
         Assert.Equal(2, Regex.Matches(trees[1], "RubbishItem").Count);
@@ -156,7 +156,7 @@ public class RestaurantTests : InProcessGame
     [Fact]
     public void LeavingGuestsDropLitterOnlyAboveTheStarMarkAndUpToTheCap()
     {
-        string script = "wait 0.5\n" + OneKey + "wait 13\n" + OneKey + "wait 40\ntree GridManager";
+        string script = "wait 0.5\n" + OneKey + "wait 13\n" + OneKey + "wait 40\ntree UIRoot/GridManager";
         foreach (int stars in new[] { 10, 20 })
         {
             using HostSession session = HostSession.BehindTutorial();

@@ -100,7 +100,7 @@ public class TaskTests
     public void OneKeySolicitAdsMakeAClockInDayWhoseTierIsClaimed()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "MainPlay.dat", s => s["solicitTimes"] = 0);
+        Edit(session, "MainPlay.dat", s => { s["solicitTimes"] = 0; s["solicitLockTime"] = DateTime.Now; });
         Edit(session, "ClockInData.dat", s => s["dayClockInProgress"] = 9);
         string output = Run(session, "click UIRoot/MainPage/SolicitCtro/solicitBtn\nclick UIRoot/TipsPopUp/publicityBtn\nclick UIRoot/MainPage/clockInBtn\ntree UIRoot/ClockInPage\nclick UIRoot/ClockInPage/itemList0/getBtn\ntree UIRoot/ClockInPage/itemList0");
         Assert.Contains("  clockInDayText: 1\n", output);

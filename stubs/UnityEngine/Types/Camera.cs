@@ -43,7 +43,19 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public int sortingOrder { get; set; }
+        int order;
+
+        /// <summary>A nested canvas without overrideSorting takes its order from the canvas above it.</summary>
+        public int sortingOrder
+        {
+            get
+            {
+                for (Transform t = overrideSorting ? null : transform.parent; t != null; t = t.parent)
+                    if (t.GetComponent<Canvas>() is Canvas above) return above.sortingOrder;
+                return order;
+            }
+            set { order = value; }
+        }
         public bool overrideSorting { get; set; }
         public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera { get; set; }
