@@ -226,7 +226,7 @@ public class GameManager : CSingleton<GameManager>
                 ++solvent;
             }
         }
-        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.GuestsClassCount, solvent);
+        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.GuestsClassCount, solvent, false);
         MainPlayManager.SavePlayData();
     }
     //刷新所有菜字典 计算成就数量
@@ -241,7 +241,7 @@ public class GameManager : CSingleton<GameManager>
                 ++solvent;
             }
         }
-        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.VegClassCount, solvent);
+        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.VegClassCount, solvent, false);
     }
     public void RefreshFoodDic()
     {

@@ -31,7 +31,7 @@ public class TableTests
         Assert.True(data.ecpmDic.ContainsKey(1));
         Assert.NotNull(data.GetInfo<OrderConfig>(1));
         Assert.NotNull(data.GetInfo<TaskConfig>(1));
-        Assert.NotNull(data.GetInfo<DogConfig>(1));
+        Assert.NotNull(data.GetInfo<DogConfig>(0));
         Assert.NotNull(data.GetInfo<StarRedConfig>(1));
         Assert.NotNull(data.GetInfo<GoldRedConfig>(1));
         Assert.NotNull(data.GetInfo<TipsConfig>((int)DMType.Steal));

@@ -139,6 +139,8 @@ public class TaskTests
         using var session = HostSession.BehindTutorial();
         float coin = Coin(session);
         int earned = (int)Save(session, "DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"];
+        // A fourth crop owned makes "Own 4 crops" claimable.
+        Edit(session, "MainPlay.dat", s => s["vegDic"]["2"]["isLock"] = false);
         string output = Run(session, "tree UIRoot/MainPage/dayTaskAchiBtn\nclick UIRoot/MainPage/dayTaskAchiBtn\ntree UIRoot/DayTaskAchiPage\n"
             + "click " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/directGet\nwait 2\ntree UIRoot/DayTaskAchiPage/dayTaskView\n"
             + "click UIRoot/DayTaskAchiPage/achiBtn\nclick UIRoot/DayTaskAchiPage/achiView/achiContent/DayTaskAchiItem(Clone)#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
@@ -158,7 +160,7 @@ public class TaskTests
     public void WatchVideoTaskCountsThenCoolsDown()
     {
         using var session = HostSession.BehindTutorial();
-        string watch = DayTasks + "#2";
+        string watch = DayTasks + "#3";
         string output = Run(session, "click UIRoot/MainPage/dayTaskAchiBtn\nclick " + watch + "/itemBtn\nwait 1\ntree " + watch + "\nclick " + watch + "/itemBtn\nwait 60\ntree " + watch);
         Assert.Contains("proText: 1/3\n  itemBtn\n  btnImage\n  btnText: 59s\n", output);
         Assert.Contains("proText: 1/3\n  itemBtn\n  btnImage\n  btnText: \n", output);
@@ -173,6 +175,8 @@ public class TaskTests
         JObject task = (JObject)Save(session, "DayTaskAchiData.dat")["dayTaskDict"]["6"];
         Assert.Equal(0, (int)task["dayTaskProgress"]);
         Assert.Equal(1005, (int)task["DayTaskTotalProgress"]);
+        // The crops owned are counted again at each start, not added up.
+        Assert.Equal(3, (int)Save(session, "DayTaskAchiData.dat")["achiKeyTypeDict"]["15"]["progress"]);
     }
 
     [Fact]
