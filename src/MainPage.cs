@@ -676,6 +676,7 @@ public class MainPage : UIBase
             AutoAd();
         }
         MonoSingleton<UIGuidePanel>.Instance.ShowGuide();
+        MonoSingleton<UIGuidePanel>.Instance.ShowWeakGuide();
         MonoSingleton<UIGuidePanel>.Instance.InitWeak();
     }
     #endregion

@@ -200,6 +200,13 @@ public class TaskTests
     }
 
     [Fact]
+    public void HintHandAlsoAppearsInALaterSession()
+    {
+        using var session = HostSession.BehindTutorial();
+        Assert.Contains("\n  hand\n", Run(session, "wait 35\ntree UIRoot/UIGuidePanel"));
+    }
+
+    [Fact]
     public void CoinTaskCountsTheCoinsEarnedAndCompletesTheChain()
     {
         using var session = HostSession.BehindTutorial();
