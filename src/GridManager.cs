@@ -163,8 +163,7 @@ public class GridManager : MonoSingleton<GridManager>
         InvokeRepeating("CreateGuest", createWait, createWait);
     }
 
-    // CUSTOMER_CREATE [0] out of [1] is the chance of a diner; otherwise a buyer comes to the open
-    // veg shelf, or a passer-by walks past.
+    // CUSTOMER_CREATE [0] out of [1] is the chance of a diner; otherwise a passer-by walks past.
     void CreateGuest()
     {
         if (!GuideCtro.guideData.isGuided) return;
@@ -176,11 +175,6 @@ public class GridManager : MonoSingleton<GridManager>
         }
         GlobalConfig pro = StaticData.Instance.GetInfo<GlobalConfig>(Const.CUSTOMER_CREATE);
         bool diner = pro == null || pro.FloatVal[0] >= Random.Range(0f, pro.FloatVal[1]);
-        if (!diner && VegSellScript.mThis.isOpen)
-        {
-            CustomerManager.Instance.buyList.Add(CustomerManager.Instance.CreateCustomer(CustomerType.Veg));
-            return;
-        }
         CustomerManager.Instance.CreateCustomer(diner ? CustomerType.Normal : CustomerType.Food);
     }
 
