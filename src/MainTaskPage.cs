@@ -82,6 +82,7 @@ public class MainTaskPage : MonoBehaviour
     }
 
     private void SwitchView() {
+        MonoSingleton<VFCtro>.Instance.ShowMian(!MonoSingleton<VFCtro>.Instance.isVegPage);
     }
 
     /// <summary>

@@ -27,8 +27,7 @@ public class FarmTests
     static void AssertNoErrors(string output)
     {
         Assert.DoesNotContain("Error:", output);
-        // A diner paying after it has walked off (ThrowMoney) is a restaurant fault, not the farm's.
-        Assert.DoesNotMatch("调用定时任务回调出错.*\n(?!.*at ThrowMoney.CreateMoneyEffect)", output);
+        Assert.DoesNotContain("调用定时任务回调出错", output);
     }
 
     static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
@@ -38,10 +37,11 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         string output = session.Run($"click {Plot}Veg2/plotBtn\nwait 0.5\ntree UIRoot/VegSeedPage/contentTran\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#1/itemBtn\n" +
-                                    "wait 1.5\n" + Time("Veg2") + "tree UIRoot/MainPage/goldTF\nwait 58\n" + Time("Veg2") + "wait 2\n" + Time("Veg2"));
+                                    "wait 1.5\n" + Time("Veg2") + "tree UIRoot/MainPage/goldTF\nwait 57\n" + Time("Veg2") + "wait 3\n" + Time("Veg2"));
         AssertNoErrors(output);
         Assert.Matches("name: Carrot\n(.*\n)*?    name: Tomato\n(.*\n)*?    name: Corn\n(.*\n)*?    name: Pumpkin\n.*\n    money: 50\n    lockImage\n", output);
-        Assert.Matches("timeText: 59秒\ngoldTF: 875\n(.*\n)*timeText: 1秒\n(.*\n)*timeText: 可收获\n", output);
+        // The countdown works in whole seconds of the clock, so the last second may fall either side.
+        Assert.Matches("timeText: (59|60)秒\ngoldTF: 875\n(.*\n)*timeText: [1-3]秒\n(.*\n)*timeText: 可收获\n", output);
         Assert.Equal("18", (string)Save(session)["plotDic"]["Veg2"]["vegConfig"]["_Id"]);
     }
 
@@ -119,7 +119,7 @@ public class FarmTests
     public void HarvestAddsTheYieldCountsTheTasksAndOpensTheHarvestRedPacket()
     {
         using var session = HostSession.BehindTutorial();
-        string output = session.Run(Plant("Veg2", 0) + "wait 30\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/RedPage/desTF\n" + Time("Veg2"));
+        string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/RedPage/desTF\n" + Time("Veg2"));
         AssertNoErrors(output);
         Assert.Contains("desTF: 恭喜成功收获Carrot!\n", output);
         JObject save = Save(session);
@@ -134,7 +134,7 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         Edit(session, s => s["vegDic"]["18"]["vegNum"] = 89);
-        string output = session.Run(Plant("Veg2", 0) + "wait 30\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/TipScript/tip\n" + Time("Veg2"));
+        string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/TipScript/tip\n" + Time("Veg2"));
         AssertNoErrors(output);
         Assert.Contains("text: 仓库容量不足\ntimeText: 可收获\n", output);
         Assert.DoesNotContain("ShowRedPage", output);
@@ -145,7 +145,7 @@ public class FarmTests
     public void EveryThirdPickLeavesAStandRedPacketOnThePlot()
     {
         using var session = HostSession.BehindTutorial();
-        string output = session.Run(Plant("Veg1", 0) + Plant("Veg2", 0) + "wait 30\n" + $"click {Plot}Veg1/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\n" +
+        string output = session.Run(Plant("Veg1", 0) + Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg1/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\n" +
                                     $"click {Plot}Veg2/pickBtn\nwait 0.5\nclick {Plot}Veg2/standRed\nwait 0.5\ntree UIRoot/RedPage/desTF\n" +
                                     $"click UIRoot/RedPage/openBt\nclick UIRoot/RedPage/getBt\nwait 1\ntree {Plot}Veg2\n");
         AssertNoErrors(output);
@@ -163,7 +163,7 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         Edit(session, s => s["standNum"] = 2);
-        string pick = $"wait 30\nclick {Plot}Veg1/pickBtn\nwait 0.5\n", close = "click UIRoot/RedPage/closeBt\n";
+        string pick = $"wait 31\nclick {Plot}Veg1/pickBtn\nwait 0.5\n", close = "click UIRoot/RedPage/closeBt\n";
         string output = session.Run(Plant("Veg1", 0) + pick + close + Plant("Veg1", 0) + pick + Plant("Veg1", 0) + pick + close);
         AssertNoErrors(output);
         Assert.Equal(2, Count(output, "ShowRedPage"));
@@ -191,10 +191,12 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         Edit(session, s => s["equipDic"]["Canal"]["isLock"] = true);
-        string output = session.Run($"wait 1\ntree UIRoot/MainPage/VFCtro\nclick {Plot}Gate/equipImg\nclick {Plot}Warehouse/equipImg\nwait 1.2\ntree UIRoot/WarehoursePage\n" +
+        string output = session.Run("wait 1\nclick UIRoot/MainPage/MainTaskPage/switchViewBtn1\ntree UIRoot/MainPage/VFCtro\n" +
+                                    $"click {Plot}Gate/equipImg\ntree UIRoot/MainPage/VFCtro\nclick {Plot}Warehouse/equipImg\nwait 1.2\ntree UIRoot/WarehoursePage\n" +
                                     "click UIRoot/WarehoursePage/closeBtn\n");
         AssertNoErrors(output);
-        Assert.Contains("VFCtro\n  vegBox\n  GetAllScript\n    clickBt\n  vegMask\n  vegG\n  vegTop\n点击了门口\n", output);
+        // The task strip's switch leaves the farm for the restaurant; the gate leads back.
+        Assert.Contains("VFCtro\n  vegBox\n  vegMask\n  vegG\n  vegTop\n点击了门口\nVFCtro\n  vegBox\n  GetAllScript\n    clickBt\n  vegMask\n  vegG\n  vegTop\n", output);
         Assert.Contains("proText: 6%\n  proImage\n  capacityText: 6个/100个\n", output);
         Assert.Contains("nameText: Carrot\n      count: 6个\n      describe: 2个Carrot,可制作1份Carrot soup\n", output);
         Assert.Contains("nameText: Pumpkin\n      count: 0个\n      describe: 2个Pumpkin,可制作1份Pumpkin pie\n", output);

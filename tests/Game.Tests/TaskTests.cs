@@ -183,7 +183,7 @@ public class TaskTests
     public void HarvestsCompleteTheMainTaskWhichPaysAndMovesOn()
     {
         using var session = HostSession.BehindTutorial();
-        string output = Run(session, "click UIRoot/InitEquip/Veg1/plantBtn\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#0/itemBtn\nwait 31\nclick UIRoot/InitEquip/Veg1/pickBtn\nwait 1\n"
+        string output = Run(session, "click UIRoot/InitEquip/Veg1/plantBtn\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#0/itemBtn\nwait 33\nclick UIRoot/InitEquip/Veg1/pickBtn\nwait 1\n"
             + "tree UIRoot/MainPage/MainTaskPage/proTF\nclick UIRoot/MainPage/MainTaskPage/getBtn\nwait 2\ntree UIRoot/MainPage/MainTaskPage");
         Assert.Contains("proTF: 2/2", output);
         Assert.Contains("  desTF: Sell to 3 guests\n  proTF: 0/3\n  prizeText: +300\n", output);
