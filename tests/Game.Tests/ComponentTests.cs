@@ -33,8 +33,6 @@ public class ComponentTests : InProcessGame
         return log.ToString();
     }
 
-    static JObject Saved(HostSession session, string file) => JObject.Parse(File.ReadAllText(session.SavePath(file)));
-
     [Fact]
     public void CircleImageDrawsASectorWithUVsInsideItsSprite()
     {
@@ -270,12 +268,12 @@ public class ComponentTests : InProcessGame
             + "\nwait 1\ntree UIRoot/MainPage\ntree UIRoot/OffLineEarnings\nclick UIRoot/EventTest/refreshBtn\nwait 1");
         Assert.DoesNotContain("Error:", output);
         Assert.All(new[] { "  goldTF: 90.0M\n", "  desTF: Sell to 3 guests\n", "  ecpm: 100\n", "  totalMoneyText: ×5.2K\n" }, s => Assert.Contains(s, output));
-        JObject play = Saved(session, "MainPlay.dat");
+        JObject play = session.Save("MainPlay.dat");
         Assert.Equal(38, (int)play["starNum"]);
         Assert.Equal(16, (float)play["vegDic"]["1"]["vegNum"]);
-        Assert.Equal(2, (int)Saved(session, "TaskData.dat")["taskNum"]);
-        Assert.Equal(0.8f, (float)Saved(session, "CenterData.dat")["redRate"]);
-        Assert.All(Saved(session, "DayTaskAchiData.dat")["dayTaskDict"].Values(), d => Assert.Equal(0, (int)d["dayTaskProgress"]));
+        Assert.Equal(2, (int)session.Save("TaskData.dat")["taskNum"]);
+        Assert.Equal(0.8f, (float)session.Save("CenterData.dat")["redRate"]);
+        Assert.All(session.Save("DayTaskAchiData.dat")["dayTaskDict"].Values(), d => Assert.Equal(0, (int)d["dayTaskProgress"]));
     }
 
     [Fact]
@@ -290,7 +288,7 @@ public class ComponentTests : InProcessGame
         Assert.DoesNotContain("单词广告ecpm120", output);
         Assert.All(new[] { "单词广告ecpm30", "tx_half5=========3", "ecpm: 30\n", "text: no-ad\n", "showRwAd_complete________RUN", "ShowRedPage" },
             s => Assert.Contains(s, output));
-        JObject center = Saved(session, "CenterData.dat");
+        JObject center = session.Save("CenterData.dat");
         Assert.Equal(150f, (float)center["ecpm"]);
         Assert.Equal(2.5f, (float)center["redRate"]);
         Assert.Equal(150f, (float)center["addLtv"]);

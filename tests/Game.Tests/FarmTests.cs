@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -15,21 +14,6 @@ public class FarmTests
 
     static string Time(string plot) => $"tree {Plot}{plot}/timeText\n";
 
-    static JObject Save(HostSession session, string file = "MainPlay.dat") => JObject.Parse(File.ReadAllText(session.SavePath(file)));
-
-    static void Edit(HostSession session, Action<JObject> change, string file = "MainPlay.dat")
-    {
-        JObject save = Save(session, file);
-        change(save);
-        File.WriteAllText(session.SavePath(file), save.ToString());
-    }
-
-    static void AssertNoErrors(string output)
-    {
-        Assert.DoesNotContain("Error:", output);
-        Assert.DoesNotContain("调用定时任务回调出错", output);
-    }
-
     static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
 
     [Fact]
@@ -38,34 +22,34 @@ public class FarmTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run($"click {Plot}Veg2/plotBtn\nwait 0.5\ntree UIRoot/VegSeedPage/contentTran\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#1/itemBtn\n" +
                                     "wait 1.5\n" + Time("Veg2") + "tree UIRoot/MainPage/goldTF\nwait 57\n" + Time("Veg2") + "wait 3\n" + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Matches("name: Carrot\n(.*\n)*?    name: Tomato\n(.*\n)*?    name: Corn\n(.*\n)*?    name: Pumpkin\n.*\n    money: 50\n    lockImage\n", output);
         // The countdown works in whole seconds of the clock, so the last second may fall either side.
         Assert.Matches("timeText: (59|60)秒\ngoldTF: 875\n(.*\n)*timeText: [1-3]秒\n(.*\n)*timeText: 可收获\n", output);
-        Assert.Equal("18", (string)Save(session)["plotDic"]["Veg2"]["vegConfig"]["_Id"]);
+        Assert.Equal("18", (string)session.Save("MainPlay.dat")["plotDic"]["Veg2"]["vegConfig"]["_Id"]);
     }
 
     [Fact]
     public void PlantingWithoutTheCoinsShowsTheTipAndTheShortagePopUp()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["coin"] = 5);
+        session.Edit("MainPlay.dat", s => s["coin"] = 5);
         string output = session.Run(Plant("Veg2", 0) + "tree UIRoot/TipScript\ntree UIRoot/TipsPopUp\n" + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("text: 金钱不足 需要金币： 10\n", output);
         Assert.Contains("  monLack\n  giveMonTF: x300\n", output);
         Assert.Contains("timeText: \n", output);
-        Assert.False((bool)Save(session)["plotDic"]["Veg2"]["isPlant"]);
+        Assert.False((bool)session.Save("MainPlay.dat")["plotDic"]["Veg2"]["isPlant"]);
     }
 
     [Fact]
     public void GrowingPlotKeepsItsSavedPickTimeOverARestart()
     {
         using var session = HostSession.BehindTutorial();
-        AssertNoErrors(session.Run(Plant("Veg2", 1)));
-        Edit(session, s => s["plotDic"]["Veg2"]["pickTime"] = DateTime.Now.AddSeconds(45));
+        HostSession.AssertNoErrors(session.Run(Plant("Veg2", 1)));
+        session.Edit("MainPlay.dat", s => s["plotDic"]["Veg2"]["pickTime"] = DateTime.Now.AddSeconds(45));
         string output = session.Run("wait 1\n" + Time("Veg2") + "wait 45\n" + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Matches("timeText: 4[0-4]秒\ntimeText: 可收获\n", output);
     }
 
@@ -75,12 +59,12 @@ public class FarmTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run(Plant("Veg2", 3) + "tree UIRoot/LockTipPage/btnText\nclick UIRoot/LockTipPage/getButton\nwait 0.5\ntree UIRoot/RedPage/desTF\n" +
                                     "click UIRoot/RedPage/closeBt\nwait 0.5\n" + Plant("Veg2", 3) + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("btnText: 500\n", output);
         Assert.Contains("desTF: 恭喜解锁Pumpkin\n", output);
         Assert.Equal(1, Count(output, "ShowRedPage"));
         Assert.Contains("timeText: 1分59秒\n", output);
-        JObject save = Save(session);
+        JObject save = session.Save("MainPlay.dat");
         Assert.False((bool)save["vegDic"]["2"]["isLock"]);
         Assert.Equal(895 - 500 - 50, (float)save["coin"]);
     }
@@ -92,27 +76,27 @@ public class FarmTests
         const string scarecrow = "click UIRoot/MainPage/VFCtro/GetAllScript/clickBt\nwait 0.2\ntree UIRoot/TipsPopUp\n";
         string output = session.Run(Plant("Veg1", 2) + Plant("Veg2", 2) + scarecrow + "click UIRoot/TipsPopUp/speedFreeBtn\nwait 4.5\n" + Time("Veg1") + Time("Veg2") +
                                     $"click {Plot}Veg1/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\n" + Plant("Veg1", 2) + scarecrow + "click UIRoot/TipsPopUp/speedUpBtn\nwait 4.5\n" + Time("Veg1"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("timesTF: 今天剩余次数: 20次\n  speedFreeBtn\n", output);
         Assert.Contains("timeText: 可收获\ntimeText: 可收获\n", output);
         Assert.Contains("timesTF: 今天剩余次数: 19次\n  speedUpBtn\n", output);
         Assert.Equal(3, Count(output, "timeText: 可收获"));
-        Assert.Equal(18, (int)Save(session)["waterTimes"]);
+        Assert.Equal(18, (int)session.Save("MainPlay.dat")["waterTimes"]);
     }
 
     [Fact]
     public void WithNoWaterTimesLeftOnePlotIsSpedUpAndTheScarecrowRefuses()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["waterTimes"] = 0);
+        session.Edit("MainPlay.dat", s => s["waterTimes"] = 0);
         string output = session.Run(Plant("Veg1", 2) + Plant("Veg2", 2) + $"click {Plot}Veg2/speedBtn\nwait 0.2\ntree UIRoot/TipsPopUp/contentText\n" +
                                     "click UIRoot/TipsPopUp/speedUpBtn\nwait 4.5\n" + Time("Veg1") + Time("Veg2") +
                                     "click UIRoot/MainPage/VFCtro/GetAllScript/clickBt\nclick UIRoot/TipsPopUp/speedUpBtn\ntree UIRoot/TipScript/tip\n");
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("contentText: 愿意观看一段视频，加快作物成熟？\n", output);
         Assert.Matches("timeText: 1分2[0-9]秒\ntimeText: 可收获\n", output);
         Assert.Contains("text: 今日全体加速次数已用尽!\n", output);
-        Assert.Equal(0, (int)Save(session)["waterTimes"]);
+        Assert.Equal(0, (int)session.Save("MainPlay.dat")["waterTimes"]);
     }
 
     [Fact]
@@ -120,25 +104,25 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/RedPage/desTF\n" + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("desTF: 恭喜成功收获Carrot!\n", output);
-        JObject save = Save(session);
+        JObject save = session.Save("MainPlay.dat");
         Assert.Equal(6 + 10, (float)save["vegDic"]["1"]["vegNum"]);
         Assert.False((bool)save["plotDic"]["Veg2"]["isPlant"]);
-        Assert.Equal(2, (int)Save(session, "RunLight.dat")["vegDic"]["1"]);
-        Assert.Equal(2, (float)Save(session, "TaskData.dat")["paraDic"]["GetVeg"]);
+        Assert.Equal(2, (int)session.Save("RunLight.dat")["vegDic"]["1"]);
+        Assert.Equal(2, (float)session.Save("TaskData.dat")["paraDic"]["GetVeg"]);
     }
 
     [Fact]
     public void FullWarehouseRefusesTheHarvestWithItsTip()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["vegDic"]["18"]["vegNum"] = 89);
+        session.Edit("MainPlay.dat", s => s["vegDic"]["18"]["vegNum"] = 89);
         string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/TipScript/tip\n" + Time("Veg2"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("text: 仓库容量不足\ntimeText: 可收获\n", output);
         Assert.DoesNotContain("ShowRedPage", output);
-        Assert.Equal(6, (float)Save(session)["vegDic"]["1"]["vegNum"]);
+        Assert.Equal(6, (float)session.Save("MainPlay.dat")["vegDic"]["1"]["vegNum"]);
     }
 
     [Fact]
@@ -148,26 +132,26 @@ public class FarmTests
         string output = session.Run(Plant("Veg1", 0) + Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg1/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\n" +
                                     $"click {Plot}Veg2/pickBtn\nwait 0.5\nclick {Plot}Veg2/standRed\nwait 0.5\ntree UIRoot/RedPage/desTF\n" +
                                     $"click UIRoot/RedPage/openBt\nclick UIRoot/RedPage/getBt\nwait 1\ntree {Plot}Veg2\n");
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Equal(2, Count(output, "ShowRedPage"));
         Assert.Contains("desTF: 恭喜获得丰收红包\n", output);
         Assert.Contains("  plantImage\n", output);
-        JObject save = Save(session);
+        JObject save = session.Save("MainPlay.dat");
         Assert.False((bool)save["plotDic"]["Veg2"]["isRed"]);
         Assert.Equal(0, (int)save["getVegTimes"]);
-        Assert.True((float)Save(session, "WalletData.dat")["money"] > 0);
+        Assert.True((float)session.Save("WalletData.dat")["money"] > 0);
     }
 
     [Fact]
     public void HarvestRedPacketWaitsOutItsCooldown()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["standNum"] = 2);
+        session.Edit("MainPlay.dat", s => s["standNum"] = 2);
         string pick = $"wait 31\nclick {Plot}Veg1/pickBtn\nwait 0.5\n", close = "click UIRoot/RedPage/closeBt\n";
         string output = session.Run(Plant("Veg1", 0) + pick + close + Plant("Veg1", 0) + pick + Plant("Veg1", 0) + pick + close);
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Equal(2, Count(output, "ShowRedPage"));
-        Assert.Equal(6 + 30, (float)Save(session)["vegDic"]["1"]["vegNum"]);
+        Assert.Equal(6 + 30, (float)session.Save("MainPlay.dat")["vegDic"]["1"]["vegNum"]);
     }
 
     [Fact]
@@ -176,11 +160,11 @@ public class FarmTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run($"wait 1\nclick {Plot}Veg3/plotBtn\nwait 0.5\ntree UIRoot/LockTipPage/nameText\ntree UIRoot/LockTipPage/btnText\n" +
                                     $"click UIRoot/LockTipPage/getButton\nwait 0.5\ntree {Plot}Veg3\ntree {Plot}Veg4\n" + Plant("Veg3", 0) + Time("Veg3"));
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("nameText: Plot 3 1\nbtnText: 600\nVeg3\n  plotBtn\n  pickBtn\n  plotImage\n  plantImage\n", output);
         Assert.Contains("Veg4\n  plotBtn\n  pickBtn\n  plotImage\n  lockImage\n  extendImage\n", output);
         Assert.Contains("timeText: 29秒\n", output);
-        JObject save = Save(session);
+        JObject save = session.Save("MainPlay.dat");
         Assert.Equal(4, (int)save["lockPlotIndex"]);
         Assert.Equal(19, (int)save["plotDic"]["Veg3"]["equipId"]);
         Assert.Equal(895 - 600 - 10, (float)save["coin"]);
@@ -190,11 +174,11 @@ public class FarmTests
     public void FarmViewShowsItsPartsAndTheWarehouseListsStockDishAndFill()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["equipDic"]["Canal"]["isLock"] = true);
+        session.Edit("MainPlay.dat", s => s["equipDic"]["Canal"]["isLock"] = true);
         string output = session.Run("wait 1\nclick UIRoot/MainPage/MainTaskPage/switchViewBtn1\ntree UIRoot/MainPage/VFCtro\n" +
                                     $"click {Plot}Gate/equipImg\ntree UIRoot/MainPage/VFCtro\nclick {Plot}Warehouse/equipImg\nwait 1.2\ntree UIRoot/WarehoursePage\n" +
                                     "click UIRoot/WarehoursePage/closeBtn\n");
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         // The task strip's switch leaves the farm for the restaurant; the gate leads back.
         Assert.Contains("VFCtro\n  vegBox\n  vegMask\n  vegG\n  vegTop\n点击了门口\nVFCtro\n  vegBox\n  GetAllScript\n    clickBt\n  vegMask\n  vegG\n  vegTop\n", output);
         Assert.Contains("proText: 6%\n  proImage\n  capacityText: 6个/100个\n", output);
@@ -206,15 +190,15 @@ public class FarmTests
     public void VegShelfOpensByTheAdAndBuyersPayForStockUntilItCloses()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, s => s["taskNum"] = 2, "TaskData.dat");
+        session.Edit("TaskData.dat", s => s["taskNum"] = 2);
         string output = session.Run("wait 1\nclick UIRoot/MainPage/VegSellScript/sellBt\nwait 0.5\ntree UIRoot/AutoRedPage\nclick UIRoot/AutoRedPage/getBt\n" +
                                     "tree UIRoot/MainPage/VegSellScript\nwait 120\ntree UIRoot/MainPage/VegSellScript\n");
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("  sell\n", output);
         Assert.Contains("VegSellScript\n  timeBox\n  timeTF: 02:00\n", output);
         Assert.Contains("VegSellScript\n  sellBt\n  timeTF: 00:00\n", output);
-        Assert.True((float)Save(session, "TaskData.dat")["paraDic"]["Peo"] >= 1);
-        JObject save = Save(session);
+        Assert.True((float)session.Save("TaskData.dat")["paraDic"]["Peo"] >= 1);
+        JObject save = session.Save("MainPlay.dat");
         Assert.True((float)save["vegDic"]["1"]["vegNum"] < 6);
         Assert.True((float)save["coin"] > 895);
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +36,23 @@ public sealed class HostSession : IDisposable
     }
 
     public string SavePath(string file) => Path.Combine(DataDir, file);
+
+    public JObject Save(string file) => JObject.Parse(File.ReadAllText(SavePath(file)));
+
+    /// <summary>Changes a save file before the next run, as a player's earlier sessions would have.</summary>
+    public void Edit(string file, Action<JObject> change)
+    {
+        JObject save = Save(file);
+        change(save);
+        File.WriteAllText(SavePath(file), save.ToString());
+    }
+
+    /// <summary>No command failed and no game timer callback threw.</summary>
+    public static void AssertNoErrors(string output)
+    {
+        Assert.DoesNotContain("Error:", output);
+        Assert.DoesNotContain("调用定时任务回调出错", output);
+    }
 
     public string Run(string script, int timeoutSeconds = 120)
     {

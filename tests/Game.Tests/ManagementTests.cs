@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -15,13 +14,9 @@ public class ManagementTests
     static HostSession Behind(Action<JObject> change)
     {
         HostSession session = HostSession.BehindTutorial();
-        JObject save = Play(session);
-        change(save);
-        File.WriteAllText(session.SavePath("MainPlay.dat"), save.ToString());
+        session.Edit("MainPlay.dat", change);
         return session;
     }
-
-    static JObject Play(HostSession session) => JObject.Parse(File.ReadAllText(session.SavePath("MainPlay.dat")));
 
     /// <summary>Opens item k of a facility row and presses the LockTipPage button; the row is then printed.</summary>
     static string Unlock(int row, int k)
@@ -40,15 +35,13 @@ public class ManagementTests
     public void FacilityBoughtWithCoinsIsPlacedCountsForTheTaskAndThePageRefreshes()
     {
         using var session = HostSession.BehindTutorial();
-        JObject task = JObject.Parse(File.ReadAllText(session.SavePath("TaskData.dat")));
-        task["taskNum"] = 3;
-        File.WriteAllText(session.SavePath("TaskData.dat"), task.ToString());
+        session.Edit("TaskData.dat", task => task["taskNum"] = 3);
         string output = session.Run(Unlock(17, 0) + "tree UIRoot/InitEquip/Peo\ntree UIRoot/MainPage/MainTaskPage/proTF");
         Assert.DoesNotContain("Error:", output);
         Assert.Contains("nameText: Scarecrow 1\n      useBG\n", output);
         Assert.Contains("  quanti\n", output);
         Assert.Contains("proTF: 1/1", output);
-        JObject play = Play(session);
+        JObject play = session.Save("MainPlay.dat");
         Assert.Equal(63, (int)play["equipDic"]["Peo"]["equipId"]);
         Assert.Equal(395, (float)play["coin"]);
         Assert.Equal(10, (int)play["starNum"]);
@@ -61,7 +54,7 @@ public class ManagementTests
         string output = session.Run(Unlock(1, 1) + "tree UIRoot/TipScript");
         Assert.Contains("金钱不足 需要金币： 1.0K", output);
         Assert.Contains("ShowTipsPopUp", output);
-        JObject play = Play(session);
+        JObject play = session.Save("MainPlay.dat");
         Assert.True((bool)play["equipBuyDic"]["Warehouse"][1]["isLock"]);
         Assert.Equal(895, (float)play["coin"]);
     }
@@ -72,7 +65,7 @@ public class ManagementTests
         using var session = Behind(p => p["videoNum"] = 5);
         string output = session.Run(Unlock(2, 3));
         Assert.Contains("nameText: Gate 4\n      useBG\n", output);
-        JObject play = Play(session);
+        JObject play = session.Save("MainPlay.dat");
         Assert.Equal(12, (int)play["equipDic"]["Gate"]["equipId"]);
         Assert.Equal(895, (float)play["coin"]);
     }
@@ -86,7 +79,7 @@ public class ManagementTests
         Assert.DoesNotContain("Error:", output);
         Assert.Contains("Table2\n  pic\n", output);
         Assert.Contains("text: 解锁成功", output);
-        Assert.False((bool)Play(session)["equipDic"]["Table2"]["isLock"]);
+        Assert.False((bool)session.Save("MainPlay.dat")["equipDic"]["Table2"]["isLock"]);
     }
 
     /// <summary>
@@ -101,7 +94,7 @@ public class ManagementTests
         for (int k = 0; k < 3; k++) up += "click " + con + k + "/upLevelBtn\nwait 0.5\n" + (k == 0 ? "tree " + con + "0\n" : "");
         string output = session.Run(Tab(page) + up + "tree UIRoot/RedPage/desTF");
         Assert.DoesNotContain("Error:", output);
-        JObject play = Play(session);
+        JObject play = session.Save("MainPlay.dat");
         Assert.Equal(40, (float)play["vegDic"]["1"]["vegNum"]);
         return (output, play);
     }
@@ -136,15 +129,15 @@ public class ManagementTests
         Assert.DoesNotContain("Error:", output);
         Assert.Contains("nameTF: Bell\n    workImg\n", output);
         Assert.Contains("  Assistomer(Clone)\n", output);
-        JObject bell = (JObject)Play(session)["assistDic"]["2"];
+        JObject bell = (JObject)session.Save("MainPlay.dat")["assistDic"]["2"];
         Assert.False((bool)bell["isLock"]);
         Assert.True((bool)bell["workState"]);
-        Assert.Equal(95, (float)Play(session)["coin"]);
+        Assert.Equal(95, (float)session.Save("MainPlay.dat")["coin"]);
 
         // The first run's game clock went about 5 s ahead of the wall clock the restart begins from.
         output = session.Run("wait 1\ntree UIRoot/GridManager\nwait 65");
         Assert.Contains("  Assistomer(Clone)\n", output);
-        Assert.False((bool)Play(session)["assistDic"]["2"]["workState"]);
+        Assert.False((bool)session.Save("MainPlay.dat")["assistDic"]["2"]["workState"]);
     }
 
     [Fact]
@@ -154,7 +147,7 @@ public class ManagementTests
         string output = session.Run(Assistant(1, "shortEmployBtn") + "tree UIRoot/EquipPage/assistCon\ntree UIRoot/GridManager\nwait 61");
         Assert.Contains("nameTF: Bell\n    workImg\n", output);
         Assert.Contains("  Assistomer(Clone)\n", output);
-        JObject bell = (JObject)Play(session)["assistDic"]["2"];
+        JObject bell = (JObject)session.Save("MainPlay.dat")["assistDic"]["2"];
         Assert.True((bool)bell["isLock"]);
         Assert.False((bool)bell["workState"]);
     }
@@ -165,8 +158,8 @@ public class ManagementTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run(Assistant(0, "getButton") + "tree UIRoot/EquipPage/assistCon/AssistUiItem(Clone)#0");
         Assert.Contains("upCostText: 1000\n", output);
-        Assert.Equal(2, (int)Play(session)["assistDic"]["1"]["level"]);
-        Assert.Equal(395, (float)Play(session)["coin"]);
+        Assert.Equal(2, (int)session.Save("MainPlay.dat")["assistDic"]["1"]["level"]);
+        Assert.Equal(395, (float)session.Save("MainPlay.dat")["coin"]);
     }
 
     [Fact]
@@ -176,13 +169,13 @@ public class ManagementTests
         string output = session.Run("wait 2\ntree UIRoot/MainPage/farm/XiaoPiCtro\nsend XiaoPiCtro Show\nwait 61\n" +
             "tree UIRoot/MainPage/farm/XiaoPiCtro");
         Assert.DoesNotContain("Error:", output);
-        Assert.Equal(50, (float)Play(session)["xiaoPiAllGlod"]);
+        Assert.Equal(50, (float)session.Save("MainPlay.dat")["xiaoPiAllGlod"]);
         string[] trees = output.Split("XiaoPiCtro\n");
         Assert.DoesNotContain("glodBtn", trees[1]);
         Assert.Contains("  glodBtn\n", trees[2]);
-        float coin = (float)Play(session)["coin"];
+        float coin = (float)session.Save("MainPlay.dat")["coin"];
         session.Run("wait 61\nclick UIRoot/MainPage/farm/XiaoPiCtro/glodBtn\nwait 3");
-        Assert.Equal(0, (float)Play(session)["xiaoPiAllGlod"]);
-        Assert.True((float)Play(session)["coin"] >= coin + 100);
+        Assert.Equal(0, (float)session.Save("MainPlay.dat")["xiaoPiAllGlod"]);
+        Assert.True((float)session.Save("MainPlay.dat")["coin"] >= coin + 100);
     }
 }

@@ -11,9 +11,7 @@ using Xunit;
 /// </summary>
 public class MiniGameTests
 {
-    static JObject Save(HostSession session, string file) => JObject.Parse(File.ReadAllText(session.SavePath(file)));
-
-    static double Coin(HostSession session) => (double)Save(session, "MainPlay.dat")["coin"];
+    static double Coin(HostSession session) => (double)session.Save("MainPlay.dat")["coin"];
 
     static string Text(string output, string name) => Regex.Matches(output, "\n *" + name + ": (.*)").Last().Groups[1].Value;
 
@@ -32,7 +30,7 @@ public class MiniGameTests
         Assert.Contains(hit, new[] { "-5", "+5", "+1" });
         int score = int.Parse(hit);
         Assert.Equal(score.ToString(), Text(output, "endScoreText"));
-        JObject data = Save(session, "PlayDiglettData.dat");
+        JObject data = session.Save("PlayDiglettData.dat");
         Assert.Equal(Math.Max(0, score), (int)data["MaxScore"]);
         Assert.Equal(2, (int)data["PlayTimes"]);
         Assert.InRange(Coin(session) - before, 200, 599);
@@ -66,7 +64,7 @@ public class MiniGameTests
         Assert.Equal("闯关成功", Text(output, "endText"));
         Assert.Equal("2", Text(output, "levelText"));
         Assert.Equal(8, Regex.Matches(output, "\n  FlyCutter").Count);
-        JObject data = Save(session, "FlyCutterData.dat");
+        JObject data = session.Save("FlyCutterData.dat");
         Assert.Equal(2, (int)data["MaxLevel"]);
         Assert.Equal(2, (int)data["PlayTimes"]);
         Assert.True(Coin(session) - before >= 600);
@@ -82,6 +80,6 @@ public class MiniGameTests
         Assert.DoesNotContain("Error:", output);
         Assert.Equal("挑战失败", Text(output, "endText"));
         Assert.DoesNotContain("getBtn", output);
-        Assert.Equal(1, (int)Save(session, "FlyCutterData.dat")["MaxLevel"]);
+        Assert.Equal(1, (int)session.Save("FlyCutterData.dat")["MaxLevel"]);
     }
 }

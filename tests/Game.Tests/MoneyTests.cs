@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -11,15 +10,6 @@ using Xunit;
 /// </summary>
 public class MoneyTests
 {
-    static JObject Save(HostSession s, string file) => JObject.Parse(File.ReadAllText(s.SavePath(file)));
-
-    static void Edit(HostSession s, string file, Action<JObject> edit)
-    {
-        JObject j = Save(s, file);
-        edit(j);
-        File.WriteAllText(s.SavePath(file), j.ToString());
-    }
-
     /// <summary>The texts of every Text named <paramref name="name"/> in the trees printed, in order.</summary>
     static string[] Texts(string output, string name) =>
         Regex.Matches(output, "^ *" + name + ": (.*)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
@@ -27,8 +17,7 @@ public class MoneyTests
     static string Run(HostSession s, string script)
     {
         string output = s.Run(script);
-        Assert.DoesNotContain("Error:", output);
-        Assert.DoesNotContain("调用定时任务回调出错", output);
+        HostSession.AssertNoErrors(output);
         return output;
     }
 
@@ -37,10 +26,10 @@ public class MoneyTests
     /// <summary>Runs script with the star milestone packet shown at the start; gained is what the wallet got.</summary>
     static string StarPacket(HostSession s, string script, out float gained)
     {
-        Edit(s, "MainPlay.dat", j => j["starNum"] = 11);
-        float before = (float)Save(s, "WalletData.dat")["money"];
+        s.Edit("MainPlay.dat", j => j["starNum"] = 11);
+        float before = (float)s.Save("WalletData.dat")["money"];
         string output = Run(s, "wait 1\n" + script);
-        gained = (float)Save(s, "WalletData.dat")["money"] - before;
+        gained = (float)s.Save("WalletData.dat")["money"] - before;
         return output;
     }
 
@@ -56,7 +45,7 @@ public class MoneyTests
         Assert.InRange(mon[0], 2, 1200);
         Assert.Equal(mon[0] / 2, mon[1]);
         Assert.Equal(mon[1], gained);
-        Assert.Equal(2, (int)Save(s, "MainPlay.dat")["starIndex"]);
+        Assert.Equal(2, (int)s.Save("MainPlay.dat")["starIndex"]);
     }
 
     [Fact]
@@ -90,14 +79,14 @@ public class MoneyTests
     public void TimerAndShelfShowTheAutoRewardWhosePiggyCoinsCountOnce()
     {
         using var s = HostSession.BehindTutorial();
-        int deposit = (int)Save(s, "PiggyBankData.dat")["deposit"];
+        int deposit = (int)s.Save("PiggyBankData.dat")["deposit"];
         string output = Run(s, "wait 181\ntree UIRoot/AutoRedPage\nclick UIRoot/AutoRedPage/getBt\n" +
             "click UIRoot/MainPage/VegSellScript/sellBt\nwait 1\ntree UIRoot/AutoRedPage\nclick UIRoot/AutoRedPage/getBt\nwait 3");
         string[] trees = output.Split("\nAutoRedPage\n");
         Assert.Contains("\n  nor\n", trees[1]);
         Assert.Contains("\n  sell\n", trees[2]);
         int pig = Texts(output, "pigNumTF").Sum(t => int.Parse(t.TrimStart('+')));
-        Assert.Equal(deposit + pig, (int)Save(s, "PiggyBankData.dat")["deposit"]);
+        Assert.Equal(deposit + pig, (int)s.Save("PiggyBankData.dat")["deposit"]);
     }
 
     [Fact]
@@ -108,7 +97,7 @@ public class MoneyTests
             "wait 1\ntree UIRoot/ShearRedPage\nclick UIRoot/ShearRedPage/content/ShearItem(Clone)#0/getBt\nwait 2\ntree UIRoot/ShearRedPage");
         Assert.Contains("proTF: 进度:(2/2)\n      getBt", output);
         Assert.Equal("1/200元", Texts(output, "proTF").Last());
-        JObject play = Save(s, "MainPlay.dat");
+        JObject play = s.Save("MainPlay.dat");
         Assert.Equal(1, (int)play["shareRed"]);
         Assert.True((bool)play["shearDic"]["1"]["isGet"]);
     }
@@ -117,7 +106,7 @@ public class MoneyTests
     public void WalletWithdrawalIsPaidRecordedCountedAndAnnounced()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "WalletData.dat", j => j["money"] = 6500);
+        s.Edit("WalletData.dat", j => j["money"] = 6500);
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/tiBt\nwait 1\nclick UIRoot/WalletPage/tiBt\nwait 1\ntree UIRoot/WithdrawSucceedUI\n" +
             "click UIRoot/WithdrawSucceedUI/closeBtn\nclick UIRoot/WalletPage/recordBt\nwait 1\ntree UIRoot/WithdrawRecordUI\n" +
             "tree UIRoot/WalletPage/item0\nclick UIRoot/WalletPage/helpBt\ntree UIRoot/ExplainUI\nwait 60\ntree UIRoot/MainPage/MesBoxScript");
@@ -126,34 +115,34 @@ public class MoneyTests
         Assert.Contains("tTF: 今日0次", output);
         Assert.Contains("contentTF: <size=25><color=#FAC026>红包券提现说明", output);
         Assert.Contains("成功提现<color='#fe3d3d'>0.3元", output);
-        JObject wallet = Save(s, "WalletData.dat");
+        JObject wallet = s.Save("WalletData.dat");
         Assert.Equal(3500f, (float)wallet["money"]);
         Assert.InRange((int)wallet["needAd"], 1, 1000);
-        Assert.Equal(0.3f, (float)Save(s, "CenterData.dat")["getWx"], 3);
+        Assert.Equal(0.3f, (float)s.Save("CenterData.dat")["getWx"], 3);
     }
 
     [Fact]
     public void WithdrawalIsRefusedWithNoCountLeftOrTooLittleBalance()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "WalletData.dat", j => { j["money"] = 6500; j["wxDic"]["1"] = 0; });
+        s.Edit("WalletData.dat", j => { j["money"] = 6500; j["wxDic"]["1"] = 0; });
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/tiBt\nwait 1\nclick UIRoot/WalletPage/tiBt\ntree UIRoot/TipScript/tip\n" +
             "wait 2\nclick UIRoot/WalletPage/item1/noBt\nwait 0.1\nclick UIRoot/WalletPage/tiBt\ntree UIRoot/TipScript/tip");
         Assert.Equal(new[] { "该额度今天已无提现次数", "当前红包券不足10000" }, Texts(output, "text"));
         Assert.DoesNotContain("ShowWithdrawSucceedUI", output);
-        Assert.Equal(6500f, (float)Save(s, "WalletData.dat")["money"]);
+        Assert.Equal(6500f, (float)s.Save("WalletData.dat")["money"]);
     }
 
     [Fact]
     public void PiggyBankOpensPastItsMarkAndPaysOut()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "PiggyBankData.dat", j => j["deposit"] = 2990);
+        s.Edit("PiggyBankData.dat", j => j["deposit"] = 2990);
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/VegSellScript/sellBt\nwait 1\nclick UIRoot/AutoRedPage/getBt\nwait 3\n" +
             "tree UIRoot/PiggyBankUI\nclick UIRoot/PiggyBankUI/getBtn\nwait 1\ntree UIRoot/WithdrawSucceedUI");
         Assert.Contains("monTF: 0.3元\n  getBtn", output);
         Assert.Contains("WithdrawSucceedUI\n  monTF: 0.3元", output);
-        JObject pig = Save(s, "PiggyBankData.dat");
+        JObject pig = s.Save("PiggyBankData.dat");
         Assert.Equal(30, (int)pig["deposit"]);
         Assert.Single(pig["records"]);
         Assert.True((bool)pig["firIn"]);
@@ -163,21 +152,21 @@ public class MoneyTests
     public void DogGiftPaysAfterTheAdAndCountsTheWatch()
     {
         using var s = HostSession.BehindTutorial();
-        int deposit = (int)Save(s, "PiggyBankData.dat")["deposit"];
+        int deposit = (int)s.Save("PiggyBankData.dat")["deposit"];
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/dog/paoBt\nwait 1\nclick UIRoot/DogPage/seeBt\nwait 1\ntree UIRoot/DogPage\n" +
             "click UIRoot/DogPage/getBt\nwait 3");
         Assert.Matches("numTF: \\+\\d+", output);
         int pig = int.Parse(Texts(output, "pigNumTF").Last().TrimStart('+'));
-        Assert.Equal(deposit + pig, (int)Save(s, "PiggyBankData.dat")["deposit"]);
-        Assert.Equal(1, (int)Save(s, "RunLight.dat")["dogSee"]);
+        Assert.Equal(deposit + pig, (int)s.Save("PiggyBankData.dat")["deposit"]);
+        Assert.Equal(1, (int)s.Save("RunLight.dat")["dogSee"]);
     }
 
     [Fact]
     public void TapMeterPaysPiggyCoinsThenAfterClickNumOpensAnOrderPacket()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "MainPlay.dat", j => j["rangGetTimes"] = 2);
-        int deposit = (int)Save(s, "PiggyBankData.dat")["deposit"];
+        s.Edit("MainPlay.dat", j => j["rangGetTimes"] = 2);
+        int deposit = (int)s.Save("PiggyBankData.dat")["deposit"];
         string taps = Repeat("click UIRoot/MainPage/RanClickCtro/clickBt\nwait 0.4", 8);
         // A high ecpm from the Android host meets the packet's cap.
         string output = Run(s, "wait 1\n" + taps + "wait 2\ntree UIRoot/MainPage/RanClickCtro/addTF\nsend AndroidHelper GetEcpm 5000\n" +
@@ -186,52 +175,52 @@ public class MoneyTests
         Assert.InRange(add, 10, 50);
         Assert.Contains("  superBt\n  two\n", output);
         Assert.Equal("1200", Texts(output, "monTF").Single());
-        Assert.Equal(0, (int)Save(s, "MainPlay.dat")["rangGetTimes"]);
-        Assert.Equal(deposit + add, (int)Save(s, "PiggyBankData.dat")["deposit"]);
+        Assert.Equal(0, (int)s.Save("MainPlay.dat")["rangGetTimes"]);
+        Assert.Equal(deposit + add, (int)s.Save("PiggyBankData.dat")["deposit"]);
     }
 
     [Fact]
     public void CompleteOrderMovesToTheNextAndItsSpinLandsOnACashCell()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "RunLight.dat", j => j["vegDic"]["1"] = 2);
+        s.Edit("RunLight.dat", j => j["vegDic"]["1"] = 2);
         // The Android host's ecpm messages make the wheel recommend cell 6 (2 yuan).
         string output = Run(s, "wait 1\nsend AndroidHelper GetEcpm 5000\nsend AndroidHelper GetAverEcpm 200\n" +
             "click UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\ntree UIRoot/OrderPage/numTF\ntree UIRoot/OrderPage/runLight/timeTF\n" +
             "click UIRoot/OrderPage/runLight/startBt\nwait 8\ntree UIRoot/CashSucPage/monTF");
         Assert.Equal(new[] { "1", "2" }, Texts(output, "numTF").Concat(Texts(output, "monTF")));
         Assert.Contains("timeTF: 剩余抽奖次数:1", output);
-        JObject light = Save(s, "RunLight.dat");
+        JObject light = s.Save("RunLight.dat");
         Assert.Equal(2, (int)light["order"]);
         Assert.Equal(2, (int)light["runIndex"]);
         Assert.Equal(new[] { "1", "18" }, ((JObject)light["vegDic"]).Properties().Select(p => p.Name));
         Assert.Equal(1, (int)light["tiDic"]["6"]);
-        Assert.Equal(2f, (float)Save(s, "CenterData.dat")["getWx"]);
+        Assert.Equal(2f, (float)s.Save("CenterData.dat")["getWx"]);
     }
 
     [Fact]
     public void OrderPastTheLastRowKeepsTheLastRowAndGoPointsToTheCrop()
     {
         using var s = HostSession.BehindTutorial();
-        Edit(s, "RunLight.dat", j => { j["order"] = 4; j["runIndex"] = 4; j["vegDic"] = new JObject { ["1"] = 3, ["29"] = 3 }; });
+        s.Edit("RunLight.dat", j => { j["order"] = 4; j["runIndex"] = 4; j["vegDic"] = new JObject { ["1"] = 3, ["29"] = 3 }; });
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\ntree UIRoot/OrderPage\n" +
             "click UIRoot/OrderPage/orderList0/goBt\nwait 3");
         Assert.Contains("proTF: 0/3\n    nameTF: Carrot\n    goBt", output);
         Assert.Contains("ShowVegSeedPage", output);
-        Assert.Equal(5, (int)Save(s, "RunLight.dat")["order"]);
+        Assert.Equal(5, (int)s.Save("RunLight.dat")["order"]);
     }
 
     [Fact]
     public void OfflineEarningsShowTheirRowsAndPayOnceOrTwice()
     {
         using var s = HostSession.BehindTutorial();
-        float coin = (float)Save(s, "MainPlay.dat")["coin"];
+        float coin = (float)s.Save("MainPlay.dat")["coin"];
         string open = "click UIRoot/MainPage/eventTestBtn\nclick UIRoot/EventTest/btn14\nwait 1\n";
         string output = Run(s, "wait 1\n" + open + "tree UIRoot/OffLineEarnings\nclick UIRoot/OffLineEarnings/directGet\nwait 1\n" +
             open + "click UIRoot/OffLineEarnings/watchGet\nwait 1");
         Assert.Equal(new[] { "Carrot soup", "Tomato salad", "Corn bread", "Pumpkin pie" }, Texts(output, "nameText"));
         Assert.Contains("sellCount: 累计售出50份", output);
-        Assert.Equal(coin + 5200 * 3, (float)Save(s, "MainPlay.dat")["coin"]);
+        Assert.Equal(coin + 5200 * 3, (float)s.Save("MainPlay.dat")["coin"]);
     }
 }
 

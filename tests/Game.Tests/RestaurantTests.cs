@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using EasyExcelGenerated;
@@ -14,14 +13,12 @@ public class RestaurantTests : InProcessGame
     const string Bell = "click UIRoot/MainPage/SolicitCtro/solicitBtn\n";
     const string OneKey = Bell + "wait 0.2\nclick UIRoot/TipsPopUp/publicityBtn\n";
 
-    static JObject Play(HostSession session) => JObject.Parse(File.ReadAllText(session.SavePath("MainPlay.dat")));
-
     static float Stock(JObject play) => ((JObject)play["vegDic"]).Properties().Sum(v => (float)v.Value["vegNum"]);
 
     /// <summary>Every unlocked crop in stock at num; charges and their refill clock as given.</summary>
     static void Setup(HostSession session, int num, int charges = 15, double secondsAgo = 0, int stars = 8)
     {
-        StartTests.Edit(session, "MainPlay.dat", s =>
+        session.Edit("MainPlay.dat", s =>
         {
             foreach (JProperty v in s["vegDic"]) v.Value["vegNum"] = num;
             s["solicitTimes"] = charges;
@@ -75,7 +72,7 @@ public class RestaurantTests : InProcessGame
         Setup(session, 100, 3, 95);
         string output = session.Run("wait 0.5\ntree UIRoot/MainPage/SolicitCtro/timesTF\n" + Repeat(Bell, 4) +
             "wait 1\ntree UIRoot/MainPage/SolicitCtro\ntree UIRoot/GridManager\nwait 30\ntree UIRoot/MainPage/SolicitCtro/timesTF");
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         // 95 s away refill one charge per 15 s: 3 become 9; four taps spend one and bring a guest.
         Assert.Contains("timesTF: x9\n", output);
         Assert.Contains("  proText: 0/4\n  bell\n  par\n  timesTF: x8\n", output);
@@ -91,7 +88,7 @@ public class RestaurantTests : InProcessGame
         string output = session.Run("wait 0.5\n" + OneKey + "wait 0.1\ntree UIRoot/MainPage/SolicitCtro/timesTF\n" +
             "click UIRoot/MainPage/SolicitCtro/oneKeyBtn\nwait 13\ntree UIRoot/MainPage/SolicitCtro/timesTF\n" +
             "click UIRoot/MainPage/SolicitCtro/oneKeyBtn");
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("timesTF: x15\n", output);
         Assert.Contains("timesTF: x0\nShowShearRedPage\n", output);
         Assert.Single(Regex.Matches(output, "ShowShearRedPage"));
@@ -103,15 +100,15 @@ public class RestaurantTests : InProcessGame
     {
         using HostSession session = HostSession.BehindTutorial();
         Setup(session, 100);
-        float coin = (float)Play(session)["coin"], stock = Stock(Play(session));
+        float coin = (float)session.Save("MainPlay.dat")["coin"], stock = Stock(session.Save("MainPlay.dat"));
         // The coins show 8.35 s or 9.35 s after the guest comes and collect themselves 1.2 s later.
         string output = session.Run("wait 0.1\n" + Repeat(Bell, 4) + "wait 9.45\n" +
             "click UIRoot/MainPage/VFCtro/vegBox/MoneyBtn/btn\ntree UIRoot/MainPage/VFCtro/vegBox\nwait 1.4");
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         int paid = int.Parse(Regex.Match(output, @"monTF: \+(\d+)\n").Groups[1].Value);
         Assert.True(paid > 0);
-        Assert.Equal(coin + paid, (float)Play(session)["coin"]);
-        Assert.Equal(stock - 2, Stock(Play(session)));
+        Assert.Equal(coin + paid, (float)session.Save("MainPlay.dat")["coin"]);
+        Assert.Equal(stock - 2, Stock(session.Save("MainPlay.dat")));
     }
 
     [Fact]
@@ -119,12 +116,12 @@ public class RestaurantTests : InProcessGame
     {
         using HostSession session = HostSession.BehindTutorial();
         Setup(session, 0);
-        float coin = (float)Play(session)["coin"];
+        float coin = (float)session.Save("MainPlay.dat")["coin"];
         string output = session.Run("wait 0.1\n" + Repeat(Bell, 4) + "wait 4.5\ntree UIRoot/GridManager\nwait 12");
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("talkTF: No food for me...\n", output);
-        Assert.Equal(coin, (float)Play(session)["coin"]);
-        Assert.Equal(0, Stock(Play(session)));
+        Assert.Equal(coin, (float)session.Save("MainPlay.dat")["coin"]);
+        Assert.Equal(0, Stock(session.Save("MainPlay.dat")));
     }
 
     [Fact]
@@ -134,7 +131,7 @@ public class RestaurantTests : InProcessGame
         Setup(session, 100);
         string poll = Repeat("wait 1\ntree UIRoot/GridManager\n", 100);
         string output = session.Run(poll + "click UIRoot/MainPage/VegSellScript/sellBt\ntree UIRoot/MainPage/VegSellScript\n" + poll);
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         string[] parts = output.Split("\nVegSellScript\n");
         Assert.Matches("talkTF: (Nice little farm!|This farm needs a .+)\n", parts[0]);
         Assert.Contains("\n    buy\n      pro\n", parts[1]);
@@ -144,13 +141,13 @@ public class RestaurantTests : InProcessGame
     public void LitterStaysInTheSaveUntilTapped()
     {
         using HostSession session = HostSession.BehindTutorial();
-        Assert.Equal(2, Play(session)["rubbishList"].Count());
+        Assert.Equal(2, session.Save("MainPlay.dat")["rubbishList"].Count());
         string output = session.Run("wait 0.5\ntree UIRoot/GridManager\nclick UIRoot/GridManager/RubbishItem/iconBt\nwait 1\ntree UIRoot/GridManager");
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         string[] trees = output.Split("\nGridManager\n");
         Assert.Equal(2, Regex.Matches(trees[1], "RubbishItem").Count);
         Assert.Single(Regex.Matches(trees[2], "RubbishItem"));
-        Assert.Single(Play(session)["rubbishList"]);
+        Assert.Single(session.Save("MainPlay.dat")["rubbishList"]);
     }
 
     [Fact]
@@ -161,12 +158,12 @@ public class RestaurantTests : InProcessGame
         {
             using HostSession session = HostSession.BehindTutorial();
             Setup(session, 100, 0, 0, stars);
-            StartTests.Edit(session, "MainPlay.dat", s => s["rubbishList"] = new JArray());
+            session.Edit("MainPlay.dat", s => s["rubbishList"] = new JArray());
             string output = session.Run(script);
-            StartTests.AssertNoErrors(output);
+            HostSession.AssertNoErrors(output);
             int litter = stars > 10 ? 3 : 0;
             Assert.Equal(litter, Regex.Matches(output, "RubbishItem").Count);
-            Assert.Equal(litter, Play(session)["rubbishList"].Count());
+            Assert.Equal(litter, session.Save("MainPlay.dat")["rubbishList"].Count());
         }
     }
 
@@ -174,12 +171,12 @@ public class RestaurantTests : InProcessGame
     public void GalleryCardOpensItsGuestAndItsGoldIsClaimedOnce()
     {
         using HostSession session = HostSession.BehindTutorial();
-        float coin = (float)Play(session)["coin"];
+        float coin = (float)session.Save("MainPlay.dat")["coin"];
         const string card = "click UIRoot/CustomPage/contentTran/itemPrefab(Clone)#{0}/btn\nwait 0.5\ntree UIRoot/CustomerDatailPage\n";
         string output = session.Run("wait 0.5\nclick UIRoot/MainPage/customerBtn\n" + string.Format(card, 0) +
             "click UIRoot/CustomerDatailPage/prizeBtn\nwait 0.5\ntree UIRoot/CustomPage/contentTran\n" +
             string.Format(card, 0) + "click UIRoot/CustomerDatailPage/prizeBtn\n" + string.Format(card, 2));
-        StartTests.AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         string[] pages = output.Split("\nCustomerDatailPage\n");
         Assert.Contains("  nameText: Tom\n", pages[1]);
         Assert.Contains("  prizeText: +100\n", pages[1]);
@@ -189,8 +186,8 @@ public class RestaurantTests : InProcessGame
         Assert.DoesNotContain("prizeGO", pages[2]);
         Assert.Contains("  nameText: ???\n", pages[3]);
         Assert.Contains("  lockGO\n  lockCountText: 10\n", pages[3]);
-        Assert.Equal(coin + 100, (float)Play(session)["coin"]);
-        Assert.True((bool)Play(session)["customerDic"]["1"]["prizeState"]);
+        Assert.Equal(coin + 100, (float)session.Save("MainPlay.dat")["coin"]);
+        Assert.True((bool)session.Save("MainPlay.dat")["customerDic"]["1"]["prizeState"]);
     }
 
     [Fact]

@@ -8,25 +8,12 @@ public class StartTests
 {
     const string Start = "wait 3\ntree UIRoot/MainPage";
 
-    internal static void AssertNoErrors(string output)
-    {
-        Assert.DoesNotContain("Error:", output);
-        Assert.DoesNotContain("调用定时任务回调出错", output);
-    }
-
-    internal static void Edit(HostSession session, string file, Action<JObject> change)
-    {
-        JObject save = JObject.Parse(File.ReadAllText(session.SavePath(file)));
-        change(save);
-        File.WriteAllText(session.SavePath(file), save.ToString());
-    }
-
     [Fact]
     public void NewPlayerSeesTheStartingCounters()
     {
         using var session = new HostSession();
         string output = session.Run(Start);
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("ShowMainPage", output);
         Assert.Contains("  goldTF: 0\n", output);
         Assert.Contains("  starTF: 6\n", output);
@@ -40,10 +27,10 @@ public class StartTests
     {
         using var session = new HostSession();
         session.Run(Start);
-        Edit(session, "WalletData.dat", s => s["money"] = 56);
-        Edit(session, "PiggyBankData.dat", s => s["deposit"] = 78);
+        session.Edit("WalletData.dat", s => s["money"] = 56);
+        session.Edit("PiggyBankData.dat", s => s["deposit"] = 78);
         string output = session.Run(Start);
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("  redTF: 56\n", output);
         Assert.Contains("  pigTF: 78\n", output);
     }
@@ -53,7 +40,7 @@ public class StartTests
     {
         using var session = new HostSession();
         string output = session.Run("wait 2\nkey Escape\ntree UIRoot/TipsPopUp\nclick UIRoot/TipsPopUp/exitTips/extBt\ntree UIRoot/MainPage");
-        AssertNoErrors(output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("  exitTips\n    extBt", output);
         Assert.DoesNotContain("goldTF", output);
     }
@@ -63,13 +50,13 @@ public class StartTests
     {
         using var session = new HostSession();
         session.Run(Start);
-        Edit(session, "CenterData.dat", s => s["inGameDate"] = DateTime.Now.AddDays(-1));
-        Edit(session, "PiggyBankData.dat", s => s["deposit"] = 78);
-        AssertNoErrors(session.Run(Start));
-        JObject center = JObject.Parse(File.ReadAllText(session.SavePath("CenterData.dat")));
+        session.Edit("CenterData.dat", s => s["inGameDate"] = DateTime.Now.AddDays(-1));
+        session.Edit("PiggyBankData.dat", s => s["deposit"] = 78);
+        HostSession.AssertNoErrors(session.Run(Start));
+        JObject center = session.Save("CenterData.dat");
         Assert.Equal(2, (int)center["loginTimes"]);
         Assert.Equal(DateTime.Now.Date, ((DateTime)center["inGameDate"]).Date);
-        JObject pig = JObject.Parse(File.ReadAllText(session.SavePath("PiggyBankData.dat")));
+        JObject pig = session.Save("PiggyBankData.dat");
         Assert.Equal(0, (int)pig["deposit"]);
         Assert.Equal(78, (int)pig["sendGold"]);
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -13,27 +12,17 @@ public class TaskTests
 
     static readonly long Yesterday = DateTimeOffset.Now.ToUnixTimeSeconds() - 86400;
 
-    static JObject Save(HostSession session, string file) => JObject.Parse(File.ReadAllText(session.SavePath(file)));
+    static float Money(HostSession session) => (float)session.Save("WalletData.dat")["money"];
 
-    static float Money(HostSession session) => (float)Save(session, "WalletData.dat")["money"];
-
-    static float Coin(HostSession session) => (float)Save(session, "MainPlay.dat")["coin"];
-
-    static void Edit(HostSession session, string file, Action<JObject> change)
-    {
-        JObject save = Save(session, file);
-        change(save);
-        File.WriteAllText(session.SavePath(file), save.ToString());
-    }
+    static float Coin(HostSession session) => (float)session.Save("MainPlay.dat")["coin"];
 
     /// <summary>The game day last seen moves to yesterday, so the next start runs the daily reset.</summary>
-    static void NewDay(HostSession session) => Edit(session, "CenterData.dat", s => s["inGameDate"] = DateTime.Now.AddDays(-1));
+    static void NewDay(HostSession session) => session.Edit("CenterData.dat", s => s["inGameDate"] = DateTime.Now.AddDays(-1));
 
     static string Run(HostSession session, string script)
     {
         string output = session.Run("wait 1\n" + script);
-        Assert.DoesNotContain("Error:", output);
-        Assert.DoesNotContain("调用定时任务回调出错", output);
+        HostSession.AssertNoErrors(output);
         return output;
     }
 
@@ -46,28 +35,28 @@ public class TaskTests
         Assert.Contains("    dayTF: Day 7\n", output);
         Assert.Contains("提现成功", output);
         Assert.Contains("ShowAutoRedPage", output);
-        Assert.Equal(1, (int)Save(session, "SignInData.dat")["signInDayTimes"]);
+        Assert.Equal(1, (int)session.Save("SignInData.dat")["signInDayTimes"]);
 
         output = Run(session, "click UIRoot/MainPage/signInBtn\ntree UIRoot/UISignInPage/rewardList0\nclick UIRoot/UISignInPage/getSignInPrizeBtn\nwait 1");
         Assert.Contains("rewardList0\n  dayTF: Day 1\n  desTF: 1 yuan\n  mask\n", output);
         Assert.DoesNotContain("ShowAutoRedPage", output);
-        Assert.Equal(1, (int)Save(session, "SignInData.dat")["signInDayTimes"]);
+        Assert.Equal(1, (int)session.Save("SignInData.dat")["signInDayTimes"]);
     }
 
     [Fact]
     public void SignInNextDayPaysARedPacketAndTheWeekStartsOverAfterDaySeven()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "SignInData.dat", s => { s["signInDayTimes"] = 1; s["lastSignInTimestamp"] = Yesterday; });
+        session.Edit("SignInData.dat", s => { s["signInDayTimes"] = 1; s["lastSignInTimestamp"] = Yesterday; });
         float money = Money(session);
         string output = Run(session, "click UIRoot/MainPage/signInBtn\nclick UIRoot/UISignInPage/getSignInPrizeBtn\nwait 1\ntree UIRoot/AutoRedPage/norTF\nclick UIRoot/AutoRedPage/getBt\nwait 3");
         Assert.Contains("norTF: +300", output);
         Assert.Equal(money + 300, Money(session));
-        Assert.Equal(2, (int)Save(session, "SignInData.dat")["signInDayTimes"]);
+        Assert.Equal(2, (int)session.Save("SignInData.dat")["signInDayTimes"]);
 
-        Edit(session, "SignInData.dat", s => { s["signInDayTimes"] = 7; s["lastSignInTimestamp"] = Yesterday; });
+        session.Edit("SignInData.dat", s => { s["signInDayTimes"] = 7; s["lastSignInTimestamp"] = Yesterday; });
         Run(session, "click UIRoot/MainPage/signInBtn\nclick UIRoot/UISignInPage/getSignInPrizeBtn\nwait 1");
-        JObject data = Save(session, "SignInData.dat");
+        JObject data = session.Save("SignInData.dat");
         Assert.Equal(1, (int)data["signInDayTimes"]);
         Assert.Equal(1, (int)data["dayCir"]);
     }
@@ -78,7 +67,7 @@ public class TaskTests
         using var session = HostSession.BehindTutorial();
         string plantTomato = "click UIRoot/InitEquip/Veg1/plantBtn\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#1/itemBtn\nwait 1\n";
         Assert.Contains("ShowUISignInPage", Run(session, plantTomato));
-        Assert.True((bool)Save(session, "SignInData.dat")["dayShow"]);
+        Assert.True((bool)session.Save("SignInData.dat")["dayShow"]);
         Assert.DoesNotContain("ShowUISignInPage", Run(session, plantTomato.Replace("Veg1", "Veg2")));
     }
 
@@ -86,12 +75,12 @@ public class TaskTests
     public void OnlineSecondsCountAndTheLastGradeIsClaimable()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "SignInData.dat", s => { s["onlineTimes"] = 1195; s["getOnlineGrade"] = 3; });
+        session.Edit("SignInData.dat", s => { s["onlineTimes"] = 1195; s["getOnlineGrade"] = 3; });
         float money = Money(session);
         string output = Run(session, "wait 6\nclick UIRoot/MainPage/signInBtn\nclick UIRoot/UISignInPage/getOnlinePrizeBtn\nwait 3\ntree UIRoot/UISignInPage/onlineList3\nwait 2");
         Assert.Contains("onlineList3\n  Time2: 20分钟\n  getFlag\n", output);
         Assert.Equal(money + 500, Money(session));
-        JObject data = Save(session, "SignInData.dat");
+        JObject data = session.Save("SignInData.dat");
         Assert.Equal(4, (int)data["getOnlineGrade"]);
         Assert.True((int)data["onlineTimes"] >= 1200);
     }
@@ -100,13 +89,13 @@ public class TaskTests
     public void OneKeySolicitAdsMakeAClockInDayWhoseTierIsClaimed()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "MainPlay.dat", s => { s["solicitTimes"] = 0; s["solicitLockTime"] = DateTime.Now; });
-        Edit(session, "ClockInData.dat", s => s["dayClockInProgress"] = 9);
+        session.Edit("MainPlay.dat", s => { s["solicitTimes"] = 0; s["solicitLockTime"] = DateTime.Now; });
+        session.Edit("ClockInData.dat", s => s["dayClockInProgress"] = 9);
         string output = Run(session, "click UIRoot/MainPage/SolicitCtro/solicitBtn\nclick UIRoot/TipsPopUp/publicityBtn\nclick UIRoot/MainPage/clockInBtn\ntree UIRoot/ClockInPage\nclick UIRoot/ClockInPage/itemList0/getBtn\ntree UIRoot/ClockInPage/itemList0");
         Assert.Contains("  clockInDayText: 1\n", output);
         Assert.Contains("  proText: 10 / 10\n", output);
         Assert.Contains("itemList0\n  titleText: 连续打卡1天\n  proImage\n  proText: 1/1\n", output);
-        JObject data = Save(session, "ClockInData.dat");
+        JObject data = session.Save("ClockInData.dat");
         Assert.True((bool)data["dayClockInOver"]);
         Assert.Equal(1, (int)data["alreadyGetGrade"]);
     }
@@ -115,14 +104,14 @@ public class TaskTests
     public void ClockInStreakSurvivesYesterdayAndResetsAfterASkippedDay()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "ClockInData.dat", s => { s["totalClockInTimes"] = 3; s["lastClockInTimestamp"] = Yesterday; });
+        session.Edit("ClockInData.dat", s => { s["totalClockInTimes"] = 3; s["lastClockInTimestamp"] = Yesterday; });
         NewDay(session);
         Assert.Contains("clockInDayText: 3", Run(session, "click UIRoot/MainPage/clockInBtn\ntree UIRoot/ClockInPage/clockInDayText"));
 
-        Edit(session, "ClockInData.dat", s => s["lastClockInTimestamp"] = Yesterday - 86400);
+        session.Edit("ClockInData.dat", s => s["lastClockInTimestamp"] = Yesterday - 86400);
         NewDay(session);
         Assert.Contains("clockInDayText: 0", Run(session, "click UIRoot/MainPage/clockInBtn\ntree UIRoot/ClockInPage/clockInDayText"));
-        Assert.Equal(3, (int)Save(session, "ClockInData.dat")["maxTotalClockInTimes"]);
+        Assert.Equal(3, (int)session.Save("ClockInData.dat")["maxTotalClockInTimes"]);
     }
 
     [Fact]
@@ -138,9 +127,9 @@ public class TaskTests
     {
         using var session = HostSession.BehindTutorial();
         float coin = Coin(session);
-        int earned = (int)Save(session, "DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"];
+        int earned = (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"];
         // A fourth crop owned makes "Own 4 crops" claimable.
-        Edit(session, "MainPlay.dat", s => s["vegDic"]["2"]["isLock"] = false);
+        session.Edit("MainPlay.dat", s => s["vegDic"]["2"]["isLock"] = false);
         string output = Run(session, "tree UIRoot/MainPage/dayTaskAchiBtn\nclick UIRoot/MainPage/dayTaskAchiBtn\ntree UIRoot/DayTaskAchiPage\n"
             + "click " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/directGet\nwait 2\ntree UIRoot/DayTaskAchiPage/dayTaskView\n"
             + "click UIRoot/DayTaskAchiPage/achiBtn\nclick UIRoot/DayTaskAchiPage/achiView/achiContent/DayTaskAchiItem(Clone)#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
@@ -153,7 +142,7 @@ public class TaskTests
         Assert.Matches(@"titleText: Own 4 crops\n(        .*\n)*        overImg\n  closeBtn\n  dayTaskBtn\n  achiBtn\n  bg\n", output);
         Assert.EndsWith("\ndayTaskAchiBtn", output.Replace("\r", "").TrimEnd());
         Assert.Equal(coin + 300 + 1500, Coin(session));
-        Assert.Equal(earned + 300 + 1500, (int)Save(session, "DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"]);
+        Assert.Equal(earned + 300 + 1500, (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"]);
     }
 
     [Fact]
@@ -172,11 +161,11 @@ public class TaskTests
         using var session = HostSession.BehindTutorial();
         NewDay(session);
         Run(session, "");
-        JObject task = (JObject)Save(session, "DayTaskAchiData.dat")["dayTaskDict"]["6"];
+        JObject task = (JObject)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"];
         Assert.Equal(0, (int)task["dayTaskProgress"]);
         Assert.Equal(1005, (int)task["DayTaskTotalProgress"]);
         // The crops owned are counted again at each start, not added up.
-        Assert.Equal(3, (int)Save(session, "DayTaskAchiData.dat")["achiKeyTypeDict"]["15"]["progress"]);
+        Assert.Equal(3, (int)session.Save("DayTaskAchiData.dat")["achiKeyTypeDict"]["15"]["progress"]);
     }
 
     [Fact]
@@ -187,14 +176,14 @@ public class TaskTests
             + "tree UIRoot/MainPage/MainTaskPage/proTF\nclick UIRoot/MainPage/MainTaskPage/getBtn\nwait 2\ntree UIRoot/MainPage/MainTaskPage");
         Assert.Contains("proTF: 2/2", output);
         Assert.Contains("  desTF: Sell to 3 guests\n  proTF: 0/3\n  prizeText: +300\n", output);
-        Assert.Equal(2, (int)Save(session, "TaskData.dat")["taskNum"]);
+        Assert.Equal(2, (int)session.Save("TaskData.dat")["taskNum"]);
     }
 
     [Fact]
     public void GoOpensThePlaceTheTaskNames()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "TaskData.dat", s => s["taskNum"] = 3);
+        session.Edit("TaskData.dat", s => s["taskNum"] = 3);
         string output = Run(session, "click UIRoot/MainPage/MainTaskPage/goBtn\ntree UIRoot/LockTipPage/nameText");
         Assert.Contains("nameText: Scarecrow 1", output);
     }
@@ -210,12 +199,12 @@ public class TaskTests
     public void CoinTaskCountsTheCoinsEarnedAndCompletesTheChain()
     {
         using var session = HostSession.BehindTutorial();
-        Edit(session, "TaskData.dat", s => s["taskNum"] = 6);
+        session.Edit("TaskData.dat", s => s["taskNum"] = 6);
         string output = Run(session, "click UIRoot/MainPage/dayTaskAchiBtn\nclick " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
             + "click UIRoot/DayTaskAchiPage/closeBtn\ntree UIRoot/MainPage/MainTaskPage/proTF\nclick UIRoot/MainPage/MainTaskPage/getBtn\nwait 2\ntree UIRoot/MainPage");
         Assert.Contains("proTF: 900/500", output);
         Assert.DoesNotContain("  MainTaskPage\n", output);
-        Assert.True((bool)Save(session, "TaskData.dat")["overAllTask"]);
+        Assert.True((bool)session.Save("TaskData.dat")["overAllTask"]);
     }
 
     [Fact]
@@ -223,6 +212,6 @@ public class TaskTests
     {
         using var session = HostSession.BehindTutorial();
         string output = Run(session, "click UIRoot/MainPage/playerInfoBtn\ntree UIRoot/PlayerInfoPage");
-        Assert.Contains("  nameTF: Player\n  touImg\n  idTF: " + Save(session, "LoadData.dat")["userId"] + "\n", output);
+        Assert.Contains("  nameTF: Player\n  touImg\n  idTF: " + session.Save("LoadData.dat")["userId"] + "\n", output);
     }
 }

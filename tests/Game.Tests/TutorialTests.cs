@@ -12,7 +12,7 @@ public class TutorialTests
     static readonly string ToSavePoint8 = HostSession.Script("tutorial-to-save-point-8.txt");
     static readonly string FromSavePoint8 = HostSession.Script("tutorial-from-save-point-8.txt");
 
-    static JObject Guide(HostSession session) => JObject.Parse(File.ReadAllText(session.SavePath("GuideData.dat")));
+    static JObject Guide(HostSession session) => session.Save("GuideData.dat");
 
     [Fact]
     public void TutorialRunsToItsEndThenAHintAppears()
