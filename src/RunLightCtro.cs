@@ -30,6 +30,13 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         SaveGame.Save<RunLightData>("RunLight.dat", runLight);
     }
 
+    /// <summary>Past the last order row the last row stays, as MainOrder and OrderPage read it.</summary>
+    static EasyExcelGenerated.OrderConfig LastOrder()
+    {
+        var cs = CSingleton<StaticData>.Instance.GetInfoList<EasyExcelGenerated.OrderConfig>();
+        return cs[cs.Count - 1];
+    }
+
     /// <summary>
     /// Seeds the current order's vegetables only when vegDic is empty, so loaded progress is never
     /// overwritten.
@@ -39,11 +46,7 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         if (runLight.vegDic.Keys.Count == 0)
         {
             var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
-            if (o == null)
-            {
-                var cs = CSingleton<StaticData>.Instance.GetInfoList<EasyExcelGenerated.OrderConfig>();
-                o = cs[cs.Count - 1];
-            }
+            o = o ?? LastOrder();
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))
@@ -65,11 +68,7 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         if (runLight.vegDic.Keys.Count == 0)
         {
             var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
-            if (o == null)
-            {
-                var cs = CSingleton<StaticData>.Instance.GetInfoList<EasyExcelGenerated.OrderConfig>();
-                o = cs[cs.Count - 1];
-            }
+            o = o ?? LastOrder();
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))
