@@ -102,11 +102,12 @@ public class RunLightCtro : CSingleton<RunLightCtro>
                 Save();
             }
         }
+        EventSystem.Broadcast(EventEnum.MainOrderRefresh);
     }
 
     public bool HasDing(string s)
     {
-        EasyExcelGenerated.OrderConfig config = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(RunLightCtro.runLight.order);
+        EasyExcelGenerated.OrderConfig config = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(RunLightCtro.runLight.order) ?? LastOrder();
         if (config == null)
         {
             return false;

@@ -183,17 +183,21 @@ public class MoneyTests
     public void CompleteOrderMovesToTheNextAndItsSpinLandsOnACashCell()
     {
         using var s = HostSession.BehindTutorial();
-        s.Edit("RunLight.dat", j => j["vegDic"]["1"] = 2);
         // The Android host's ecpm messages make the wheel recommend cell 6 (2 yuan).
         string output = Run(s, "wait 1\nsend AndroidHelper GetEcpm 5000\nsend AndroidHelper GetAverEcpm 200\n" +
-            "click UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\ntree UIRoot/OrderPage/numTF\ntree UIRoot/OrderPage/runLight/timeTF\n" +
+            "click UIRoot/InitEquip/Veg2/plotBtn\nwait 0.5\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#0/itemBtn\nwait 32\n" +
+            "click UIRoot/InitEquip/Veg2/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\ntree UIRoot/MainPage/topBox/mainOrder\n" +
+            "click UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\ntree UIRoot/OrderPage\n" +
             "click UIRoot/OrderPage/runLight/startBt\nwait 8\ntree UIRoot/CashSucPage/monTF");
-        Assert.Equal(new[] { "1", "2" }, Texts(output, "numTF").Concat(Texts(output, "monTF")));
+        Assert.Contains("mainOrder\n  orderList0\n    vegImg\n    pro\n    proTF: 2/2\n    nameTF: Carrot\n  getBt\n", output);
+        Assert.DoesNotContain("orderList1", output);
+        Assert.Contains("\n  numTF: 1\n", output);
+        Assert.Equal("2", Texts(output, "monTF").Single());
         Assert.Contains("timeTF: 剩余抽奖次数:1", output);
         JObject light = s.Save("RunLight.dat");
         Assert.Equal(2, (int)light["order"]);
         Assert.Equal(2, (int)light["runIndex"]);
-        Assert.Equal(new[] { "1", "18" }, ((JObject)light["vegDic"]).Properties().Select(p => p.Name));
+        Assert.Equal(new[] { "18" }, ((JObject)light["vegDic"]).Properties().Select(p => p.Name));
         Assert.Equal(1, (int)light["tiDic"]["6"]);
         Assert.Equal(2f, (float)s.Save("CenterData.dat")["getWx"]);
     }
@@ -202,11 +206,13 @@ public class MoneyTests
     public void OrderPastTheLastRowKeepsTheLastRowAndGoPointsToTheCrop()
     {
         using var s = HostSession.BehindTutorial();
-        s.Edit("RunLight.dat", j => { j["order"] = 4; j["runIndex"] = 4; j["vegDic"] = new JObject { ["1"] = 3, ["29"] = 3 }; });
+        s.Edit("RunLight.dat", j => { j["order"] = 4; j["runIndex"] = 4; j["vegDic"] = new JObject { ["1"] = 3 }; });
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\ntree UIRoot/OrderPage\n" +
-            "click UIRoot/OrderPage/orderList0/goBt\nwait 3");
+            "click UIRoot/OrderPage/orderList0/goBt\nwait 3\ntree UIRoot/VegSeedPage/contentTran");
         Assert.Contains("proTF: 0/3\n    nameTF: Carrot\n    goBt", output);
         Assert.Contains("ShowVegSeedPage", output);
+        // Order 5 pins row 4's crop on the seed list.
+        Assert.Contains("name: Carrot\n    icon\n    money: 10\n    par\n    ani\n    ding\n", output);
         Assert.Equal(5, (int)s.Save("RunLight.dat")["order"]);
     }
 
