@@ -105,7 +105,7 @@ static class Program
                 break;
             case "send":
                 GameObject target = GameObject.Find(w[1]) ?? throw new ArgumentException("no object " + w[1]);
-                target.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                target.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : "");
                 EngineLoop.Step();
                 break;
             default:

@@ -133,6 +133,7 @@ public class GameManager : CSingleton<GameManager>
                 }
                 MainPlayManager.SavePlayData();
                 UIManager.Instance.GetBase<EquipPage>().RefreshPage();
+                TaskCtro.Instance.ShowTask();
             }
             else
             {

@@ -87,6 +87,7 @@ public class PiggyBankUI : UIBase
                 data.deposit -= (int)(money * 10000);
                 data.records.Add(new WithdrawRecord { key = key, money = money, time = Helper.GetNowTimestamp() });
                 PiggyBankData.Instance.SaveData();
+                EventSystem.Broadcast(ConstSystemEvent.OnConfirm);
                 TipScript.mThis.ShowTipTwo("提现成功，请留意微信信息！");
                 UIManager.Instance.ShowPopUp<WithdrawSucceedUI>().OnShow(money.ToString());
             }

@@ -39,7 +39,6 @@ public class SolicitCtro : MonoBehaviour
 
     public void Init()
     {
-        timesTF.text = "x" + MainPlayManager.playData.solicitTimes;
         if (MainPlayManager.playData.solicitTimes < maxTimes)
         {
             DateTime dt = MainPlayManager.playData.solicitLockTime;
@@ -66,6 +65,7 @@ public class SolicitCtro : MonoBehaviour
                 BackTimeDeal();
             }
         }
+        timesTF.text = "x" + MainPlayManager.playData.solicitTimes;
     }
 
     /// <summary>

@@ -283,14 +283,16 @@ public class ComponentTests : InProcessGame
         string output = session.Run("wait 2\nsend AndroidHelper OpenLog 0\nsend AndroidHelper GetEcpm 120\nsend AndroidHelper OpenLog 1\n"
             + "send AndroidHelper GetEcpm 30\nsend AndroidHelper GetAverEcpm 150\nsend AndroidHelper GetDyn 2.5\n"
             + "send AndroidHelper CallBackExtraParams 5#3#tx_half\nsend AndroidHelper ShowTipForAD no-ad\n"
-            + "send AndroidHelper AndroidToUnityBack showRwAd_complete\ntree UIRoot/MainPage/ecpm\ntree UIRoot/TipScript\nsend AndroidHelper ShowAwake");
+            + "send AndroidHelper AndroidToUnityBack showRwAd_complete\ntree UIRoot/MainPage/ecpm\ntree UIRoot/TipScript\nsend AndroidHelper ShowAwake\n"
+            + "send AndroidHelper GetAverEcpm\nsend AndroidHelper GetDyn");
         Assert.DoesNotContain("Error:", output);
         Assert.DoesNotContain("单词广告ecpm120", output);
         Assert.All(new[] { "单词广告ecpm30", "tx_half5=========3", "ecpm: 30\n", "text: no-ad\n", "showRwAd_complete________RUN", "ShowRedPage" },
             s => Assert.Contains(s, output));
         JObject center = session.Save("CenterData.dat");
-        Assert.Equal(150f, (float)center["ecpm"]);
-        Assert.Equal(2.5f, (float)center["redRate"]);
+        // Sent with no argument, the average ecpm and the red rate take their own fallbacks.
+        Assert.Equal(80f, (float)center["ecpm"]);
+        Assert.Equal(1f, (float)center["redRate"]);
         Assert.Equal(150f, (float)center["addLtv"]);
     }
 }

@@ -166,7 +166,7 @@ public class ManagementTests
     public void XiaoPiGathersCoinsOncePerMinuteForATap()
     {
         using var session = HostSession.BehindTutorial();
-        string output = session.Run("wait 2\ntree UIRoot/MainPage/farm/XiaoPiCtro\nsend XiaoPiCtro Show\nwait 61\n" +
+        string output = session.Run("wait 2\ntree UIRoot/MainPage/farm/XiaoPiCtro\nwait 61\n" +
             "tree UIRoot/MainPage/farm/XiaoPiCtro");
         Assert.DoesNotContain("Error:", output);
         Assert.Equal(50, (float)session.Save("MainPlay.dat")["xiaoPiAllGlod"]);

@@ -139,9 +139,10 @@ public class MoneyTests
         using var s = HostSession.BehindTutorial();
         s.Edit("PiggyBankData.dat", j => j["deposit"] = 2990);
         string output = Run(s, "wait 1\nclick UIRoot/MainPage/VegSellScript/sellBt\nwait 1\nclick UIRoot/AutoRedPage/getBt\nwait 3\n" +
-            "tree UIRoot/PiggyBankUI\nclick UIRoot/PiggyBankUI/getBtn\nwait 1\ntree UIRoot/WithdrawSucceedUI");
+            "tree UIRoot/PiggyBankUI\nclick UIRoot/PiggyBankUI/getBtn\nwait 1\ntree UIRoot/WithdrawSucceedUI\ntree UIRoot/MainPage/pigTF");
         Assert.Contains("monTF: 0.3元\n  getBtn", output);
         Assert.Contains("WithdrawSucceedUI\n  monTF: 0.3元", output);
+        Assert.EndsWith("pigTF: 30\n", output);
         JObject pig = s.Save("PiggyBankData.dat");
         Assert.Equal(30, (int)pig["deposit"]);
         Assert.Single(pig["records"]);

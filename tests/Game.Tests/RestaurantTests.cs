@@ -73,8 +73,8 @@ public class RestaurantTests : InProcessGame
         string output = session.Run("wait 0.5\ntree UIRoot/MainPage/SolicitCtro/timesTF\n" + Repeat(Bell, 4) +
             "wait 1\ntree UIRoot/MainPage/SolicitCtro\ntree UIRoot/GridManager\nwait 30\ntree UIRoot/MainPage/SolicitCtro/timesTF");
         HostSession.AssertNoErrors(output);
-        // 95 s away refill one charge per 15 s: 3 become 9; four taps spend one and bring a guest.
-        Assert.Contains("timesTF: x9\n", output);
+        // 95 s away refill one charge per 15 s: 3 become 9 on the label at the start; four taps spend one and bring a guest.
+        Assert.Equal("x9", Regex.Match(output, "timesTF: (.*)\n").Groups[1].Value);
         Assert.Contains("  proText: 0/4\n  bell\n  par\n  timesTF: x8\n", output);
         Assert.Contains("  Customer(Clone)\n", output);
         Assert.EndsWith("timesTF: x9\n", output);

@@ -199,9 +199,16 @@ public class TaskTests
     public void CoinTaskCountsTheCoinsEarnedAndCompletesTheChain()
     {
         using var session = HostSession.BehindTutorial();
-        session.Edit("TaskData.dat", s => s["taskNum"] = 6);
-        string output = Run(session, "click UIRoot/MainPage/dayTaskAchiBtn\nclick " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
+        session.Edit("TaskData.dat", s => s["taskNum"] = 5);
+        session.Edit("MainPlay.dat", s => s["coin"] = 700);
+        float wallet = (float)session.Save("WalletData.dat")["money"];
+        // Task 5 unlocks Pumpkin from the seed list: the strip reads 1/1 at once and its claim pays 1000 into the wallet.
+        string output = Run(session, "click UIRoot/InitEquip/Veg2/plotBtn\nwait 0.5\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#3/itemBtn\nwait 0.5\n"
+            + "click UIRoot/LockTipPage/getButton\nwait 0.5\ntree UIRoot/MainPage/MainTaskPage/proTF\nclick UIRoot/RedPage/closeBt\nclick UIRoot/VegSeedPage/closeBtn\n"
+            + "click UIRoot/MainPage/MainTaskPage/getBtn\nwait 2\nclick UIRoot/MainPage/dayTaskAchiBtn\nclick " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
             + "click UIRoot/DayTaskAchiPage/closeBtn\ntree UIRoot/MainPage/MainTaskPage/proTF\nclick UIRoot/MainPage/MainTaskPage/getBtn\nwait 2\ntree UIRoot/MainPage");
+        Assert.Contains("proTF: 1/1\n", output);
+        Assert.Equal(wallet + 1000, (float)session.Save("WalletData.dat")["money"]);
         Assert.Contains("proTF: 900/500", output);
         Assert.DoesNotContain("  MainTaskPage\n", output);
         Assert.True((bool)session.Save("TaskData.dat")["overAllTask"]);
