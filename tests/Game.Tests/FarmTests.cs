@@ -12,7 +12,7 @@ public class FarmTests
     static string Plant(string plot, int seed) =>
         $"click {Plot}{plot}/plotBtn\nwait 0.5\nclick UIRoot/VegSeedPage/contentTran/itemPrefab(Clone)#{seed}/itemBtn\nwait 1.5\n";
 
-    static string Time(string plot) => $"tree {Plot}{plot}/timeText\n";
+    static string Time(string plot) => $"tree {Plot}{plot}/vegTran/timeText\n";
 
     static int Count(string output, string text) => Regex.Matches(output, Regex.Escape(text)).Count;
 
@@ -34,11 +34,11 @@ public class FarmTests
     {
         using var session = HostSession.BehindTutorial();
         session.Edit("MainPlay.dat", s => s["coin"] = 5);
-        string output = session.Run(Plant("Veg2", 0) + "tree UIRoot/TipScript\ntree UIRoot/TipsPopUp\n" + Time("Veg2"));
+        string output = session.Run(Plant("Veg2", 0) + "tree UIRoot/TipScript\ntree UIRoot/TipsPopUp\n" + $"tree {Plot}Veg2\n");
         HostSession.AssertNoErrors(output);
         Assert.Contains("text: 金钱不足 需要金币： 10\n", output);
         Assert.Contains("  monLack\n  giveMonTF: x300\n", output);
-        Assert.Contains("timeText: \n", output);
+        Assert.DoesNotContain("vegTran", output);
         Assert.False((bool)session.Save("MainPlay.dat")["plotDic"]["Veg2"]["isPlant"]);
     }
 
@@ -103,9 +103,11 @@ public class FarmTests
     public void HarvestAddsTheYieldCountsTheTasksAndOpensTheHarvestRedPacket()
     {
         using var session = HostSession.BehindTutorial();
-        string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/RedPage/desTF\n" + Time("Veg2"));
+        string output = session.Run(Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg2/pickBtn\nwait 0.5\ntree UIRoot/RedPage/desTF\ntree {Plot}Veg2\n");
         HostSession.AssertNoErrors(output);
         Assert.Contains("desTF: 恭喜成功收获Carrot!\n", output);
+        // The emptied plot shows none of a growing crop's parts (vegTran holds them).
+        Assert.Contains("Veg2\n  plotBtn\n  pickBtn\n  plotImage\n  plantImage\n  speedBtn\n  change\n", output);
         JObject save = session.Save("MainPlay.dat");
         Assert.Equal(6 + 10, (float)save["vegDic"]["1"]["vegNum"]);
         Assert.False((bool)save["plotDic"]["Veg2"]["isPlant"]);

@@ -47,10 +47,11 @@ public sealed class HostSession : IDisposable
         File.WriteAllText(SavePath(file), save.ToString());
     }
 
-    /// <summary>No command failed and no game timer callback threw.</summary>
+    /// <summary>No command failed and no game timer or tween callback threw.</summary>
     public static void AssertNoErrors(string output)
     {
         Assert.DoesNotContain("Error:", output);
+        Assert.DoesNotContain("Warning: DOTween", output);
         Assert.DoesNotContain("调用定时任务回调出错", output);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -18,11 +19,11 @@ public class ManagementTests
         return session;
     }
 
-    /// <summary>Opens item k of a facility row and presses the LockTipPage button; the row is then printed.</summary>
-    static string Unlock(int row, int k)
+    /// <summary>Opens item k of a facility row (onOpen runs first on the page just opened) and presses the LockTipPage button; the row is then printed.</summary>
+    static string Unlock(int row, int k, string onOpen = "")
     {
         string tab = "UIRoot/EquipPage/equipCon/EquipTab(Clone)#" + row;
-        return Open + "click " + tab + "/equipList/EquipUiItem(Clone)#" + k + "/itemBtn\nwait 0.5\nclick UIRoot/LockTipPage/getButton\nwait 1\ntree " + tab + "\n";
+        return Open + onOpen + "click " + tab + "/equipList/EquipUiItem(Clone)#" + k + "/itemBtn\nwait 0.5\nclick UIRoot/LockTipPage/getButton\nwait 1\ntree " + tab + "\n";
     }
 
     static string Tab(int page) => Open + "click UIRoot/EquipPage/pageBtnArray" + page + "\nwait 0.5\n";
@@ -36,10 +37,15 @@ public class ManagementTests
     {
         using var session = HostSession.BehindTutorial();
         session.Edit("TaskData.dat", task => task["taskNum"] = 3);
-        string output = session.Run(Unlock(17, 0) + "tree UIRoot/InitEquip/Peo\ntree UIRoot/MainPage/MainTaskPage/proTF");
+        string output = session.Run("tree UIRoot/InitEquip/Peo\n" + Unlock(17, 0, "tree UIRoot/EquipPage\n") + "tree UIRoot/InitEquip/Peo\ntree UIRoot/MainPage/MainTaskPage/proTF");
         Assert.DoesNotContain("Error:", output);
+        // The page opens on one tab with its one mark; the scarecrow's ring shows once it is in use.
+        Assert.Single(Regex.Matches(output, "\n    Selected\n"));
+        Assert.Single(Regex.Matches(output, "\n  viewArray"));
         Assert.Contains("nameText: Scarecrow 1\n      useBG\n", output);
-        Assert.Contains("  quanti\n", output);
+        string[] scarecrow = output.Split("\nPeo\n");
+        Assert.DoesNotContain("quanti", scarecrow[1]);
+        Assert.Contains("  quanti\n", scarecrow[2]);
         Assert.Contains("proTF: 1/1", output);
         JObject play = session.Save("MainPlay.dat");
         Assert.Equal(63, (int)play["equipDic"]["Peo"]["equipId"]);

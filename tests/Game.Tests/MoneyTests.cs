@@ -37,10 +37,13 @@ public class MoneyTests
     public void StarMilestonePacketOpensAtItsRateWithItsBarAndPaysIntoTheWallet()
     {
         using var s = HostSession.BehindTutorial();
+        // 2900 of the 3000 mark (diNum 0.3): this packet crosses it.
+        s.Edit("WalletData.dat", j => j["money"] = 2900);
         string output = StarPacket(s, "tree UIRoot/RedPage/monTF\nsend AndroidHelper GetDyn 0.5\nclick UIRoot/RedPage/openBt\nwait 2\n" +
             "tree UIRoot/RedPage\nclick UIRoot/RedPage/getBt\nwait 3", out float gained);
         Assert.Contains("desTF: 恭喜累计获得星星10", output);
-        Assert.Contains("\n  redBox\n    tiTF: 再领约", output);
+        Assert.Contains("\n  norRedBox\n    tiTF: 再领约", output);
+        Assert.Contains("\n    tiTF: 可提现\n    proImg\n    proImg2\n    proTF: 100.00%\n    tiBt\n    tiImg\n", output);
         int[] mon = Texts(output, "monTF").Select(int.Parse).ToArray();
         Assert.InRange(mon[0], 2, 1200);
         Assert.Equal(mon[0] / 2, mon[1]);

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -9,6 +10,7 @@ using Xunit;
 public class TaskTests
 {
     const string DayTasks = "UIRoot/DayTaskAchiPage/dayTaskView/dayTaskContent/DayTaskAchiItem(Clone)";
+    const string Achievements = "UIRoot/DayTaskAchiPage/achiView/achiContent/DayTaskAchiItem(Clone)";
 
     static readonly long Yesterday = DateTimeOffset.Now.ToUnixTimeSeconds() - 86400;
 
@@ -128,21 +130,25 @@ public class TaskTests
         using var session = HostSession.BehindTutorial();
         float coin = Coin(session);
         int earned = (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"];
-        // A fourth crop owned makes "Own 4 crops" claimable.
+        // A fourth crop owned makes "Own 4 crops" claimable and brings its special guest, so "Meet 1 special guests" is too.
         session.Edit("MainPlay.dat", s => s["vegDic"]["2"]["isLock"] = false);
         string output = Run(session, "tree UIRoot/MainPage/dayTaskAchiBtn\nclick UIRoot/MainPage/dayTaskAchiBtn\ntree UIRoot/DayTaskAchiPage\n"
             + "click " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/directGet\nwait 2\ntree UIRoot/DayTaskAchiPage/dayTaskView\n"
-            + "click UIRoot/DayTaskAchiPage/achiBtn\nclick UIRoot/DayTaskAchiPage/achiView/achiContent/DayTaskAchiItem(Clone)#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
-            + "tree UIRoot/DayTaskAchiPage\ntree UIRoot/MainPage/dayTaskAchiBtn");
+            + "click UIRoot/DayTaskAchiPage/achiBtn\ntree UIRoot/DayTaskAchiPage/achiView\nclick " + Achievements + "#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
+            + "click " + Achievements + "#0/itemBtn\nclick UIRoot/TipsPopUp/directGet\nwait 2\ntree UIRoot/DayTaskAchiPage\ntree UIRoot/MainPage/dayTaskAchiBtn");
         Assert.Contains("dayTaskAchiBtn\n  red\n", output);
         Assert.Contains("  dayTaskRed\n  achiRed\n", output);
         Assert.Contains("titleText: Earn 1000 coins\n        proImage\n        proText: 1000/1000\n        itemBtn\n        btnImage\n", output);
         // Each claimed row is the last of its list: after its overImg the tree leaves the list.
         Assert.Matches(@"\ndayTaskView\n(.*\n)*      titleText: Earn 1000 coins\n(      .*\n)*      overImg\n[^ ]", output);
-        Assert.Matches(@"titleText: Own 4 crops\n(        .*\n)*        overImg\n  closeBtn\n  dayTaskBtn\n  achiBtn\n  bg\n", output);
+        // Every achievement row counts in play: no row for a counter that only the test page feeds.
+        Assert.Contains("titleText: Meet 1 special guests\n      proImage\n      proText: 1/1\n", output);
+        Assert.Contains("titleText: Own 4 crops\n      proImage\n      proText: 4/4\n", output);
+        Assert.Matches(@"\nachiView\n  achiContent\n(    DayTaskAchiItem\(Clone\)\n(      .*\n)*){4}[^ ]", output);
+        Assert.Matches(@"titleText: Meet 1 special guests\n(        .*\n)*        overImg\n(.*\n)*        titleText: Own 4 crops\n(        .*\n)*        overImg\n  closeBtn\n  dayTaskBtn\n  achiBtn\n  bg\n", output);
         Assert.EndsWith("\ndayTaskAchiBtn", output.Replace("\r", "").TrimEnd());
-        Assert.Equal(coin + 300 + 1500, Coin(session));
-        Assert.Equal(earned + 300 + 1500, (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"]);
+        Assert.Equal(coin + 300 + 1500 + 500, Coin(session));
+        Assert.Equal(earned + 300 + 1500 + 500, (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"]);
     }
 
     [Fact]
