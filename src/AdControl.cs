@@ -261,17 +261,18 @@ public class AdControl : Singleton<AdControl>
     }
 	
     /// <summary>
-    /// Sends at most once per game-clock day for each s + par, recorded in the saved maiDian list.
+    /// Sends at most once per game-clock day for each s + par, recorded in the saved maiDian list
+    /// under s + par + the date as yyyyMMdd.
     /// </summary>
     public void UMDaySave(string s,string par = "")
     {
 		DateTime t = GameClock.GetGameTime;
-        if (!CenterManager.centerData.maiDian.Contains(s + par + t.Month+ t.Day))
+        if (!CenterManager.centerData.maiDian.Contains(s + par + t.ToString("yyyyMMdd")))
         {
             // The key is stored even when UMStatistics returns early because isShowAd is false, so
             // that event is not sent later.
             Singleton<AdControl>.Instance.UMStatistics(s, par);
-            CenterManager.centerData.maiDian.Add(s + par + t.Month + t.Day);
+            CenterManager.centerData.maiDian.Add(s + par + t.ToString("yyyyMMdd"));
             CenterManager.SavePlayData();
         }
         

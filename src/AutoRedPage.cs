@@ -86,7 +86,7 @@ public class AutoRedPage : UIBase {
                 StarTMConfig sConfig = null;
             List<StarTMConfig> lis = CSingleton<StaticData>.Instance.GetInfoList<StarTMConfig>();
             // Rows are read in ascending StarNum order; the last one reached sets the coins. With
-            // fewer stars than the first row, sConfig stays null.
+            // fewer stars than the first row, the first row is used.
             for (int j = 0; j < lis.Count; j++)
             {
                 if (MainPlayManager.playData.starNum < lis[j].StarNum)
@@ -94,6 +94,10 @@ public class AutoRedPage : UIBase {
                     break;
                 }
                 sConfig = lis[j];
+            }
+            if (sConfig == null)
+            {
+                sConfig = lis[0];
             }
                 tarImg.sprite = CSingleton<AtlasManager>.Instance.GetSprite(AtlasType.Common, "icon_jinqiandai");
                 numTF.text = "+" + sConfig.MonNum;

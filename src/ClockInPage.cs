@@ -83,6 +83,7 @@ public class ClockInPage : UIBase
                     // Only the first unreached tier gets the in-progress marker; flag1 suppresses
                     // it for all later ones.
                     itemList[i].SetData(clockInInfos[i].day, totalClockInTimes, clockInInfos[i].reward, !flag1);
+                    itemList[i].SetOnClickEvent(null);
                     if (flag1 == false)
                     {
                         flag1 = true;

@@ -69,6 +69,7 @@ public class Customer : MonoBehaviour
     public void InitData(CustomerAndFood customerAndFood, CustomerType t = CustomerType.Normal)
     {
         clickTimes = 0;
+        progressPath = 0;
         isStop = false;
         waitEat = false;
         isEat = false;

@@ -30,8 +30,9 @@ public class CustomerAnim : MonoBehaviour
         frontAsset = c.DataAsset + "Front";
         backAsset = c.DataAsset + "Back";
         eatAsset = c.DataAsset + "Eat";
-        // actionType may already be Idle from a previous guest, so SwitchState can return early
-        // here without reloading the new skeleton.
+        // actionType may still be Idle from a previous guest; clearing it makes SwitchState load
+        // the new skeleton.
+        actionType = ActionType.Null;
         SwitchState(ActionType.Idle);
     }
 

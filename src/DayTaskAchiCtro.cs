@@ -25,12 +25,9 @@ public class DayTaskAchiCtro : CSingleton<DayTaskAchiCtro>
         achiConfigInfos = CSingleton<StaticData>.Instance.GetInfoList<AchievementConfig>();
         dayTaskConfigInfos = CSingleton<StaticData>.Instance.GetInfoList<DayTaskConfig>();
 
-        // If either dictionary is empty the whole set is rebuilt, which also resets the other
-        // one's progress.
-        if (dayTaskAchiData.achiKeyIDDict.Count == 0 || dayTaskAchiData.dayTaskDict.Count == 0)
-        {
-            InitDayTaskAchiData();
-        }
+        // Every config id or type missing from the save (all of them on a new save) gets its
+        // entry; saved entries keep their progress.
+        InitDayTaskAchiData();
     }
 
     public void Save()
@@ -73,8 +70,7 @@ public class DayTaskAchiCtro : CSingleton<DayTaskAchiCtro>
         for (int i = 0; i < achiConfigInfos.Count; i++)
         {
             var config = achiConfigInfos[i];
-            // Assumes every configured achievement id exists in the save; a new config id after a
-            // save would give null and throw here.
+            // ForChu gives every configured achievement id an entry in the save.
             var data = GetAchiByID(config.Id); ;
             if (data.Progress >= config.taskCount && data.PrizeGetState == false)
             {
@@ -91,7 +87,8 @@ public class DayTaskAchiCtro : CSingleton<DayTaskAchiCtro>
         for (int i = 0; i < achiConfigInfos.Count; i++)
         {
             // Several ids can share a type; each id gets its own entry.
-            dayTaskAchiData.achiKeyIDDict[achiConfigInfos[i].Id] = new Achievement(achiConfigInfos[i].Id, achiConfigInfos[i].type);
+            if (!dayTaskAchiData.achiKeyIDDict.ContainsKey(achiConfigInfos[i].Id))
+                dayTaskAchiData.achiKeyIDDict[achiConfigInfos[i].Id] = new Achievement(achiConfigInfos[i].Id, achiConfigInfos[i].type);
 
             // Only the first id of each type becomes the type entry, so progress added by type
             // lands on that one object, and all ids read it through the Progress getter.
@@ -112,7 +109,8 @@ public class DayTaskAchiCtro : CSingleton<DayTaskAchiCtro>
 
         for (int i = 0; i < dayTaskConfigInfos.Count; i++)
         {
-            dayTaskAchiData.dayTaskDict[dayTaskConfigInfos[i].type] = new DayTask(dayTaskConfigInfos[i].type);
+            if (!dayTaskAchiData.dayTaskDict.ContainsKey(dayTaskConfigInfos[i].type))
+                dayTaskAchiData.dayTaskDict[dayTaskConfigInfos[i].type] = new DayTask(dayTaskConfigInfos[i].type);
         }
 
         Save();

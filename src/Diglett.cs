@@ -65,6 +65,8 @@ public class Diglett : MonoBehaviour
 
     private Tween autoDownTweener;
 
+    private int autoDownTimeId;
+
     #endregion
 
     #region  生命周期
@@ -95,6 +97,8 @@ public class Diglett : MonoBehaviour
             {
                 autoDownTweener.Kill();
             }
+            // The timer that closes clicks goes too, or it would close the next mole's.
+            MonoSingleton<TimerSystem>.Instance.DeleteTimeTask(autoDownTimeId);
 
             // The delay of 0.15 s lines up the score with the hammer animation started just above.
             MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
@@ -145,7 +149,7 @@ public class Diglett : MonoBehaviour
 
         // Clicks close at the same moment the automatic drop starts, 1.5 s after the mole is fully
         // up.
-        MonoSingleton<TimerSystem>.Instance.AddTimeTask(() => { btn.interactable = false; }, 1.5f);
+        autoDownTimeId = MonoSingleton<TimerSystem>.Instance.AddTimeTask(() => { btn.interactable = false; }, 1.5f);
         autoDownTweener = showImage.transform.DOLocalMoveY(downPosY, 0.2f).SetDelay(1.5f).OnComplete(() =>
         {
             hole.CanRefresh = true;

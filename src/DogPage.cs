@@ -94,8 +94,12 @@ public class DogPage : UIBase
                 }
                 monConfig = starDic[i];
             }
+            // Below the first tier the first tier's coins are given.
+            if (monConfig == null)
+            {
+                monConfig = starDic[0];
+            }
             tarImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.Common, "icon_jinqiandai");
-            // monConfig stays null if the player's stars are below the first tier.
             numTF.text = "+" + monConfig.MonNum;
             callBack = () => {
                 FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Gold, monConfig.MonNum), 5);

@@ -44,9 +44,9 @@ public class DuBaiScript : MonoBehaviour
                     {
                         GridManager.Instance.duMainDic[t] = 0;
                     }
-                    // The recursion shows the next subtype's line; this call then goes on to
-                    // advance the counters again below.
+                    // The recursion shows the next subtype's line and advances the counters.
                     ShowTalk(t,isAuto);
+                    return;
                 }
             }
         }

@@ -200,7 +200,8 @@ public class EquipItemScript : EquipBase
     private void OnTriggerExit2D(Collider2D collision)
     {
         Customer customer = collision.GetComponent<Customer>();
-        if (customer != null)
+        // Like the enter, only the gate reacts.
+        if (customer != null && equipType == EquipType.Gate)
         {
             if (customer.GetComponent<Canvas>().sortingOrder == 0)
             {

@@ -353,8 +353,11 @@ public class EquipPage : UIBase
     }
     void RefreshAllPage(object o = null)
     {           
-        // Forces a rebuild of every tab; the loop below changes nothing.
+        // Forces a rebuild of every tab, then goes back to the tab in view; the loop below changes
+        // nothing.
+        EquipPageType page = currentPage;
         SwitchPage(EquipPageType.None);
+        SwitchPage(page);
         for (int i = 0; i < pageBtnArray.Length; i++)
         {
             if (pageBtnArray[i].transform.Find("Red").gameObject.activeSelf)

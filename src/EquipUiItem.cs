@@ -107,8 +107,7 @@ public class EquipUiItem : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// All conditions must hold; any LockCond checked after an Equip condition of 0 is skipped,
-    /// since that case returns true.
+    /// All conditions must hold; an Equip condition of 0 holds by itself.
     /// </summary>
     public bool IsCanUnlock()
     {
@@ -121,10 +120,10 @@ public class EquipUiItem : MonoBehaviour
             {
                 case LockType.Equip:
                     var d = StaticData.Instance.GetInfo<EasyExcelGenerated.EquipConfig>(config.LockCondNum[i]);
-                    // Zero means no facility required.
+                    // Zero means no facility required; the other conditions are still checked.
                     if(config.LockCondNum[i]==0)
                     {
-                        return true;
+                        break;
                     }
                     if(d==null)
                     {

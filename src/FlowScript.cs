@@ -30,11 +30,12 @@ public class FlowScript : MonoBehaviour
     //金币收集
     public void GloadGold(Transform t, RewData d, int itemNum = 3, float monvet = 0.3f, VegConfig veg = null)
     {
-        GetTranRect(t);
         // Waits one frame before reparenting; the anchored position passed to OneGold is then read
-        // in this object's space.
+        // in this object's space. temp is shared, so t is copied into it only then, when no other
+        // call can overwrite it before it is read.
         MonoSingleton<TimerSystem>.Instance.AddFrameTask(() =>
         {
+            GetTranRect(t);
             temp.SetParent(transform);
             OneGold(temp.anchoredPosition, d, itemNum, monvet, veg);
         }, 1, 1);

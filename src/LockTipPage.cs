@@ -153,6 +153,11 @@ public class LockTipPage : UIBase
         lockConditionTran.gameObject.SetActive(false);
         // This resets the icon position that UpdateAssistTips moves to the left.
         iconBG.localPosition = new Vector3(0, 214f, 0);
+        // The price shows with the coin; an unlocked facility hides it and an ad unlock swaps it
+        // for the video icon.
+        mon.enabled = true;
+        shiImg.SetActive(false);
+        mon.gameObject.SetActive(true);
     }
 
     public void UpdataUI()

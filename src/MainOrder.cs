@@ -61,6 +61,11 @@ public class MainOrder : MonoBehaviour
         EventSystem.Register(EventEnum.MainOrderRefresh, InitData);
     }
 
+    private void OnDestroy()
+    {
+        EventSystem.Cancel(EventEnum.MainOrderRefresh, InitData);
+    }
+
     /// <summary>
     /// If the order number is past the end of the config table, the last row is reused, so orders
     /// never run out. orderList needs at least as many entries as VegId.
@@ -74,6 +79,11 @@ public class MainOrder : MonoBehaviour
             config = cs[cs.Count - 1];
         }
 
+        // Only the rows of this order's crops show; an earlier order may have used more.
+        for (int i = 0; i < orderList.Count; i++)
+        {
+            orderList[i].gameObject.SetActive(i < config.VegId.Length);
+        }
         for (int i = 0; i < config.VegId.Length; i++)
         {
             orderList[i].Init(config.VegId[i], config.VegNum[i]);

@@ -84,7 +84,7 @@ public class MainRedPointManager : MonoSingleton<MainRedPointManager>
             switch ((LockType)c.LockCond[i])
             {
                 case LockType.Equip:
-                    if (c.LockCondNum[i] == 0) return true;
+                    if (c.LockCondNum[i] == 0) break;
                     EquipConfig need = sd.GetInfo<EquipConfig>(c.LockCondNum[i]);
                     if (need == null || Helper.GetDataByList((EquipType)need.EquipType, need.Id).isLock) return false;
                     break;

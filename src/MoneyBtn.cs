@@ -50,6 +50,8 @@ public class MoneyBtn : MonoBehaviour
         this.listEffect = _list;
         this.red = r;
         monTF.gameObject.SetActive(false);
+        // A tap on the button's previous use turned its raycast off.
+        btn.GetComponent<Image>().raycastTarget = true;
         if (red != null)
         {
             redTime = 0;

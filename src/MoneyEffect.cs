@@ -45,8 +45,7 @@ public class MoneyEffect : MonoBehaviour
         // times flyDir.x beyond the control point.
         Vector3 end = new Vector3(middle.x + flyDir.x * ((startOffset - endOffset) / minP1OffsetY), endY + flyDir.y, 0);
         Vector3[] path = GetPath(transform.localPosition, middle, end, bezierCount);
-        // The 1 s path reuses the 50 sampled points; t never reaches 1, so the last point stops
-        // just short of end.
+        // The 1 s path runs through the sampled points, the last of them the end point.
         transform.DOLocalPath(path, 1f, PathType.Linear, PathMode.Full3D, 10);
     }
 
@@ -62,8 +61,9 @@ public class MoneyEffect : MonoBehaviour
     {
         // count must be positive; 0 throws DivideByZeroException in the decimal division.
         float step = (float) (decimal.One / count);
-        Vector3[] path = new Vector3[count];
-        for (int i = 0; i < count; i++)
+        // count + 1 points, so the last one is the end point (t = 1).
+        Vector3[] path = new Vector3[count + 1];
+        for (int i = 0; i <= count; i++)
         {
             path[i] = BezierCurve(start, middle, end, i * step);
         }

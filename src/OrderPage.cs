@@ -102,6 +102,11 @@ public class OrderPage : UIBase
             config = cs[cs.Count - 1];
         }
 
+        // Only the rows of this order's crops show; an earlier order may have used more.
+        for (int i = 0; i < orderList.Count; i++)
+        {
+            orderList[i].gameObject.SetActive(i < config.VegId.Length);
+        }
         for (int i = 0; i < config.VegId.Length; i++)
         {
             orderList[i].Init(config.VegId[i], config.VegNum[i]);

@@ -36,8 +36,9 @@ public class PigMoneyData
         get { return PlayerPrefs.GetFloat("TodayDayPigMoney",0); }
         set
         {
-            // Values above dayMax are stored as dayMax. dayMax itself is not saved in PlayerPrefs.
-            if (value > dayMax)
+            // Values above dayMax are stored as dayMax; a dayMax of 0 (none set) caps nothing.
+            // dayMax itself is not saved in PlayerPrefs.
+            if (dayMax > 0 && value > dayMax)
             {
                 value = dayMax;
             }

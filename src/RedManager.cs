@@ -95,7 +95,7 @@ public class RedManager : CSingleton<RedManager> {
             redRew = 1200;
         }
         // Ads still needed to reach diNum×10000 after this reward, rounded up and never below 0. A
-        // redRew of 0 divides by zero here.
+        // redRew of 0 tells nothing of the ads needed, so needAd is then left as it is.
         int needAd = (int)(Mathf.Ceil(((WalletCtro.walletData.diNum * 10000f) - (WalletCtro.walletData.money + redRew)) / redRew));
 
         if (needAd < 0) {
@@ -103,7 +103,7 @@ public class RedManager : CSingleton<RedManager> {
         }
         oldNeedAd = WalletCtro.walletData.needAd;
         // needAd is only ever lowered. oldNeedAd keeps the previous value.
-        if (needAd < WalletCtro.walletData.needAd) {
+        if (redRew > 0 && needAd < WalletCtro.walletData.needAd) {
             WalletCtro.walletData.needAd = needAd; 
         }
         return redRew;

@@ -56,7 +56,7 @@ public class RedPage : UIBase
 
     /// <summary>
     /// One-shot callback from StandOpenRed or AirOpenRed, run once after the reward is opened and
-    /// then cleared so a later open cannot fire it again.
+    /// cleared then or when the page hides, so a later open cannot fire it.
     /// </summary>
     System.Action call;
 
@@ -234,11 +234,11 @@ public class RedPage : UIBase
     public void GetDeal()
     {
         CSingleton<AudioManager>.Instance.BtClick();
-        // The amount paid must match the one shown: the scaled value for the smaller reward, else
-        // the full curMon.
+        // The amount paid must match the one shown: the scaled value truncated to int for the
+        // smaller reward, else the full curMon.
         if (isGetNor)
         {
-            FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Red, curMon * CSingleton<StaticData>.Instance.GetGlobal("VEGNOR_RATE")[0]), 5,0.5f, null);
+            FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Red, (int)(curMon * CSingleton<StaticData>.Instance.GetGlobal("VEGNOR_RATE")[0])), 5,0.5f, null);
         }
         else
         {
@@ -393,16 +393,15 @@ public class RedPage : UIBase
 
 
     /// <summary>
-    /// Samples count points of a quadratic Bezier at t = i/count, so t = 1 and the end point are
-    /// never included; count 50 stops at t 0.98. The decimal division avoids float error in the
-    /// step.
+    /// Samples count + 1 points of a quadratic Bezier at t = i/count, from the start point to the
+    /// end point. The decimal division avoids float error in the step.
     /// </summary>
     public Vector3[] GetPath(Vector3 start, Vector3 middle, Vector3 end,int count)
     {
         float tUnit = (float)(1 / (decimal)count);
         Vector3[] vectors = null;
-        vectors = new Vector3[count];
-        for (int i = 0; i < count; i++)
+        vectors = new Vector3[count + 1];
+        for (int i = 0; i <= count; i++)
         {
             vectors[i] =BezierCurve(start, middle, end, i * tUnit);
         }
@@ -462,6 +461,8 @@ public class RedPage : UIBase
     public void RedHide()
     {
         isOpen = false;
+        // A packet closed unopened leaves its callback unused; it must not run on the next one.
+        call = null;
         Util.Singleton<AdControl>.Instance.HideBanner();
         Util.Singleton<AdControl>.Instance.hideMessageAd();
         Hide();

@@ -150,8 +150,9 @@ public class RedProBox : MonoBehaviour
     {
         float tUnit = (float)(1 / (decimal)count);
         Vector3[] vectors = null;
-        vectors = new Vector3[count];
-        for (int i = 0; i < count; i++)
+        // count + 1 points, so the last one is the end point (t = 1).
+        vectors = new Vector3[count + 1];
+        for (int i = 0; i <= count; i++)
         {
             vectors[i] = BezierCurve(start, middle, end, i * tUnit);
         }

@@ -207,6 +207,8 @@ public class RunLightScript : MonoBehaviour
                         // a capped spin is given back.
                         if (RunLightCtro.runLight.tiDic[(curChoose + 1)] >= 5)
                         {
+                            // A recommendation of a capped cell is dropped, so the next spin is random.
+                            CSingleton<RunLightCtro>.Instance.rewOrder = -1;
                             TipScript.mThis.ShowTip("同一额度已达到五次上限", null);
                             RunLightCtro.runLight.runIndex--;
                             UpdTime(true);

@@ -24,7 +24,8 @@ public class ShearItemScript : MonoBehaviour
             MainPlayManager.playData.shearDic[config.Id].isGet = true;
             Util.Singleton<AdControl>.Instance.UMParsSave("xjfh_task_get", config.Id + "");
             // config.Pro is the chance of a payout. At 1 every claim pays, and at 0 or below none
-            // do.
+            // do. The bar counts up from the balance before the claim.
+            int start = MainPlayManager.playData.shareRed;
             if (Random.Range(0f, 1f) <= config.Pro)
             {
                 MainPlayManager.playData.shareRed += config.Rew;
@@ -43,7 +44,7 @@ public class ShearItemScript : MonoBehaviour
             MonoSingleton<TimerSystem>.Instance.AddTimeTask(() => 
             {
                 // The delay lets the fly-out effect play before the bar counts up.
-                UIManager.Instance.GetBase<ShearRedPage>().ChangePro(MainPlayManager.playData.shareRed - config.Rew);
+                UIManager.Instance.GetBase<ShearRedPage>().ChangePro(start);
             }, 1.3f, 1, false, PETimeUnity.Second);
         });
         goBt.onClick.AddListener(() =>

@@ -98,7 +98,7 @@ public class ShearRedPage : UIBase
         proImg.fillAmount = (float)MainPlayManager.playData.shareRed / 200f;
         proTF.text = MainPlayManager.playData.shareRed + "/200元";
         // This resets the ticker text to its resting spot before StartTel moves it.
-        telTF.transform.GetRectTransform().anchoredPosition = new Vector2(1.3f, 0.5f);
+        telTF.transform.GetRectTransform().anchoredPosition = new Vector2(0, 1.3f);
         telTF.text = "恭喜:1" + Random.Range(0, 100).ToString("d2") + "*****" + Random.Range(0, 10000).ToString("d4") + "   成功提现200元";
         StartTel();
         StartCoroutine(ToMove());

@@ -131,8 +131,7 @@ public class TaskGoPage : UIBase
                     }
                     break;
                 case TaskType.ULFood:
-                    // ULFood opens the veg tab, not the food tab.
-                    UIManager.Instance.GetBase<EquipPage>().ItemLocaltion(EquipPageType.VegType, config.TaskPars + "");
+                    UIManager.Instance.GetBase<EquipPage>().ItemLocaltion(EquipPageType.FoodType, config.TaskPars + "");
                     break;
                 case TaskType.ULPeo:
                     // customerDic is keyed by the int TaskPars, whereas vegDic below takes it as a
@@ -232,7 +231,7 @@ public class TaskGoPage : UIBase
                 }
                 break;
             case TaskType.ULFood:
-                UIManager.Instance.GetBase<EquipPage>().ItemLocaltion(EquipPageType.VegType, config.TaskPars + "");
+                UIManager.Instance.GetBase<EquipPage>().ItemLocaltion(EquipPageType.FoodType, config.TaskPars + "");
                 break;
             case TaskType.ULPeo:
                 UIManager.Instance.GetBase<CustomerDatailPage>().InitData(MainPlayManager.playData.customerDic[config.TaskPars]);

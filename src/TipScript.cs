@@ -34,11 +34,13 @@ public class TipScript : MonoBehaviour
             if (tiBox == null) tiBox = tipsList[1];
             Text tipTF = tiBox.transform.GetComponentInChildren<Text>(true);
 
-            // An overlay kills the running rise and resets position and both colours to opaque,
-            // since the old tween may have stopped midway.
+            // An overlay kills the running rise and fades and resets position and both colours to
+            // opaque, since the old tweens may have stopped midway.
             if (isOverlay)
             {
                 moveTwe.Kill();
+                tiBox.DOKill();
+                tipTF.DOKill();
                 tiBox.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 240);
                 tiBox.color = new Color(1,1,1,1);
                 tipTF.color = new Color(1, 1, 1, 1);

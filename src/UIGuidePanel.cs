@@ -310,11 +310,11 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
 
     public void TipDeal(GuideType type)
     {
-        // Unlike the talk lookup, this counts only steps of exactly this type. It is used both for
-        // the config id (count+1) and as the TipPosList index.
+        // Like the talk lookup, this counts every finished step that used a tip. It is used both
+        // for the config id (count+1) and as the TipPosList index.
         tip.ChangeText(
-            StaticData.Instance.GetInfo<GuideTipConfig>(GuideCtro.guideData.guideDic[type] + 1).Des,
-            TipPosList[GuideCtro.guideData.guideDic[type]].anchoredPosition);
+            StaticData.Instance.GetInfo<GuideTipConfig>(GetAllNum(GuideType.Tip) + 1).Des,
+            TipPosList[GetAllNum(GuideType.Tip)].anchoredPosition);
         tip.ShowBox();
     }
 
@@ -1485,8 +1485,8 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
                                 }
 
                                 // Here unlockNum counts planted plots only, across both plot
-                                // blocks.
-                                if (speedNum * 2 >= unlockNum)
+                                // blocks; with none planted there is nothing to speed up.
+                                if (unlockNum > 0 && speedNum * 2 >= unlockNum)
                                 {
                                     curWeak = WeakType.Speed;
                                     ResetPar();

@@ -17,8 +17,13 @@ public class VegPlot : MonoBehaviour
     {
         turnRight.onClick.AddListener(TurnRight);
         turnLeft.onClick.AddListener(TurnLeft);
-        // Event 120 refreshes the turn buttons.
+        // Event 120 refreshes the turn buttons, until the view is destroyed.
         EventSystem.Register(120, ShowTurnBtn);
+    }
+
+    private void OnDestroy()
+    {
+        EventSystem.Cancel(120, ShowTurnBtn);
     }
 
     public void InitPage()

@@ -84,6 +84,14 @@ namespace DG.Tweening
             tweens.Remove(t);
         }
 
+        /// <summary>Kills every running tween on target (completing each first if asked); gives how many.</summary>
+        internal static int Kill(object target, bool complete)
+        {
+            var hit = tweens.FindAll(t => t.active && t.parent == null && ReferenceEquals(t.target, target));
+            foreach (var t in hit) t.DoKill(complete);
+            return hit.Count;
+        }
+
         /// <summary>One frame: tweens created during it start on the next one.</summary>
         static void Update()
         {

@@ -1,6 +1,6 @@
 // Stand-in for DOTween: the shortcut extension methods the game calls on Transform, RectTransform,
-// Graphic (Image, Text), Image, CanvasGroup and Material. Each tween's target is the receiver, so it
-// dies silently with it.
+// Graphic (Image, Text), Image, CanvasGroup and Material, and DOKill. Each tween's target is the
+// receiver, so it dies silently with it.
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
@@ -11,6 +11,12 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the tweens that the shortcuts started on target.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.Make<Vector3, VectorOptions>(() => target.position, v => target.position = v, endValue, duration, Lerp.V3, target);

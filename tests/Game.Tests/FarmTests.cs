@@ -133,14 +133,18 @@ public class FarmTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run(Plant("Veg1", 0) + Plant("Veg2", 0) + "wait 31\n" + $"click {Plot}Veg1/pickBtn\nwait 0.5\nclick UIRoot/RedPage/closeBt\n" +
                                     $"click {Plot}Veg2/pickBtn\nwait 0.5\nclick {Plot}Veg2/standRed\nwait 0.5\ntree UIRoot/RedPage/desTF\n" +
+                                    // Closed unopened, the stand packet stays on the plot while a harvest packet is opened.
+                                    "click UIRoot/RedPage/closeBt\nwait 60\n" + Plant("Veg1", 0) + $"wait 31\nclick {Plot}Veg1/pickBtn\nwait 0.5\n" +
+                                    $"click UIRoot/RedPage/openBt\nclick UIRoot/RedPage/getBt\nwait 1\nclick {Plot}Veg2/standRed\nwait 0.5\n" +
                                     $"click UIRoot/RedPage/openBt\nclick UIRoot/RedPage/getBt\nwait 1\ntree {Plot}Veg2\n");
         HostSession.AssertNoErrors(output);
-        Assert.Equal(2, Count(output, "ShowRedPage"));
+        Assert.Equal(4, Count(output, "ShowRedPage"));
         Assert.Contains("desTF: 恭喜获得丰收红包\n", output);
         Assert.Contains("  plantImage\n", output);
         JObject save = session.Save("MainPlay.dat");
         Assert.False((bool)save["plotDic"]["Veg2"]["isRed"]);
-        Assert.Equal(0, (int)save["getVegTimes"]);
+        // The count started over with the stand packet; the harvest after it counts one.
+        Assert.Equal(1, (int)save["getVegTimes"]);
         Assert.True((float)session.Save("WalletData.dat")["money"] > 0);
     }
 

@@ -61,7 +61,7 @@ public class MoneyTests
         string[] mon = Texts(output, "monTF");
         int full = int.Parse(mon[0]);
         Assert.Equal((int)(full * 0.3f), int.Parse(mon[1]));
-        Assert.Equal(full * 0.3f, gained, 2);
+        Assert.Equal((int)(full * 0.3f), gained);
     }
 
     [Fact]
@@ -204,6 +204,20 @@ public class MoneyTests
         Assert.Equal(new[] { "18" }, ((JObject)light["vegDic"]).Properties().Select(p => p.Name));
         Assert.Equal(1, (int)light["tiDic"]["6"]);
         Assert.Equal(2f, (float)s.Save("CenterData.dat")["getWx"]);
+    }
+
+    [Fact]
+    public void ASpinOnACappedCashCellIsGivenBackAndTheNextOneIsDrawn()
+    {
+        using var s = HostSession.BehindTutorial();
+        // Cell 6, which the ecpm messages recommend, has paid out its five times.
+        s.Edit("RunLight.dat", j => { j["order"] = 2; j["vegDic"] = new JObject { ["18"] = 0 }; j["tiDic"] = new JObject { ["6"] = 5 }; });
+        string spin = "click UIRoot/OrderPage/runLight/startBt\nwait 8\ntree UIRoot/OrderPage/runLight/timeTF\n";
+        string output = Run(s, "wait 1\nsend AndroidHelper GetEcpm 5000\nsend AndroidHelper GetAverEcpm 200\nclick UIRoot/MainPage/topBox/mainOrder/getBt\nwait 3\n" + spin + spin);
+        Assert.Equal(new[] { "剩余抽奖次数:1", "剩余抽奖次数:0" }, Texts(output, "timeTF"));
+        JObject light = s.Save("RunLight.dat");
+        Assert.Equal(2, (int)light["runIndex"]);
+        Assert.Equal(5, (int)light["tiDic"]["6"]);
     }
 
     [Fact]

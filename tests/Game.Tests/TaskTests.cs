@@ -132,6 +132,8 @@ public class TaskTests
         int earned = (int)session.Save("DayTaskAchiData.dat")["dayTaskDict"]["6"]["DayTaskTotalProgress"];
         // A fourth crop owned makes "Own 4 crops" claimable and brings its special guest, so "Meet 1 special guests" is too.
         session.Edit("MainPlay.dat", s => s["vegDic"]["2"]["isLock"] = false);
+        // The save was made before the table held "Meet 1 special guests": the start adds its entry.
+        session.Edit("DayTaskAchiData.dat", s => { ((JObject)s["achiKeyIDDict"]).Remove("4"); ((JObject)s["achiKeyTypeDict"]).Remove("16"); });
         string output = Run(session, "tree UIRoot/MainPage/dayTaskAchiBtn\nclick UIRoot/MainPage/dayTaskAchiBtn\ntree UIRoot/DayTaskAchiPage\n"
             + "click " + DayTasks + "#0/itemBtn\nclick UIRoot/TipsPopUp/directGet\nwait 2\ntree UIRoot/DayTaskAchiPage/dayTaskView\n"
             + "click UIRoot/DayTaskAchiPage/achiBtn\ntree UIRoot/DayTaskAchiPage/achiView\nclick " + Achievements + "#0/itemBtn\nclick UIRoot/TipsPopUp/doubleGet\nwait 2\n"
