@@ -75,7 +75,7 @@ public class SolicitCtro : MonoBehaviour
     {
         if (proTwe != null)
         {
-            proTwe.Pause();
+            proTwe.Kill();
             proTwe = null;
             proImg.fillAmount = 0;
         }
