@@ -7,7 +7,7 @@ namespace EasyExcelGenerated
 {
     /// <summary>
     /// One mini-game row. Prob and Score are int array columns, so each row can list a different
-    /// number of entries. The shown code does not check that the two arrays have the same length.
+    /// number of entries. Nothing checks that the two arrays have the same length.
     /// </summary>
     [System.Serializable]
     public class PlayDiglettConfig : EERowData

@@ -6,8 +6,8 @@ using UnityEngine;
 namespace EasyExcelGenerated
 {
     /// <summary>
-    /// One sign-in row. The day number appears both as an int (day) and as text (dayStr), and the
-    /// shown code does not keep the two in step.
+    /// One sign-in row. The day number appears both as an int (day) and as text (dayStr), and
+    /// nothing keeps the two in step.
     /// </summary>
     [System.Serializable]
     public class SignInConfig : EERowData

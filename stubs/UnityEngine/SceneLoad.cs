@@ -73,7 +73,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Fills null serialized references as DESIGN.md says: blank children named after the field, singles, empty lists.</summary>
+    /// <summary>Fills null serialized references: blank children named after the field, singles, empty lists.</summary>
     internal static class Filler
     {
         const int MaxDepth = 6;
@@ -137,7 +137,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>View data: JSON descriptions of prefabs and scene objects (DESIGN.md "View data").</summary>
+    /// <summary>View data: JSON descriptions of prefabs and scene objects.</summary>
     internal static class ViewData
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 18: components, samples, the test page and the Android host's messages. Components that no scene holds run
+/// Components, samples, the test page and the Android host's messages. Components that no scene holds run
 /// here in process: each test does Unity's part (the objects, the inspector values, the events) and no more.
 /// </summary>
 public class ComponentTests : InProcessGame

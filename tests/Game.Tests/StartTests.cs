@@ -3,7 +3,7 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-/// <summary>Job 1: the game starts on the host to its main page, resumes from its saves, and the back key asks to quit.</summary>
+/// <summary>The game starts on the host to its main page, resumes from its saves, and the back key asks to quit.</summary>
 public class StartTests
 {
     const string Start = "wait 3\ntree UIRoot/MainPage";

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 
 /// <summary>
-/// Issue 16, the task jobs on the host from a save behind the tutorial: sign-in, online rewards,
+/// The task jobs on the host from a save behind the tutorial: sign-in, online rewards,
 /// clock-in, daily tasks and achievements, the main task chain, player info.
 /// </summary>
 public class TaskTests
