@@ -266,7 +266,7 @@ public class ConfigMgr
         }
         // Picks the row with the highest redIcon threshold reached, scanning from the end; below
         // all thresholds row 0 is used.
-        int all = (int)RedWithdrawData.Instance.redData.redIcon;
+        int all = RedWithdrawData.Instance.redData.redIcon;
         for (int i = luckySections.Count - 1; i >= 0; i--)
         {
             if (all >= luckySections[i].redIcon)

@@ -24,11 +24,11 @@ public class DeleteAndCreateInSameFrame : MonoBehaviour
 	{
 		while(true)
 		{
-			SpawnPool pool = Instantiate(poolPrefab) as SpawnPool;
+			SpawnPool pool = Instantiate(poolPrefab);
 			yield return new WaitForSeconds(2);
 			PoolManager.Pools.Destroy(pool.poolName);
 			
-			pool = Instantiate(poolPrefab) as SpawnPool;
+			pool = Instantiate(poolPrefab);
 			yield return new WaitForSeconds(2);
 			PoolManager.Pools.DestroyAll();
 		}

@@ -64,7 +64,7 @@ public class EquipPage : UIBase
 
         // Registered once for the object's lifetime, unlike the Show/Hide events, so veg and food
         // rows refresh even while hidden.
-        EventSystem.Register((int)EventEnum.RefreshData, o => {            
+        EventSystem.Register(EventEnum.RefreshData, o => {            
             InitVegPage();
             InitFoodPage();
             });
@@ -109,20 +109,20 @@ public class EquipPage : UIBase
         SwitchPage(currentPage);
         // Registered on every Show and cancelled on Hide, so each event gets one handler only
         // while visible.
-        EventSystem.Register((int)EventEnum.PageRefresh, RefreshCurrPage);
-        EventSystem.Register((int)EventEnum.AllPageRefresh, RefreshAllPage);
-        EventSystem.Register((int)EventEnum.VegNumRefreshData, RefreshVegNumPage);
-        EventSystem.Register((int)EventEnum.PageRefreshByType, RefreshPageByType);
+        EventSystem.Register(EventEnum.PageRefresh, RefreshCurrPage);
+        EventSystem.Register(EventEnum.AllPageRefresh, RefreshAllPage);
+        EventSystem.Register(EventEnum.VegNumRefreshData, RefreshVegNumPage);
+        EventSystem.Register(EventEnum.PageRefreshByType, RefreshPageByType);
         pageShow=true;
         AdControl.Instance.UMTimesSave("cdgl_show");
     }
 
     public override void Hide()
     {
-        EventSystem.Cancel((int)EventEnum.PageRefresh, RefreshCurrPage);
-        EventSystem.Cancel((int)EventEnum.AllPageRefresh, RefreshAllPage);
-        EventSystem.Cancel((int)EventEnum.VegNumRefreshData, RefreshVegNumPage);
-        EventSystem.Cancel((int)EventEnum.PageRefreshByType, RefreshPageByType);
+        EventSystem.Cancel(EventEnum.PageRefresh, RefreshCurrPage);
+        EventSystem.Cancel(EventEnum.AllPageRefresh, RefreshAllPage);
+        EventSystem.Cancel(EventEnum.VegNumRefreshData, RefreshVegNumPage);
+        EventSystem.Cancel(EventEnum.PageRefreshByType, RefreshPageByType);
         // Pushes the facility red dot out to the main screen before closing.
         MainRedPointManager.Instance.RefreshRedPoint(RedPointType.EquipPage, MainRedPointManager.Instance.EquipManagerRedPoint());
         base.Hide();

@@ -195,7 +195,7 @@ public class EventTest : UIBase
         // together.
         CSingleton<DayTaskAchiCtro>.Instance.AddDayTaskSave(DayTaskAndAchiType.GoldCount, 90000000);
         CSingleton<MainPlayManager>.Instance.AddRew(new RewData(RewType.Gold, 90000000));
-        EventSystem.Broadcast((int)MsgId.CHANGECOIN, 90000000);
+        EventSystem.Broadcast(MsgId.CHANGECOIN, 90000000);
     }
 
 
@@ -213,8 +213,8 @@ public class EventTest : UIBase
         CSingleton<GameManager>.Instance.RefreshVegDic();
         CSingleton<GameManager>.Instance.RefreshFoodDic();
 
-        EventSystem.Broadcast((int)MsgId.CLOSECUSTOR, null);
-        EventSystem.Broadcast((int)MsgId.STARNUMCHANGE, null);
+        EventSystem.Broadcast(MsgId.CLOSECUSTOR, null);
+        EventSystem.Broadcast(MsgId.STARNUMCHANGE, null);
     }
 
     public void Btn8Event()

@@ -49,7 +49,7 @@ public class FoodUpItem : MonoBehaviour
             AdControl.Instance.UMParsSave("level_dishes", f.foodId + "_" + f.level);
             // Gold is taken as a negative reward.
             MainPlayManager.Instance.AddRew(new RewData(RewType.Gold, -upConfig.UpCostMon));
-            EventSystem.Broadcast((int)EventEnum.VegNumRefreshData);
+            EventSystem.Broadcast(EventEnum.VegNumRefreshData);
             TaskCtro.Instance.AddMainTaskTimes(TaskType.UpFood,1);
             MainPlayManager.playData.upFoodTimes++;
             // Every UPFOOD_MAX upgrades, the counter resets and a reward page opens.

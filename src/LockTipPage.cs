@@ -596,7 +596,7 @@ public class LockTipPage : UIBase
             // branch ran.
             MainPlayManager.SavePlayData();
 
-            EventSystem.Broadcast((int)EventType.UpdataStarValue);
+            EventSystem.Broadcast(EventType.UpdataStarValue);
 
             Hide();
         }
@@ -617,7 +617,7 @@ public class LockTipPage : UIBase
                         CSingleton<AudioManager>.Instance.Play("Pay_Success");
                         equipBaseData.isLock = false;
                         CSingleton<MainPlayManager>.Instance.AddRew(GetUnLockRew(equipConfig));
-                        EventSystem.Broadcast((int)EventType.UpdataStarValue);
+                        EventSystem.Broadcast(EventType.UpdataStarValue);
                         CSingleton<TaskCtro>.Instance.AddMainTaskTimes(TaskType.UpEquip);
                         Hide();
                         UIGuidePanel.Instance.TopBtDeal();
@@ -638,7 +638,7 @@ public class LockTipPage : UIBase
                         // added.
                         CSingleton<MainPlayManager>.Instance.AddRew(new RewData(RewType.Gold, -equipConfig.CostNum));
                         CSingleton<MainPlayManager>.Instance.AddRew(GetUnLockRew(equipConfig));
-                        EventSystem.Broadcast((int)EventType.UpdataStarValue);
+                        EventSystem.Broadcast(EventType.UpdataStarValue);
                         CSingleton<TaskCtro>.Instance.AddMainTaskTimes(TaskType.UpEquip);
                         Hide();
                         UIGuidePanel.Instance.TopBtDeal();
@@ -757,7 +757,7 @@ public class LockTipPage : UIBase
                     }
 
                     CSingleton<MainPlayManager>.Instance.AddRew(new RewData(RewType.Gold, -config.UpCostMon));
-                    EventSystem.Broadcast((int)EventType.UpdataStarValue);
+                    EventSystem.Broadcast(EventType.UpdataStarValue);
                     CSingleton<TaskCtro>.Instance.AddMainTaskTimes(TaskType.UpAssist);
                     Hide();
 
@@ -792,7 +792,7 @@ public class LockTipPage : UIBase
         {
             assistData.level++;
             CSingleton<MainPlayManager>.Instance.AddRew(new RewData(RewType.Gold, -config.UpCostMon));
-            EventSystem.Broadcast((int)EventType.UpdataStarValue);
+            EventSystem.Broadcast(EventType.UpdataStarValue);
             CSingleton<TaskCtro>.Instance.AddMainTaskTimes(TaskType.UpAssist);
             Hide();
         }
@@ -833,7 +833,7 @@ public class LockTipPage : UIBase
         {
             GridManager.Instance.CreateAssist((AssistType)assistData.id);
         }
-        EventSystem.Broadcast((int)EventType.UpdataStarValue);
+        EventSystem.Broadcast(EventType.UpdataStarValue);
 
         assistData.workState = true;
         //计算下次转变时间

@@ -322,7 +322,7 @@ public class MainPage : UIBase
                             }
                             else
                             {
-                                ((EquipItemScript)CSingleton<GameManager>.Instance.equipDic[(EquipType)inits[i].EquipType]).Init(((EquipBaseData)data), false);
+                                ((EquipItemScript)CSingleton<GameManager>.Instance.equipDic[(EquipType)inits[i].EquipType]).Init(data, false);
                             }
                             List<EquipBaseData> equipBuyData = new List<EquipBaseData>();
                             List<EquipConfig> configs = CSingleton<StaticData>.Instance.equipTypeDic[inits[i].EquipType];
@@ -346,7 +346,7 @@ public class MainPage : UIBase
                             }
                             else
                             {
-                                ((EquipItemScript)CSingleton<GameManager>.Instance.equipDic[(EquipType)inits[i].EquipType]).Init(((EquipBaseData)data), false);
+                                ((EquipItemScript)CSingleton<GameManager>.Instance.equipDic[(EquipType)inits[i].EquipType]).Init(data, false);
                             }
                             List<EquipBaseData> equipBuyData = new List<EquipBaseData>();
                             List<EquipConfig> configs = CSingleton<StaticData>.Instance.equipTypeDic[inits[i].EquipType];

@@ -126,10 +126,10 @@ public class MainTaskPage : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        EventSystem.Register((int)EventType.ChangeStar, CSingleton<TaskCtro>.Instance.RefreshPageByStarChange);
-        EventSystem.Register((int)EventType.ChangeMoney, CSingleton<TaskCtro>.Instance.RefreshPageByMoneyChange);
-        EventSystem.Register((int)EventType.OpenMainPage, OpenMainTask);
-        EventSystem.Register((int)EventType.CloseMainPage, CloseMainTask);
+        EventSystem.Register(EventType.ChangeStar, CSingleton<TaskCtro>.Instance.RefreshPageByStarChange);
+        EventSystem.Register(EventType.ChangeMoney, CSingleton<TaskCtro>.Instance.RefreshPageByMoneyChange);
+        EventSystem.Register(EventType.OpenMainPage, OpenMainTask);
+        EventSystem.Register(EventType.CloseMainPage, CloseMainTask);
     }
 
     public void OpenDetailPage()
@@ -331,10 +331,10 @@ public class MainTaskPage : MonoBehaviour
     public void Hide()
     {
         gameObject.SetActive(false);
-        EventSystem.Cancel((int)EventType.ChangeStar, CSingleton<TaskCtro>.Instance.RefreshPageByStarChange);
-        EventSystem.Cancel((int)EventType.ChangeMoney, CSingleton<TaskCtro>.Instance.RefreshPageByMoneyChange);
-        EventSystem.Cancel((int)EventType.OpenMainPage, OpenMainTask);
-        EventSystem.Cancel((int)EventType.CloseMainPage, CloseMainTask);
+        EventSystem.Cancel(EventType.ChangeStar, CSingleton<TaskCtro>.Instance.RefreshPageByStarChange);
+        EventSystem.Cancel(EventType.ChangeMoney, CSingleton<TaskCtro>.Instance.RefreshPageByMoneyChange);
+        EventSystem.Cancel(EventType.OpenMainPage, OpenMainTask);
+        EventSystem.Cancel(EventType.CloseMainPage, CloseMainTask);
     }
 
     /// <summary>

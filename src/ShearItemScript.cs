@@ -40,7 +40,7 @@ public class ShearItemScript : MonoBehaviour
                 FlowScript.mThis.GloadGold(getBt.transform, new RewData(RewType.Share, 0), 3, 0.3f);
             
             // The page re-sorts, so this row may now show a different task.
-            EventSystem.Broadcast((int)AType.ShearRedUpdateView);
+            EventSystem.Broadcast(AType.ShearRedUpdateView);
             MonoSingleton<TimerSystem>.Instance.AddTimeTask(() => 
             {
                 // The delay lets the fly-out effect play before the bar counts up.

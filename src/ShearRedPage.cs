@@ -52,7 +52,7 @@ public class ShearRedPage : UIBase
             TipScript.mThis.ShowTip("提现进度不足，无法提现");
         });
 
-        EventSystem.Register((int)AType.ShearRedUpdateView, (o) =>
+        EventSystem.Register(AType.ShearRedUpdateView, (o) =>
         {
             UpdateView(false);
         });

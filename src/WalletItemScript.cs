@@ -22,7 +22,7 @@ public class WalletItemScript : MonoBehaviour
 
         // Every item hears every selection, so exactly the chosen one highlights and the rest
         // clear.
-        EventSystem.Register((int) EventDefine.WXMoneyLook, (o) =>
+        EventSystem.Register(EventDefine.WXMoneyLook, (o) =>
         {
             var lst = (WalletConfig) o;
             isChoose = lst.Id == config.Id;
@@ -37,7 +37,7 @@ public class WalletItemScript : MonoBehaviour
 
     public void ClickDeal()
     {
-        EventSystem.Broadcast((int) EventDefine.WXMoneyLook, config);
+        EventSystem.Broadcast(EventDefine.WXMoneyLook, config);
     }
 
     public void Init(WalletConfig c, int ind)
