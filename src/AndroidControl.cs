@@ -133,7 +133,7 @@ public class AndroidControl : Singleton<AndroidControl>
                 if(type == "showRwAd_complete")
                 {
                     CSingleton<DayTaskAchiCtro>.Instance.AddDayTaskSave(DayTaskAndAchiType.WatchView, 1);
-                    EventSystem.Broadcast(119, null);
+                    EventSystem.Broadcast(Const.RefreshAchiPage, null);
                     RunLightCtro.runLight.adTimes++;
                     RunLightCtro.Save();
                     UIManager.Instance.GetBase<MainPage>().AutoAd();

@@ -23,7 +23,7 @@ public class CustomPage : UIBase
     void Start()
     {
         closeBtn.onClick.AddListener(Hide);
-        EventSystem.Register(133, ChangeState);
+        EventSystem.Register(Const.ChangeCusListPage, ChangeState);
     }
 
     public override void Show()

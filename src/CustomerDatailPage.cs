@@ -108,7 +108,7 @@ public class CustomerDatailPage : UIBase
         // already sees the reward as taken.
         MainPlayManager.playData.customerDic[data.customerId].prizeState = true;
         MainPlayManager.Instance.AddRew(new RewData(RewType.Gold, config.GetGold));
-        EventSystem.Broadcast(133);
+        EventSystem.Broadcast(Const.ChangeCusListPage);
         Hide();
         AudioManager.Instance.Play("Receive_Reward");
     }

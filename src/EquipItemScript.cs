@@ -70,7 +70,7 @@ public class EquipItemScript : EquipBase
                     if (GuideCtro.guideData.isGuided)
                     {
                         UIGuidePanel.Instance.RunWeakCall(WeakType.Speed);
-                        UIGuidePanel.Instance.RestartRun(4);
+                        UIGuidePanel.Instance.RestartRun((int)WeakType.Speed);
                     }
                     CSingleton<GameManager>.Instance.OnScarecrowBtnClick();
                 }

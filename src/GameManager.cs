@@ -261,7 +261,7 @@ public class GameManager : CSingleton<GameManager>
     public void AutoSwitch(AssistData data) {
         // Helper 1 is not scheduled while unlocked, and a locked helper only while its short
         // employment flag is on.
-        if (data.isLock == false&&data.id==1)
+        if (data.isLock == false&&data.id==(int)AssistType.XiaoPi)
         {
             return;
         }
@@ -297,7 +297,7 @@ public class GameManager : CSingleton<GameManager>
                     // the following AutoSwitch call then returns at once.
                     assistShortEmploy[data.id] = false;
                     data.workState = false;
-                    if (data.id == 1)
+                    if (data.id == (int)AssistType.XiaoPi)
                     {
                         MonoSingleton<XiaoPiCtro>.Instance.Hide();
                     }

@@ -14,7 +14,7 @@ public class GetAllScript : MonoBehaviour
             if (GuideCtro.guideData.isGuided == true)
             {
                 MonoSingleton<UIGuidePanel>.Instance.RunWeakCall(WeakType.Speed);
-                MonoSingleton<UIGuidePanel>.Instance.RestartRun(4);
+                MonoSingleton<UIGuidePanel>.Instance.RestartRun((int)WeakType.Speed);
             }
             CSingleton<GameManager>.Instance.OnScarecrowBtnClick();
         });

@@ -151,7 +151,7 @@ public class GridManager : MonoSingleton<GridManager>
         foreach (var kv in MainPlayManager.playData.assistDic)
         {
             // Assistant 1 is XiaoPi, shown by XiaoPiCtro.
-            if (kv.Key != 1 && !kv.Value.isLock)
+            if (kv.Key != (int)AssistType.XiaoPi && !kv.Value.isLock)
             {
                 CreateAssist((AssistType)kv.Key);
             }

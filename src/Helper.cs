@@ -23,7 +23,7 @@ public class Helper : CSingleton<Helper>
     {
         // 621355968000000000 is the tick count of 1970-01-01 UTC; dividing by 10,000,000 gives
         // whole seconds.
-        long timeStamp = (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / 10000000;
+        long timeStamp = (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
         return timeStamp;
     }
 
@@ -34,7 +34,7 @@ public class Helper : CSingleton<Helper>
     /// <returns></returns>
     public static DateTime GetDateTimeByTimestamp(long timestemp)
     {
-        long curTicks = timestemp * 10000000;
+        long curTicks = timestemp * TimeSpan.TicksPerSecond;
         TimeSpan cur = new TimeSpan(curTicks);
         return dtStart.Add(cur);
     }

@@ -437,30 +437,30 @@ public class LockTipPage : UIBase
     {
 
         //小皮显示
-        if (upConfig.AssistId == 1)
+        if (upConfig.AssistId == (int)AssistType.XiaoPi)
         {
             //金币奖励
             GameObject.Instantiate(lockPrizeItemPrefab, parent).Init(LockUpType.CoinNum, upConfig.FunNum);
 
         }
-        if (upConfig.AssistId == 2)
+        if (upConfig.AssistId == (int)AssistType.Bell)
         {
             //铃铛
             GameObject.Instantiate(textPrefab, parent).text = string.Format("收取金币，持续{0}秒，需要休息{1}秒钟", upConfig.FunTimes, upConfig.RestTimes);
 
         }
-        if (upConfig.AssistId == 3)
+        if (upConfig.AssistId == (int)AssistType.Cat)
         {
             //咪咪
             GameObject.Instantiate(textPrefab, parent).text = string.Format("招揽{0}个顾客，需要休息{1}秒钟", upConfig.FunNum, upConfig.RestTimes);
         }
-        if (upConfig.AssistId == 4)
+        if (upConfig.AssistId == (int)AssistType.Clean)
         {
             //姆姆
             GameObject.Instantiate(textPrefab, parent).text = string.Format("打扫垃圾，持续{0}秒，需要休息{1}秒钟", upConfig.FunTimes, upConfig.RestTimes);
 
         }
-        if (upConfig.AssistId == 5)
+        if (upConfig.AssistId == (int)AssistType.Waiter)
         {
             //喔喔
             GameObject.Instantiate(textPrefab, parent).text = string.Format("服务客人，持续{0}秒，需要休息{1}秒钟", upConfig.FunTimes, upConfig.RestTimes);
@@ -747,7 +747,7 @@ public class LockTipPage : UIBase
                     CSingleton<GameManager>.Instance.AutoSwitch(assistData);
                     // Helper 1 has its own controller, while every other id is spawned on the grid
                     // by AssistType.
-                    if (assistData.id == 1)
+                    if (assistData.id == (int)AssistType.XiaoPi)
                     {
                         XiaoPiCtro.Instance.Show(true);
                     }
@@ -825,7 +825,7 @@ public class LockTipPage : UIBase
         // The flag is set first, so the short-hire button is not offered again for this helper.
         CSingleton<GameManager>.Instance.assistShortEmploy[assistData.id] = true;
         //创建固定工作状态的助手
-        if (assistData.id == 1)
+        if (assistData.id == (int)AssistType.XiaoPi)
         {
             XiaoPiCtro.Instance.Show(true);
         }
@@ -885,7 +885,7 @@ public class LockTipPage : UIBase
     {
         for (int i = 0; i < equip.UpKey.Length; i++)
         {
-            if (equip.UpKey[i] == 1)
+            if (equip.UpKey[i] == (int)LockUpType.Star)
             {
                 return new RewData(RewType.Star, equip.UpPar[i]);
 

@@ -140,7 +140,7 @@ public class MainTaskPage : MonoBehaviour
         if (GuideCtro.guideData.isGuided)
         {
             MonoSingleton<UIGuidePanel>.Instance.RunWeakCall(WeakType.Main);
-            MonoSingleton<UIGuidePanel>.Instance.RestartRun(0);
+            MonoSingleton<UIGuidePanel>.Instance.RestartRun((int)WeakType.Main);
         }
 
     }
@@ -295,7 +295,7 @@ public class MainTaskPage : MonoBehaviour
                 return "";
             }
 
-            if (config.TaskType == 5) {
+            if ((TaskType)config.TaskType == TaskType.UpEquip) {
                 EquipConfig ecc = CSingleton<StaticData>.Instance.GetInfo<EquipConfig>(config.TaskPars);
                 if (Helper.GetDataByList((EquipType)ecc.EquipType, ecc.Id).isLock) {
                     return ecc.Name;

@@ -217,7 +217,7 @@ public class SolicitCtro : MonoBehaviour
         progress = 0;
         for (int i = 0; i < 15; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < ClickCount; j++)
             {
                 OnBtnClick();
                 yield return wait;

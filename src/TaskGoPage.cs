@@ -38,7 +38,7 @@ public class TaskGoPage : UIBase
     private void Start()
     {
         // Event 121 re-runs DealData so the progress shown stays current while the page is open.
-        EventSystem.Register(121, DealData);
+        EventSystem.Register(Const.ChangeMianTask, DealData);
         closeBt.onClick.AddListener(() =>
         {
             CSingleton<AudioManager>.Instance.BtClick();

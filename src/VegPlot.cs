@@ -18,12 +18,12 @@ public class VegPlot : MonoBehaviour
         turnRight.onClick.AddListener(TurnRight);
         turnLeft.onClick.AddListener(TurnLeft);
         // Event 120 refreshes the turn buttons, until the view is destroyed.
-        EventSystem.Register(120, ShowTurnBtn);
+        EventSystem.Register(EVENT_TYPE.ON_REFRESH_VEGPAGE, ShowTurnBtn);
     }
 
     private void OnDestroy()
     {
-        EventSystem.Cancel(120, ShowTurnBtn);
+        EventSystem.Cancel(EVENT_TYPE.ON_REFRESH_VEGPAGE, ShowTurnBtn);
     }
 
     public void InitPage()

@@ -357,7 +357,7 @@ public class VegPlotScript : EquipBase
         for (int i = 0; i < equipConfig.UpKey.Length; i++)
         {
             // Upgrade key 3 marks the yield bonus, stored as a percentage in UpPar[1].
-            if (equipConfig.UpKey[i] == 3)
+            if (equipConfig.UpKey[i] == (int)LockUpType.VegPlotYield)
             {
                 pro1 = equipConfig.UpPar[1] / 100f;
                 break;

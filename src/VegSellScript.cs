@@ -53,7 +53,7 @@ public class VegSellScript : MonoBehaviour
                 if (GuideCtro.guideData.isGuided && MonoSingleton<UIGuidePanel>.Instance.curWeak == WeakType.GetSell)
                 {
                     MonoSingleton<UIGuidePanel>.Instance.RunWeakCall(WeakType.GetSell);
-                    MonoSingleton<UIGuidePanel>.Instance.RestartRun(1);
+                    MonoSingleton<UIGuidePanel>.Instance.RestartRun((int)WeakType.GetSell);
                 }
                 TipScript.mThis.ShowTipTwo("菜架已激活！开始自动卖菜赚钱！");
                 UIManager.Instance.GetBase<AutoRedPage>().AutoShow(AutoType.Sell);

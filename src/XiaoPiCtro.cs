@@ -83,7 +83,7 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
 
     public void InitPage()
     {
-        if (MainPlayManager.playData.assistDic[1].isLock)
+        if (MainPlayManager.playData.assistDic[(int)AssistType.XiaoPi].isLock)
         {
             Hide();
         }
@@ -155,7 +155,7 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
 
     public void AddGlod()
     {
-        AssistData assistData = MainPlayManager.playData.assistDic[1];
+        AssistData assistData = MainPlayManager.playData.assistDic[(int)AssistType.XiaoPi];
         // Config key is id and level, e.g. "1_3".
         string id = assistData.id.ToString() + "_" + assistData.level.ToString();
         UpAssisConfig config = CSingleton<StaticData>.Instance.GetInfo<UpAssisConfig>(id);
