@@ -94,7 +94,6 @@ public class ClockInCtro : CSingleton<ClockInCtro>
     public void SetFlayByBit(int bit)
     {
         // Setting an already set bit is harmless, so claiming twice leaves the mask unchanged.
-        int param = 1 << bit;
-        clockInData.alreadyGetGrade |= param;
+        clockInData.alreadyGetGrade |= 1 << bit;
     }
 }

@@ -229,9 +229,7 @@ public class ConfigMgr
             return null;
         }
 
-        LuckyConfig config = currTypes.Find(x => x.luckys == luckyTimes);
-
-        return config;
+        return currTypes.Find(x => x.luckys == luckyTimes);
     }
 
     public LuckyConfig GetSecurityNum(int level)
@@ -375,10 +373,9 @@ public class ConfigMgr
             dynamicReds = mConfigData.GetList<DynamicRedConfig>();
         }
 
-        int currValue = _valueLevel;
         // Config ids are level + 1. Returns true when today's withdrawn amount plus rmb reaches
         // the daily limit for that level.
-        if (mConfigData.Get<DynamicRedConfig>(currValue + 1).dayWD > RedWithdrawData.Instance.redDayData.todayWithdrawRmb + rmb)
+        if (mConfigData.Get<DynamicRedConfig>(_valueLevel + 1).dayWD > RedWithdrawData.Instance.redDayData.todayWithdrawRmb + rmb)
         {
             return false;
         }

@@ -42,8 +42,7 @@ public class CustomPage : UIBase
             // earlier cards and just refresh them.
             if (itemList.Count - 1 < i)
             {
-                CustomerItem itemObj = Instantiate(itemPrefab, contentTran);
-                itemList.Add(itemObj);
+                itemList.Add(Instantiate(itemPrefab, contentTran));
                 itemList[i].Init(configs[i]);
             }
             else
@@ -63,8 +62,7 @@ public class CustomPage : UIBase
         {
             if (itemList.Count - 1 < i)
             {
-                CustomerItem itemObj = Instantiate(itemPrefab, contentTran);
-                itemList.Add(itemObj);
+                itemList.Add(Instantiate(itemPrefab, contentTran));
                 itemList[i].Init(configs[i]);
             }
             else

@@ -134,7 +134,6 @@ public class FlowScript : MonoBehaviour
     {
         // x ranges from -80 to 80 and y from -80 to 0, so bursts spread sideways and downward
         // only.
-        Vector2 a = new Vector2 { x = UnityEngine.Random.Range(-80, 80), y = UnityEngine.Random.Range(0, -80) };
-        return a;
+        return new Vector2 { x = UnityEngine.Random.Range(-80, 80), y = UnityEngine.Random.Range(0, -80) };
     }
 }

@@ -41,7 +41,6 @@ public class FoodUpItem : MonoBehaviour
             AudioManager.Instance.BtClick();
             par.Play();
             var f = MainPlayManager.playData.foodDic[data.foodId];
-            var v = StaticData.Instance.GetInfo<EasyExcelGenerated.VegConfig>(config.CostVeg[0]);
             // Spends the first CostVeg vegetable; the affordability check happens in Init, which
             // shows this button only when enough is held.
             MainPlayManager.playData.vegDic[config.CostVeg[0]].vegNum -= upConfig.UpCostVeg;

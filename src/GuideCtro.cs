@@ -12,8 +12,7 @@ public class GuideCtro : MonoSingleton<GuideCtro>
 
     public void ForChu()
     {
-        GuideData data = SaveGame.Load<GuideData>("GuideData.dat");
-        guideData = data ?? new GuideData();
+        guideData = SaveGame.Load<GuideData>("GuideData.dat") ?? new GuideData();
         // Every step type is counted from 0, and the two one-time pages (piggy bank, share) start
         // unopened, so UIGuidePanel can index both without checks.
         foreach (GuideType t in Enum.GetValues(typeof(GuideType)))

@@ -23,8 +23,7 @@ public class Helper : CSingleton<Helper>
     {
         // 621355968000000000 is the tick count of 1970-01-01 UTC; dividing by 10,000,000 gives
         // whole seconds.
-        long timeStamp = (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
-        return timeStamp;
+        return (dateTime.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
     }
 
     /// <summary>
@@ -34,9 +33,7 @@ public class Helper : CSingleton<Helper>
     /// <returns></returns>
     public static DateTime GetDateTimeByTimestamp(long timestemp)
     {
-        long curTicks = timestemp * TimeSpan.TicksPerSecond;
-        TimeSpan cur = new TimeSpan(curTicks);
-        return dtStart.Add(cur);
+        return dtStart.Add(new TimeSpan(timestemp * TimeSpan.TicksPerSecond));
     }
 
 
@@ -90,8 +87,7 @@ public class Helper : CSingleton<Helper>
     /// <returns></returns>
     public static int SetFlayByBit(int state, int bit)
     {
-        int t = 1 << bit;
-        return state |= t;
+        return state |= 1 << bit;
     }
 
     public static string FormatCDTime(int timestamp, string format = "小时-分-秒")

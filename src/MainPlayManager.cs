@@ -108,7 +108,6 @@ public class MainPlayManager : CSingleton<MainPlayManager>
         }
         // Range excludes its upper bound. With no unlocked dish the list is empty and indexing it
         // throws.
-        var tRaa = UnityEngine.Random.Range(0, randList.Count);
-        return randList[tRaa];
+        return randList[UnityEngine.Random.Range(0, randList.Count)];
     }
 }

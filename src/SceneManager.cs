@@ -27,8 +27,7 @@ public class SceneManager : Singleton<SceneManager>
     public AsyncOperation LoadSceneAsync(string sceneName)
     {
         // Returns the operation as it is, so the caller must follow its progress or completion.
-        AsyncOperation async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
-        return async;
+        return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
     }
     /// <summary>
     /// 同步加载场景

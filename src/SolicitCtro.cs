@@ -41,8 +41,7 @@ public class SolicitCtro : MonoBehaviour
     {
         if (MainPlayManager.playData.solicitTimes < maxTimes)
         {
-            DateTime dt = MainPlayManager.playData.solicitLockTime;
-            TimeSpan ts = dt.ForTimeToNextDay();
+            TimeSpan ts = MainPlayManager.playData.solicitLockTime.ForTimeToNextDay();
             // Offline refill adds one charge per 15 seconds of the span derived from the saved
             // lock time, capped at maxTimes. For example, 90 seconds gives 6 charges, so 3 becomes
             // 9.

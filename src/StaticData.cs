@@ -112,8 +112,7 @@ public class StaticData : CSingleton<StaticData>
             if (!ecpmDic.ContainsKey(ecpmConfig[i].day))
             {
                 loginList.Add(ecpmConfig[i].day);
-                var l = new List<EcpmConfig>();
-                ecpmDic.Add(ecpmConfig[i].day,l);
+                ecpmDic.Add(ecpmConfig[i].day,new List<EcpmConfig>());
             }
             ecpmDic[ecpmConfig[i].day].Add(ecpmConfig[i]);
         }
@@ -123,8 +122,7 @@ public class StaticData : CSingleton<StaticData>
             if (!signDic.ContainsKey(signInConfig[i].CirTimes))
             {
                 signLoginDay.Add(signInConfig[i].CirTimes);
-                var l = new List<SignInConfig>();
-                signDic.Add(signInConfig[i].CirTimes,l);
+                signDic.Add(signInConfig[i].CirTimes,new List<SignInConfig>());
             }
             signDic[signInConfig[i].CirTimes].Add(signInConfig[i]);
         }

@@ -364,8 +364,7 @@ public class VegPlotScript : EquipBase
             }
         }
 
-        float realCount = count * pro * pro1;
-        return realCount;
+        return count * pro * pro1;
     }
     /// <summary> 收获回调--播放动画界面，收获数量自动增加，结束动画 </summary>
     private void PickCallback(float count)

@@ -153,8 +153,7 @@ public class VegSeedPage : UIBase
             // never removed.
             if (itemList.Count - 1 < i)
             {
-                VegSeedItem item = Instantiate(itemPrefab, contentTran);
-                itemList.Add(item);
+                itemList.Add(Instantiate(itemPrefab, contentTran));
             }
             itemList[i].Init(configs[i]);
         }
@@ -165,8 +164,7 @@ public class VegSeedPage : UIBase
         {
             if (itemList.Count - 1 < i)
             {
-                VegSeedItem item = Instantiate(itemPrefab, contentTran);
-                itemList.Add(item);
+                itemList.Add(Instantiate(itemPrefab, contentTran));
             }
             itemList[i].Init(configs[i]);
         }

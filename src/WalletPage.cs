@@ -83,9 +83,7 @@ public class WalletPage : UIBase
                     if (v == "1" || v == "213")
                     {
                         TipScript.mThis.ShowTipTwo("提现成功，请留意微信信息！");
-                        var obj = UIManager.Instance.ShowPopUp<WithdrawSucceedUI>();
-
-                        obj.OnShow(config.Mon.ToString());
+                        UIManager.Instance.ShowPopUp<WithdrawSucceedUI>().OnShow(config.Mon.ToString());
 
                         RedWithdrawData.Instance.OnRedIconWD(currKey, config.Mon);
                         // The tier count is lowered and saved before GetDiNum works out the next

@@ -156,20 +156,19 @@ namespace UnityEngine
                 var s = size;
                 if (parentT is RectTransform pr && anchorMin != anchorMax)
                 {
-                    var ps = pr.rect.size;
-                    s += Vector2.Scale(ps, anchorMax - anchorMin);
+                    s += Vector2.Scale(pr.rect.size, anchorMax - anchorMin);
                 }
                 return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
             }
         }
         public Vector2 offsetMin
         {
-            get { var r = rect; return anchoredPosition + r.min; }
+            get { return anchoredPosition + rect.min; }
             set { var d = value - offsetMin; size -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
         }
         public Vector2 offsetMax
         {
-            get { var r = rect; return anchoredPosition + r.max; }
+            get { return anchoredPosition + rect.max; }
             set { var d = value - offsetMax; size += d; anchoredPosition += Vector2.Scale(d, pivot); }
         }
         public void SetSizeWithCurrentAnchors(Axis axis, float s)
