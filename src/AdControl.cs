@@ -159,17 +159,17 @@ public class AdControl : Singleton<AdControl>
     public void ShowPicDeal(string key)
     {
         if (!isShowAd) return;
-        int temp = 0;
+        int unlockedVegPlots = 0;
         foreach(var l in MainPlayManager.playData.plotDic)
         {
             // Counts unlocked plots whose key contains "Veg".
-            if (l.Key.ToString().Contains("Veg") && !l.Value.isLock) temp++;
+            if (l.Key.ToString().Contains("Veg") && !l.Value.isLock) unlockedVegPlots++;
         }
 
         // With startParse 3 and intervalParse 2, once 3 plots are open, calls 1, 3, 5… show an ad;
         // with an interval of 1 every call shows; an interval of 0 or less never resets, so only
         // the first call shows.
-        if (temp >= extraDic[key].startParse)
+        if (unlockedVegPlots >= extraDic[key].startParse)
         {
             //显示 
             if(extraDic[key].times == 0)
@@ -237,15 +237,15 @@ public class AdControl : Singleton<AdControl>
     /// </summary>
     public void GetCurConfig(float ecpm)
     {
-        int temp = 1;
+        int loginThreshold = 1;
         for (int i = 0; i < CSingleton<StaticData>.Instance.loginList.Count; i++)
         {
             if (CenterManager.centerData.loginTimes >= CSingleton<StaticData>.Instance.loginList[i])
             {
-                temp = CSingleton<StaticData>.Instance.loginList[i];
+                loginThreshold = CSingleton<StaticData>.Instance.loginList[i];
             }
         }
-        List<EcpmConfig> list = CSingleton<StaticData>.Instance.ecpmDic[temp];
+        List<EcpmConfig> list = CSingleton<StaticData>.Instance.ecpmDic[loginThreshold];
         // Stops at the first EcpmMin not below ecpm, so the list must be ascending; with EcpmMin
         // 0, 50, 100 and ecpm 80 the second entry is chosen; if even the first fails, curEcpm
         // keeps its previous value.

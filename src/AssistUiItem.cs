@@ -91,10 +91,10 @@ public class AssistUiItem : MonoBehaviour {
     private bool ChangeDataAsset(string assetName)
     {
         // When the asset is missing the old skeleton stays and false is returned.
-        SkeletonDataAsset data = Resources.Load<SkeletonDataAsset>("Assist/" + assetName);
-        if (data != null) //我們先檢查新的圖有沒有存在，如果有再把舊的sprite換掉
+        SkeletonDataAsset skeletonDataAsset = Resources.Load<SkeletonDataAsset>("Assist/" + assetName);
+        if (skeletonDataAsset != null) //我們先檢查新的圖有沒有存在，如果有再把舊的sprite換掉
         {
-            mainImg.skeletonDataAsset = data; //把圖轉成spine格式
+            mainImg.skeletonDataAsset = skeletonDataAsset; //把圖轉成spine格式
             mainImg.Initialize(true); //重新初始化
             mainImg.initialSkinName = "default";
             return true; //動畫檔有抓到回傳true

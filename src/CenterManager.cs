@@ -73,11 +73,11 @@ public class CenterManager : CSingleton<CenterManager>
     /// <summary>
     /// Each withdrawal adds its amount and one to the count, then saves at once.
     /// </summary>
-    public static void AddWx(float a)
+    public static void AddWx(float amount)
     {
-        centerData.getWx += a;
+        centerData.getWx += amount;
         centerData.getTimes++;
         SavePlayData();
-        Debug.Log("提现getWx" + a + "-------------提现总金额：" + centerData.getWx);
+        Debug.Log("提现getWx" + amount + "-------------提现总金额：" + centerData.getWx);
     }
 }

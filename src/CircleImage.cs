@@ -68,9 +68,9 @@ public class CircleImage : Image
 
         // There is one more rim vertex than slices, so the last slice closes at currentSides ×
         // preAngle. The rim starts on +x and runs counterclockwise.
-        int currIndex = currentSides + 1;
+        int rimVertexCount = currentSides + 1;
 
-        for (int i = 0; i < currIndex; i++)
+        for (int i = 0; i < rimVertexCount; i++)
         {
             float recordCos = Mathf.Cos(preAngle * i) * radius;
             //记录一下圆沿着Y轴偏移的高度，也就是正弦的值

@@ -24,7 +24,7 @@ public class ClockInItem : MonoBehaviour
     /// <summary>
     /// 第几天
     /// </summary>
-    public void SetData(int day, int progress, int reward, bool flag = false)
+    public void SetData(int day, int progress, int reward, bool inProgress = false)
     {
         countText.text = reward + "";
         titleText.text = string.Format("连续打卡{0}天", day);
@@ -34,7 +34,7 @@ public class ClockInItem : MonoBehaviour
         // divide by zero.
         proImage.fillAmount = (progress * 1.0f) / day;
 
-        doingFlag.SetActive(flag);
+        doingFlag.SetActive(inProgress);
 
         // Clears the previous click handler; callers that need a button call SetOnClickEvent after
         // SetData.

@@ -59,7 +59,7 @@ public class ClockInPage : UIBase
         var maxDay = clockInInfos[clockInInfos.Count - 1].day;
         UpdatePro();
 
-        bool flag1 = false;
+        bool markerGiven = false;
         // itemList must have at least as many entries as the config rows, in the same order,
         // because tier index i is also the claim bit.
         for (int i = 0; i < clockInInfos.Count; i++)
@@ -80,13 +80,13 @@ public class ClockInPage : UIBase
                 }
                 else
                 {
-                    // Only the first unreached tier gets the in-progress marker; flag1 suppresses
+                    // Only the first unreached tier gets the in-progress marker; markerGiven suppresses
                     // it for all later ones.
-                    itemList[i].SetData(clockInInfos[i].day, totalClockInTimes, clockInInfos[i].reward, !flag1);
+                    itemList[i].SetData(clockInInfos[i].day, totalClockInTimes, clockInInfos[i].reward, !markerGiven);
                     itemList[i].SetOnClickEvent(null);
-                    if (flag1 == false)
+                    if (markerGiven == false)
                     {
-                        flag1 = true;
+                        markerGiven = true;
                     }
                 }
             }

@@ -90,7 +90,7 @@ public class ConfigMgr
             PiggyBankData.Instance.SaveData();
             return 1000;
         }
-        float ecpm = 0.1f;
+        float ecpmFactor = 0.1f;
         List<PigConfig> pigConfigs = StaticData.Instance.GetInfoList<PigConfig>();
         // Sorting descending by EcpmMin makes the loop pick the highest threshold the current ecpm
         // exceeds; with no match the factor stays 0.1.
@@ -99,12 +99,12 @@ public class ConfigMgr
         {
             if (AdControl.oneEcpm > pigConfigs[i].EcpmMin)
             {
-                ecpm = pigConfigs[i].GetNum;
-                Debug.Log("ecpm 金猪系数 = " + ecpm);
+                ecpmFactor = pigConfigs[i].GetNum;
+                Debug.Log("ecpm 金猪系数 = " + ecpmFactor);
                 break;
             }
         }
-        float ecp = 0.1f;
+        float videoFactor = 0.1f;
         List<VideoConfig> videoConfigs = StaticData.Instance.GetInfoList<VideoConfig>();
         // Same descending pick on video count, using >= rather than >, with 0.1 as the fallback.
         videoConfigs.Sort((VideoConfig p1, VideoConfig p2) => { return p2.VedioMin.CompareTo(p1.VedioMin); });
@@ -112,14 +112,14 @@ public class ConfigMgr
         {
             if (RunLightCtro.runLight.adTimes >= videoConfigs[i].VedioMin)
             {
-                ecp = videoConfigs[i].GetNum;
-                Debug.Log("ecpm 金猪频次系数 = " + ecp);
+                videoFactor = videoConfigs[i].GetNum;
+                Debug.Log("ecpm 金猪频次系数 = " + videoFactor);
                 break;
             }
         }
         // Example: ecpm 300, factors 0.5 and 1, redRate 2 gives 300 coins; the result is capped at
         // 450 below.
-        int c = (int)(AdControl.oneEcpm * ecpm * ecp * CenterManager.centerData.redRate);
+        int c = (int)(AdControl.oneEcpm * ecpmFactor * videoFactor * CenterManager.centerData.redRate);
         if (c > 450)
         {
             c = 450;

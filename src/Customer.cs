@@ -229,16 +229,16 @@ public class Customer : MonoBehaviour
     }
 
     //继续寻路
-    public void GoNextTarByState(CustomerState t, bool f = true)
+    public void GoNextTarByState(CustomerState t, bool keepFinding = true)
     {
-        // Continues from the cell just reached, so progressPath restarts at 0. Pass f=false to
+        // Continues from the cell just reached, so progressPath restarts at 0. Pass keepFinding=false to
         // keep the guest standing until something else sets finding.
         state = t;
         targetIndex = GridManager.Instance.pathIndex[state];
         fromGrid = toGrid;
         toGrid = fromGrid.GetNextItem(targetIndex);
         progressPath = 0;
-        finding = f;
+        finding = keepFinding;
     }
 
     private void OnThrowMoney()

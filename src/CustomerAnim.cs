@@ -109,10 +109,10 @@ public class CustomerAnim : MonoBehaviour
     }
     private bool ChangeDataAsset(string assetName)
     {
-        SkeletonDataAsset heroData = Resources.Load<SkeletonDataAsset>("Peo/" + assetName);
-        if (heroData != null)
+        SkeletonDataAsset skeletonDataAsset = Resources.Load<SkeletonDataAsset>("Peo/" + assetName);
+        if (skeletonDataAsset != null)
         {
-            currSkeleton.skeletonDataAsset = (heroData);
+            currSkeleton.skeletonDataAsset = (skeletonDataAsset);
             // Initialize(true) rebuilds the skeleton from the new data asset. Without it, the
             // animation names would be looked up in the old asset.
             currSkeleton.Initialize(true);

@@ -8,14 +8,14 @@ public class DanMuScript : MonoSingleton<DanMuScript>
     public List<RectTransform> posList;
     private int ind = 0;
     TipsConfig config;
-    private float l;
+    private float halfScreenWidth;
     public float speed;
     // Start is called before the first frame update
     void Start()
     {
         // Half the screen width in pixels, used as the right-hand start x and as part of the
         // left-hand end x.
-        l = Screen.width / 2;
+        halfScreenWidth = Screen.width / 2;
     }
     public void SendDanMu(DMType t, FoodData vd = null, float m = 0)
     {
@@ -41,10 +41,10 @@ public class DanMuScript : MonoSingleton<DanMuScript>
         }
         item.GetComponent<DanMuItemScript>().ChangeTip(s);
         RectTransform rect = item.GetComponent<RectTransform>();
-        rect.anchoredPosition = new Vector2(l, posList[ind].anchoredPosition.y);
+        rect.anchoredPosition = new Vector2(halfScreenWidth, posList[ind].anchoredPosition.y);
         // Ends one full item width beyond the left edge so the text is fully off screen before it
         // is unspawned.
-        float end = -(l + GetPreferredSize(item).x);
+        float end = -(halfScreenWidth + GetPreferredSize(item).x);
         // Duration scales with screen width over 720, so speed is the time for a 720-wide screen,
         // e.g. 1440 wide with speed 8 takes 16 s.
         rect.DOAnchorPos(new Vector2(end, rect.anchoredPosition.y), Screen.width / 720f * speed).SetEase(Ease.Linear).OnComplete(() =>

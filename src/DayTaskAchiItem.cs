@@ -398,12 +398,12 @@ public class DayTaskAchiItem : MonoBehaviour
 
     string FormatTitle(string title, int count)
     {
-        string title1 = regex.Replace(title, count.ToString());
+        string result = regex.Replace(title, count.ToString());
         // A null or empty result falls back to the raw title.
-        if (string.IsNullOrEmpty(title1))
+        if (string.IsNullOrEmpty(result))
         {
             return title;
         }
-        return title1;
+        return result;
     }
 }

@@ -75,29 +75,29 @@ public class DogPage : UIBase
         redPro.gameObject.SetActive(false);
         if (config == null)
         {
-            var dic = StaticData.Instance.GetInfoList<DogConfig>();
-            config = dic[dic.Count - 1];
+            var configs = StaticData.Instance.GetInfoList<DogConfig>();
+            config = configs[configs.Count - 1];
             
         }
         int randomDog = RandomInt();
         if (randomDog == 0)
         {
             StarTMConfig monConfig = null;
-            var starDic = StaticData.Instance.GetInfoList<StarTMConfig>();
+            var starConfigs = StaticData.Instance.GetInfoList<StarTMConfig>();
             // Finds the highest star tier the player has reached; tiers must be sorted by
             // ascending StarNum for the break to be correct.
-            for (int i = 0; i < starDic.Count; i++)
+            for (int i = 0; i < starConfigs.Count; i++)
             {
-                if(MainPlayManager.playData.starNum < starDic[i].StarNum)
+                if(MainPlayManager.playData.starNum < starConfigs[i].StarNum)
                 {
                     break;
                 }
-                monConfig = starDic[i];
+                monConfig = starConfigs[i];
             }
             // Below the first tier the first tier's coins are given.
             if (monConfig == null)
             {
-                monConfig = starDic[0];
+                monConfig = starConfigs[0];
             }
             tarImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.Common, "icon_jinqiandai");
             numTF.text = "+" + monConfig.MonNum;
@@ -107,11 +107,11 @@ public class DogPage : UIBase
         }
         else if (randomDog == 1)
         {
-            int num = CSingleton<RedManager>.Instance.RandomRew(RedIn.Dog);
-            numTF.text = "+" + num;
+            int redNum = CSingleton<RedManager>.Instance.RandomRew(RedIn.Dog);
+            numTF.text = "+" + redNum;
             tarImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.Common, "icon_dog_hongbao");
             callBack = () => {
-                FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Red, num), 5);
+                FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Red, redNum), 5);
             };
             redPro.gameObject.SetActive(true);
             redPro.NorRes();
@@ -123,12 +123,12 @@ public class DogPage : UIBase
             tarImg.sprite = AtlasManager.Instance.GetSprite(AtlasType.Veg, vegConfig.LastImg);
             // Vegetable reward is 1 to 3 of the player's highest vegetable; Range's upper bound is
             // exclusive.
-            int rang = UnityEngine.Random.Range(1, 4);
-            numTF.text = "+" + rang;
+            int vegNum = UnityEngine.Random.Range(1, 4);
+            numTF.text = "+" + vegNum;
             callBack = () => {
                 // Vegetables are added to the save directly; the animation passes 0 so the count
                 // is not added twice.
-                MainPlayManager.playData.vegDic[vegConfig.Id].vegNum += rang;
+                MainPlayManager.playData.vegDic[vegConfig.Id].vegNum += vegNum;
                 FlowScript.mThis.OneGold(getBt.GetComponent<RectTransform>().anchoredPosition, new RewData(RewType.Veg, 0), 3, 0.5f, vegConfig);
             };
 

@@ -46,10 +46,10 @@ public class EquipBaseData
     public bool isLock;
     public int equipId;
 
-    public EquipBaseData(EquipType type,bool l)
+    public EquipBaseData(EquipType type,bool locked)
     {
         equipType= type;
-        isLock= l;
+        isLock= locked;
     }
 }
 
@@ -62,9 +62,9 @@ public class VegData
     /// <summary>
     /// Every vegetable starts at level 1 whatever its amount or lock state.
     /// </summary>
-    public VegData(string id, float num, bool l = false)
+    public VegData(string id, float num, bool locked = false)
     {
-        vegId=id; vegNum= num;isLock= l;
+        vegId=id; vegNum= num;isLock= locked;
         level = 1;
     }
 }
@@ -88,9 +88,9 @@ public class FoodData
     public string foodId;//对应库存
     public int level;
     public bool isLock;
-    public FoodData(string d,int l,bool isL)
+    public FoodData(string id,int lv,bool locked)
     {
-        foodId = d;level = l;isLock = isL;
+        foodId = id;level = lv;isLock = locked;
     }
 }
 
@@ -105,9 +105,9 @@ public class AssistData
     /// workState starts false and nextStateTime starts at DateTime's default until the first
     /// switch.
     /// </summary>
-    public AssistData(int d,int l,bool o)
+    public AssistData(int assistId,int lv,bool locked)
     {
-        id = d;level = l;isLock = o;
+        id = assistId;level = lv;isLock = locked;
     }
     public void SwitchState()
     {

@@ -170,26 +170,26 @@ public class EquipPage : UIBase
         // Config is grouped only on first use; later calls reuse eDic.
         if (eDic.Count == 0)
         {
-            List<EasyExcelGenerated.DetailListConfig> tempDic = StaticData.Instance.GetInfoList<EasyExcelGenerated.DetailListConfig>();
-            for (int i = 0; i < tempDic.Count; i++)
+            List<EasyExcelGenerated.DetailListConfig> detailConfigs = StaticData.Instance.GetInfoList<EasyExcelGenerated.DetailListConfig>();
+            for (int i = 0; i < detailConfigs.Count; i++)
             {
-                if(!eDic.ContainsKey((EquipUiType)tempDic[i].MainType))
+                if(!eDic.ContainsKey((EquipUiType)detailConfigs[i].MainType))
                 {
                     List<int> mList = new List<int>();
-                    mList.Add(tempDic[i].Type);
-                    eDic.Add((EquipUiType)tempDic[i].MainType,mList);
+                    mList.Add(detailConfigs[i].Type);
+                    eDic.Add((EquipUiType)detailConfigs[i].MainType,mList);
                 }
                 else
                 {
-                    eDic[(EquipUiType)tempDic[i].MainType].Add(tempDic[i].Type);
+                    eDic[(EquipUiType)detailConfigs[i].MainType].Add(detailConfigs[i].Type);
                 }
             }
         }
 
         // Throws KeyNotFoundException if the config has no Equip main type.
-        List<int> nl = eDic[EquipUiType.Equip];
+        List<int> equipTypes = eDic[EquipUiType.Equip];
         var red = false;
-        for (int i = 0; i < nl.Count; i++)
+        for (int i = 0; i < equipTypes.Count; i++)
         {
             // Rows are created only when the list is shorter than the data and reused otherwise;
             // extra rows from a longer earlier list are not removed.
@@ -199,12 +199,12 @@ public class EquipPage : UIBase
                 var menu = Instantiate(menuObj, equipCon);
                 equipTabList.Add(menu);
             }
-            if (equipTabList[i].Init((EquipType)nl[i]))
+            if (equipTabList[i].Init((EquipType)equipTypes[i]))
             {
                 red = true;
             }
             // Remembers each facility type's row so ItemLocaltion can scroll to it.
-            equipTranIndexDic[(EquipType)nl[i]] = equipTabList[i].transform;
+            equipTranIndexDic[(EquipType)equipTypes[i]] = equipTabList[i].transform;
         }
 
         // Dot is true when any row reports a buyable item.
@@ -399,8 +399,8 @@ public class EquipPage : UIBase
         else if(pageType==EquipPageType.EquipType)
         {
             // For facilities the id is an EquipConfig id; the scroll targets its whole type row.
-            var id2 = id.TryParseInt();
-            var equipConfig = StaticData.Instance.GetInfo<EasyExcelGenerated.EquipConfig>(id2);
+            var equipId = id.TryParseInt();
+            var equipConfig = StaticData.Instance.GetInfo<EasyExcelGenerated.EquipConfig>(equipId);
             var tran = equipTranIndexDic[(EquipType)equipConfig.EquipType];
             // Delayed by frames so the layout group has placed the rows before localPosition is
             // read.

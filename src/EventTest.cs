@@ -338,10 +338,10 @@ public class EventTest : UIBase
 
     private void Btn16Event()
     {
-        int add = btn16Text.text.TryParseInt();
+        int taskNum = btn16Text.text.TryParseInt();
         // Sets the task index outright and clears the all-done flag, so ShowTask displays that
         // task again.
-        TaskCtro.taskData.taskNum = add;
+        TaskCtro.taskData.taskNum = taskNum;
         TaskCtro.taskData.overAllTask = false;
 
 

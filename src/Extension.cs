@@ -78,7 +78,7 @@ public static class Extension
     public static int StartTurn(this RectTransform transTurntableTrans, float distance, float time, bool isRange, int rangeNum, DG.Tweening.TweenCallback callback = null, params Sprite[] sprites)
     {
         float a = 0;
-        int numStr = 0;
+        int randomAngle = 0;
         if (isRange)
         {
             // 1800 degrees is five full turns. Each slot is 45 degrees, so rangeNum 3 ends at
@@ -88,8 +88,8 @@ public static class Extension
         else
         {
             // A random stop from 0 to 359 maps to six 60-degree sectors: 250 returns 4.
-            numStr = UnityEngine.Random.Range(0, 360);
-            a = 1800 + numStr;
+            randomAngle = UnityEngine.Random.Range(0, 360);
+            a = 1800 + randomAngle;
         }
         // FastBeyond360 keeps the full turns instead of taking the shortest path to the angle.
         transTurntableTrans.DOLocalRotate(new Vector3(0, 0, a), time, DG.Tweening.RotateMode.FastBeyond360).OnComplete(callback);
@@ -98,7 +98,7 @@ public static class Extension
             return rangeNum;
         }
 
-        return numStr / 60;
+        return randomAngle / 60;
     }
     #endregion
 }

@@ -31,10 +31,10 @@ public class FlyCutterCtro : CSingleton<FlyCutterCtro>
 
     public void ForChu()
     {
-        FlyCutterData jsTemp = SaveGame.Load<FlyCutterData>("FlyCutterData.dat");
-        if (jsTemp != null)
+        FlyCutterData data = SaveGame.Load<FlyCutterData>("FlyCutterData.dat");
+        if (data != null)
         {
-            flyCutterData = jsTemp;
+            flyCutterData = data;
         }
         else
         {

@@ -112,8 +112,8 @@ public class FoodUpItem : MonoBehaviour
         //是否满级
         var key = data.foodId + "_" + data.level;
         upConfig = StaticData.Instance.GetInfo<EasyExcelGenerated.UpFoodConfig>(key);
-        var key2 = data.foodId + "_" + (data.level+1);
-        nextUpConfig = StaticData.Instance.GetInfo<EasyExcelGenerated.UpFoodConfig>(key2);
+        var nextKey = data.foodId + "_" + (data.level+1);
+        nextUpConfig = StaticData.Instance.GetInfo<EasyExcelGenerated.UpFoodConfig>(nextKey);
         // Without a row for this level the item stays masked with no cost.
         if (upConfig == null)
             return;

@@ -61,7 +61,7 @@ public class GameManager : CSingleton<GameManager>
     /// </summary>
     public List<int> GetListByNum(int getNum, int min, int max)
     {
-        List<int> oldList = new List<int>();
+        List<int> pickedList = new List<int>();
         List<int> canGetList = new List<int>();
         for (int i = min; i <= max; i++)
         {
@@ -71,11 +71,11 @@ public class GameManager : CSingleton<GameManager>
         for (int i = 0; i < getNum; i++)
         {
             int index = UnityEngine.Random.Range(0, canGetList.Count);
-            oldList.Add(canGetList[index]);
+            pickedList.Add(canGetList[index]);
             canGetList.RemoveAt(index);
         }
 
-        return oldList;
+        return pickedList;
     }
     /// <summary>
     /// Succeeds when per is at least a random float in 0..maxPre, so per 30 with maxPre 100 passes
@@ -83,8 +83,8 @@ public class GameManager : CSingleton<GameManager>
     /// </summary>
     public bool MeetPer(float per,float maxPre)
     {
-        float tempPer = UnityEngine.Random.Range(0, maxPre);
-        if (per >= tempPer)
+        float randomPer = UnityEngine.Random.Range(0, maxPre);
+        if (per >= randomPer)
         {
             return true;
         }
@@ -212,7 +212,7 @@ public class GameManager : CSingleton<GameManager>
     {
 
         List<CustomerConfig> configs = StaticData.Instance.GetInfoList<CustomerConfig>();
-        int solvent = 0;
+        int unlockedCount = 0;
         for (int i = 0; i < configs.Count; i++)
         {
             if (configs[i].IsNor==1)
@@ -224,25 +224,25 @@ public class GameManager : CSingleton<GameManager>
             MainPlayManager.playData.customerDic[configs[i].Id].isLock = MainPlayManager.playData.vegDic[configs[i].VegId].isLock;
             if (!MainPlayManager.playData.customerDic[configs[i].Id].isLock)
             {
-                ++solvent;
+                ++unlockedCount;
             }
         }
-        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.GuestsClassCount, solvent, false);
+        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.GuestsClassCount, unlockedCount, false);
         MainPlayManager.SavePlayData();
     }
     //刷新所有菜字典 计算成就数量
     public void RefreshVegDic()
     {
         List<VegConfig> configs = StaticData.Instance.GetInfoList<VegConfig>();
-        int solvent = 0;
+        int unlockedCount = 0;
         for (int i = 0; i < configs.Count; i++)
         {
             if (!MainPlayManager.playData.vegDic[configs[i].Id].isLock)
             {
-                ++solvent;
+                ++unlockedCount;
             }
         }
-        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.VegClassCount, solvent, false);
+        DayTaskAchiCtro.Instance.AddAchiSave(AchiType.VegClassCount, unlockedCount, false);
     }
     public void RefreshFoodDic()
     {
@@ -280,10 +280,10 @@ public class GameManager : CSingleton<GameManager>
 
         if (residueTime > 0)
         {
-            long test = residueTime;
+            long remaining = residueTime;
             // Tween duration is the remaining time, so tween seconds must match the units of the
             // timestamp difference.
-            assistCDTween[data.id] = DOTween.To(() => test, x => test = x, 0, residueTime).SetEase(Ease.Linear).OnComplete(() => {
+            assistCDTween[data.id] = DOTween.To(() => remaining, x => remaining = x, 0, residueTime).SetEase(Ease.Linear).OnComplete(() => {
                 data.SwitchState();
                 MainPlayManager.SavePlayData();
                 if (data.isLock == false)

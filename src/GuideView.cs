@@ -52,8 +52,8 @@ public class GuideView : MonoBehaviour, ICanvasRaycastFilter
     public void SetTargetRectWorld(RectTransform rect)
     {
         this.rect = rect;
-        Vector3 temp = UIRoot.WorldToUGUI(MonoSingleton<UIRoot>.Instance.transform.position);
-        SetPos(rect.transform.localPosition + temp * CameraAuto.temp);
+        Vector3 rootOffset = UIRoot.WorldToUGUI(MonoSingleton<UIRoot>.Instance.transform.position);
+        SetPos(rect.transform.localPosition + rootOffset * CameraAuto.uiOffsetScale);
         SetSize(rect.sizeDelta);
     }
     public void SetTargetRectLeftUp(RectTransform rect)

@@ -90,15 +90,15 @@ public class Helper : CSingleton<Helper>
         return state |= 1 << bit;
     }
 
-    public static string FormatCDTime(int timestamp, string format = "小时-分-秒")
+    public static string FormatCDTime(int totalSeconds, string format = "小时-分-秒")
     {
         string[] split = format.Split('-');
         if (split.Length != 3) return "*****";
 
         // Seconds split as h/m/s: 3725 gives 1, 2, 5.
-        int hour = timestamp / 3600;
-        int min = (timestamp - (3600 * hour)) / 60;
-        int sec = timestamp % 60;
+        int hour = totalSeconds / 3600;
+        int min = (totalSeconds - (3600 * hour)) / 60;
+        int sec = totalSeconds % 60;
 
         string result = "";
 

@@ -132,11 +132,11 @@ public class MainPage : UIBase
         EventSystem.Register(ConstSystemEvent.OnWithdrawChanged, (o) => {
             redTF.text = WalletCtro.walletData.money.ToString();
             // The withdraw marker shows only once money reaches diNum * 10000. For example, diNum
-            // 3 gives a threshold of 30000: money 30000 gives p = 1 and the marker shows, while
+            // 3 gives a threshold of 30000: money 30000 gives rate = 1 and the marker shows, while
             // 29999 leaves it hidden. Values above 1 are clamped, so d == 1 means "threshold
             // reached".
-            float p = WalletCtro.walletData.money / (WalletCtro.walletData.diNum * 10000f);
-            float d = p > 1 ? 1 : p;
+            float rate = WalletCtro.walletData.money / (WalletCtro.walletData.diNum * 10000f);
+            float d = rate > 1 ? 1 : rate;
             tiObj.SetActive(d == 1);
             });
         EventSystem.Register(ConstSystemEvent.OnConfirm, (o) => {
@@ -191,8 +191,8 @@ public class MainPage : UIBase
         pigTF.text = (PiggyBankData.Instance.pigData.deposit + PiggyBankData.Instance.pigData.sendGold).ToString();
         // Same withdraw-threshold check as the OnWithdrawChanged handler and the Removability case
         // of RunNumber; keep all three in step.
-        float p = WalletCtro.walletData.money / (WalletCtro.walletData.diNum * 10000f);
-        float d = p > 1 ? 1 : p;
+        float rate = WalletCtro.walletData.money / (WalletCtro.walletData.diNum * 10000f);
+        float d = rate > 1 ? 1 : rate;
         tiObj.SetActive(d == 1);
         ShowGuide();
         MonoSingleton<VFCtro>.Instance.ShowMian();
@@ -532,10 +532,10 @@ public class MainPage : UIBase
         MainTaskPage.mThis.Show();
         CSingleton<TaskCtro>.Instance.ShowTask();
     }
-    Tween g;
-    Tween r;
-    Tween s;
-    Tween p;
+    Tween goldTween;
+    Tween redTween;
+    Tween starTween;
+    Tween pigTween;
     public void UpdateMyPage(object o = null)
     {
         MonoSingleton<MainRedPointManager>.Instance.AllRefresh();
@@ -561,14 +561,14 @@ public class MainPage : UIBase
                 {
                     goldTF.text = Helper.ConvertMoney(value)??"";
                 }, start, end, 0.5f);
-                // g is cleared only when the pulse completes, so repeated gains during a pulse
+                // goldTween is cleared only when the pulse completes, so repeated gains during a pulse
                 // don't stack scale tweens. The counter tween itself starts on every call.
-                if (g == null)
+                if (goldTween == null)
                 {
-                    g = goldBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
+                    goldTween = goldBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
                     {
                         goldBox.DOScale(new Vector3(1, 1, 1), 0.3f);
-                        g = null;
+                        goldTween = null;
                     });
                 }
                 break;
@@ -579,12 +579,12 @@ public class MainPage : UIBase
                     // ConvertMoney.
                     redTF.text = ((int)value).ToString();
                 }, start, end, 0.5f);
-                if (r == null)
+                if (redTween == null)
                 {
-                    r = redBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
+                    redTween = redBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
                     {
                         redBox.DOScale(new Vector3(1, 1, 1), 0.3f);
-                        r = null;
+                        redTween = null;
                     });
                 }
                 float rate = WalletCtro.walletData.money / (WalletCtro.walletData.diNum * 10000f);
@@ -596,12 +596,12 @@ public class MainPage : UIBase
                 {
                     starTF.text = ((int)value).ToString();
                 }, start, end, 0.5f);
-                if (s == null)
+                if (starTween == null)
                 {
-                    s = starBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
+                    starTween = starBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
                     {
                         starBox.DOScale(new Vector3(1, 1, 1), 0.3f);
-                        s = null;
+                        starTween = null;
                     });
                 }
                 break;
@@ -610,12 +610,12 @@ public class MainPage : UIBase
                 {
                     pigTF.text = ((int)value).ToString();
                 }, start, end, 0.5f);
-                if (p == null)
+                if (pigTween == null)
                 {
-                    p = pigBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
+                    pigTween = pigBox.DOScale(new Vector3(1.1f, 1.1f, 1.1f), 0.3f).OnComplete(() =>
                     {
                         pigBox.DOScale(new Vector3(1, 1, 1), 0.3f);
-                        p = null;
+                        pigTween = null;
                     });
                 }
                 break;

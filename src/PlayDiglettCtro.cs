@@ -31,10 +31,10 @@ public class PlayDiglettCtro : CSingleton<PlayDiglettCtro>
 
     public void ForChu()
     {
-        PlayDiglettData jsTemp = SaveGame.Load<PlayDiglettData>("PlayDiglettData.dat");
-        if (jsTemp != null)
+        PlayDiglettData data = SaveGame.Load<PlayDiglettData>("PlayDiglettData.dat");
+        if (data != null)
         {
-            playDiglettData = jsTemp;
+            playDiglettData = data;
         }
         else
         {

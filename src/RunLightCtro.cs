@@ -18,10 +18,10 @@ public class RunLightCtro : CSingleton<RunLightCtro>
     /// </summary>
     public void ForChu()
     {
-        RunLightData dd = SaveGame.Load<RunLightData>("RunLight.dat");
-        if (dd != null)
+        RunLightData data = SaveGame.Load<RunLightData>("RunLight.dat");
+        if (data != null)
         {
-            runLight = dd;
+            runLight = data;
         }
     }
 

@@ -137,13 +137,13 @@ public class RunLightScript : MonoBehaviour
         // Power holds weights that add up toward 100. A roll falls in the first cell whose running
         // total exceeds it. If the weights add up to less than 100, the leftover rolls land on
         // cell 0.
-        int ro = Random.Range(0, 100);
-        int rt = 0;
+        int roll = Random.Range(0, 100);
+        int runningTotal = 0;
         choose = 0;
         for (int i = 0; i < config.Power.Length; i++)
         {
-            rt += config.Power[i];
-            if (ro < rt)
+            runningTotal += config.Power[i];
+            if (roll < runningTotal)
             {
                 choose = i;
                 break;

@@ -61,12 +61,12 @@ public class ShopScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         float offset = Mathf.Abs(pageArray[index] - posX);
         for (int i = 1; i < pageArray.Length; i++)
         {
-            float temp = Mathf.Abs(pageArray[i] - posX);
+            float distance = Mathf.Abs(pageArray[i] - posX);
             // Strict less-than, so a tie keeps the lower page.
-            if (temp < offset)
+            if (distance < offset)
             {
                 index = i;
-                offset = temp;
+                offset = distance;
             }
         }
 

@@ -11,10 +11,10 @@ public class SignInCtro : CSingleton<SignInCtro>
 
     public void ForChu()
     {
-        SignInData dd = SaveGame.Load<SignInData>("SignInData.dat");
-        if (dd != null)
+        SignInData data = SaveGame.Load<SignInData>("SignInData.dat");
+        if (data != null)
         {
-            signInData = dd;
+            signInData = data;
         }
 
         RefreshData();

@@ -42,12 +42,12 @@ public class SpriteMeshImage : Image
         //制作顶点
         for (int i = 0; i < sprite.vertices.Length; i++)
         {
-            UIVertex tmp = new UIVertex();
-            tmp.position = new Vector3(sprite.vertices[i].x * scale.x, sprite.vertices[i].y * scale.y);
-            tmp.uv0 = sprite.uv[i];
-            tmp.color = color;
+            UIVertex vertex = new UIVertex();
+            vertex.position = new Vector3(sprite.vertices[i].x * scale.x, sprite.vertices[i].y * scale.y);
+            vertex.uv0 = sprite.uv[i];
+            vertex.color = color;
             //添加顶点到列表
-            originVertexList.Add(tmp);
+            originVertexList.Add(vertex);
         }
 
         //制作新的三角形

@@ -149,14 +149,14 @@ public class StaticData : CSingleton<StaticData>
     /// </summary>
     public  List<T> GetInfoListInId<T> (List<int> idList) where T : EERowData
     {
-        var godConfigList = new List<T>();
+        var configList = new List<T>();
         foreach (var id in idList)
         {
             var data = GetInfo<T>(id);
             if (data != null)
-                godConfigList.Add(data);
+                configList.Add(data);
         }
-        return godConfigList;
+        return configList;
     }
 
     /// <summary>

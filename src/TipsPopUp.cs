@@ -49,7 +49,7 @@ public class TipsPopUp : UIBase
     Action onSpeedUP;//加速
 
     StarTMConfig sConfig;
-    bool extBool;
+    bool exitAdShown;
     void Start()
     {
         directGet.onClick.AddListener(OnDirectGetClick);
@@ -218,13 +218,13 @@ public class TipsPopUp : UIBase
         monLack.SetActive(false);
         runTips.SetActive(false);
         exitTips.SetActive(true);
-        // extBool keeps the exit interstitial from showing more than once per opening. Hide resets
+        // exitAdShown keeps the exit interstitial from showing more than once per opening. Hide resets
         // it, so each new opening may show it once.
-        if (!extBool)
+        if (!exitAdShown)
         {
             Util.Singleton<AdControl>.Instance.ShowIntAd("exit_game");
         }
-        extBool = true;
+        exitAdShown = true;
         base.Show();
     }
 
@@ -385,7 +385,7 @@ public class TipsPopUp : UIBase
         runTips.SetActive(false);
         exitTips.SetActive(false);
         // Resetting this lets the next OpenExitTips show the exit interstitial again.
-        extBool = false;
+        exitAdShown = false;
         CSingleton<AudioManager>.Instance.BtClick();
         Util.Singleton<AdControl>.Instance.hideMessageAd();
     }

@@ -30,7 +30,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
     public Transform rub;
     public RectTransform tempTran;//临时获取面板的局部坐标
     public RectTransform handTran;
-    int clickIndex = -1;//点击管理按钮用
+    int clickTimerId = -1;//点击管理按钮用
 
     public Action callback;//引导完成出现红点回调
 
@@ -41,7 +41,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
     public int weakStep = 0;
     public bool pass = false;
     public Dictionary<WeakType, bool> weakBDic = new Dictionary<WeakType, bool>();//是否触发该弱类型引导
-    private List<int> tList = new List<int>() { 30, 50, 60, 60, 60 };
+    private List<int> weakDelayList = new List<int>() { 30, 50, 60, 60, 60 };
     private List<bool> runList = new List<bool>();
     public WeakType curWeak = WeakType.None;
 
@@ -426,24 +426,24 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
     {
         // Only one pending reveal timer is kept. A new step cancels the previous step's timer so
         // it cannot show the overlay late.
-        if (clickIndex != -1)
+        if (clickTimerId != -1)
         {
-            MonoSingleton<TimerSystem>.Instance.DeleteTimeTask(clickIndex);
+            MonoSingleton<TimerSystem>.Instance.DeleteTimeTask(clickTimerId);
         }
         // The overlay stays hidden for a delay, 1 s on step 2 and 0.5 s on the listed steps, so
         // taps in that window do not advance. Steps not listed never get the overlay back from
         // here.
         if (GuideCtro.guideData.guideIndex == 2)
         {
-            clickIndex = MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
+            clickTimerId = MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
             {
                 topBt.gameObject.SetActive(true);
-                clickIndex = -1;
+                clickTimerId = -1;
             }, 1, 1, false, PETimeUnity.Second);
             return;
         }
         //0.5秒后翻页
-        clickIndex = MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
+        clickTimerId = MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
         {
             switch (GuideCtro.guideData.guideIndex)
             {
@@ -464,7 +464,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
                     topBt.gameObject.SetActive(true);
                     break;
             }
-            clickIndex = -1;
+            clickTimerId = -1;
         }, 0.5f, 1, false, PETimeUnity.Second);
     }
 
@@ -580,7 +580,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
         if (curWeak == WeakType.None)
         {
             weakStep = 0;
-            for (int a = 0; a < tList.Count; a++)
+            for (int a = 0; a < weakDelayList.Count; a++)
             {
                 pass = true;
                 curWeak = (WeakType)a;
@@ -1318,7 +1318,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
             {
                 // The search starts at type 1, so type 0 is never picked here. The switch order
                 // sets the priority.
-                for (int a = 1; a < tList.Count; a++)
+                for (int a = 1; a < weakDelayList.Count; a++)
                 {
                     switch ((WeakType)a)
                     {
@@ -1566,7 +1566,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
         {
             newWeakDic.Add(newWeakList[a].type, newWeakList[a]);
         }
-        for (int a = 0; a < tList.Count; a++)
+        for (int a = 0; a < weakDelayList.Count; a++)
         {
             weakBDic.Add((WeakType)a, false);
             runList.Add(false);
@@ -1577,10 +1577,10 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
     //弱引导，触发初始化
     public void ChuWeakTime()
     {
-        // A delay of 0 in tList leaves that type without a starting timer.
-        for (int a = 0; a < tList.Count; a++)
+        // A delay of 0 in weakDelayList leaves that type without a starting timer.
+        for (int a = 0; a < weakDelayList.Count; a++)
         {
-            if (tList[a] != 0)
+            if (weakDelayList[a] != 0)
             {
                 RunOneTime(a);
             }
@@ -1588,7 +1588,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
     }
 
     /// <summary>
-    /// Each type gets one timer at a time, guarded by runList. When the timer fires after tList[i]
+    /// Each type gets one timer at a time, guarded by runList. When the timer fires after weakDelayList[i]
     /// seconds (30, 50, 60, 60, 60), the type becomes eligible and a hint search runs. restart
     /// clears eligibility first.
     /// </summary>
@@ -1607,7 +1607,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
                 weakBDic[(WeakType)id] = true;
                 runList[id] = false;
                 GoNextGuide();
-            }, tList[i], 1, false, PETimeUnity.Second);
+            }, weakDelayList[i], 1, false, PETimeUnity.Second);
         }
     }
 
@@ -1630,7 +1630,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
                 weakBDic[(WeakType)id] = true;
                 runList[id] = false;
                 GoNextGuide();
-            }, tList[i], 1, false, PETimeUnity.Second);
+            }, weakDelayList[i], 1, false, PETimeUnity.Second);
         }
     }
 
@@ -1665,15 +1665,15 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
         CSingleton<GameManager>.Instance.isGui = true;
         finger.gameObject.SetActive(true);
         Vector3 offset = UIRoot.WorldToUGUI(MonoSingleton<UIRoot>.Instance.transform.position, false);
-        // Local positions are shifted by the UI root's offset, scaled by CameraAuto.temp.
-        finger.transform.localPosition = fir.localPosition + offset * CameraAuto.temp;
+        // Local positions are shifted by the UI root's offset, scaled by CameraAuto.uiOffsetScale.
+        finger.transform.localPosition = fir.localPosition + offset * CameraAuto.uiOffsetScale;
         if (tween != null)
         {
             tween.Kill();
         }
         // This is a swipe that loops from the start point to the target every 0.8 s. Any earlier
         // finger tween is killed first so two never run at once.
-        tween = finger.transform.DOLocalMove(tar.localPosition + offset * CameraAuto.temp, 0.8f).SetLoops(-1);
+        tween = finger.transform.DOLocalMove(tar.localPosition + offset * CameraAuto.uiOffsetScale, 0.8f).SetLoops(-1);
     }
 
     public void StartFingerAnim(Vector3 pos, Vector3 offset = default(Vector3))
@@ -1694,7 +1694,7 @@ public class UIGuidePanel : MonoSingleton<UIGuidePanel>
         CSingleton<GameManager>.Instance.isGui = true;
         finger.gameObject.SetActive(true);
         Vector3 offset = UIRoot.WorldToUGUI(MonoSingleton<UIRoot>.Instance.transform.position, false);
-        finger.transform.localPosition = fir.localPosition + offset * CameraAuto.temp;
+        finger.transform.localPosition = fir.localPosition + offset * CameraAuto.uiOffsetScale;
         if (tween != null)
         {
             tween.Kill();

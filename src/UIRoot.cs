@@ -52,28 +52,28 @@ public class UIRoot : MonoSingleton<UIRoot>
         if (!isOtherCanvar)
         {
             Vector2 rootSize = MonoSingleton<UIRoot>.Instance.GetComponent<RectTransform>().sizeDelta;
-            Vector2 pose = Camera.main.WorldToScreenPoint(pos);
-            Vector2 pos1;
+            Vector2 screenPos = Camera.main.WorldToScreenPoint(pos);
+            Vector2 centerOffset;
             // Example: screen 1080 wide, root 720 wide, point at x 810 gives (810-540)/1080*720 =
             // 180.
-            pos1.x = pose.x - Screen.width / 2;
-            pos1.y = pose.y - Screen.height / 2;
-            Vector2 pos2;
-            pos2.x = pos1.x / Screen.width * rootSize.x;
-            pos2.y = pos1.y / Screen.height * rootSize.y;
-            return pos2;
+            centerOffset.x = screenPos.x - Screen.width / 2;
+            centerOffset.y = screenPos.y - Screen.height / 2;
+            Vector2 uiPos;
+            uiPos.x = centerOffset.x / Screen.width * rootSize.x;
+            uiPos.y = centerOffset.y / Screen.height * rootSize.y;
+            return uiPos;
         }
         else
         {
             Vector2 rootSize = MonoSingleton<UIRoot>.Instance.topUIRoot.GetComponent<RectTransform>().sizeDelta;
-            Vector2 pose = MonoSingleton<UIRoot>.Instance.topUICamera.WorldToScreenPoint(pos);
-            Vector2 pos1;
-            pos1.x = pose.x - Screen.width / 2;
-            pos1.y = pose.y - Screen.height / 2;
-            Vector2 pos2;
-            pos2.x = pos1.x / (float)Screen.width * rootSize.x;
-            pos2.y = pos1.y / (float)Screen.height * rootSize.y;
-            return pos2;
+            Vector2 screenPos = MonoSingleton<UIRoot>.Instance.topUICamera.WorldToScreenPoint(pos);
+            Vector2 centerOffset;
+            centerOffset.x = screenPos.x - Screen.width / 2;
+            centerOffset.y = screenPos.y - Screen.height / 2;
+            Vector2 uiPos;
+            uiPos.x = centerOffset.x / (float)Screen.width * rootSize.x;
+            uiPos.y = centerOffset.y / (float)Screen.height * rootSize.y;
+            return uiPos;
         }
     }
 

@@ -165,61 +165,61 @@ public class UISignInPage : UIBase
         // Rebuilt from zero every tick, because RunOnLine calls this once per second.
         onlinePro = 0;
         OnLineConfig info;
-        Transform obj;
+        Transform slot;
         List<OnLineConfig> onLineConfigs = StaticData.Instance.GetInfoList<OnLineConfig>();
-        bool IsFindFlag = false;
+        bool partialAdded = false;
         for (int i = 0; i < onlineList.Count; i++)
         {
             // onLineConfigs must be sorted by ascending duration and hold at least
             // onlineList.Count rows.
             info = onLineConfigs[i];
-            obj = onlineList[i];
+            slot = onlineList[i];
 
-            obj.Find("Time1").GetComponent<Text>().text = string.Format("{0}分钟", info.duration / 60);
-            obj.Find("Time2").GetComponent<Text>().text = string.Format("{0}分钟", info.duration / 60);
-            obj.Find("Count").GetComponent<Text>().text = info.reward.ToString();
-            obj.Find("Count").gameObject.SetActive(true);
+            slot.Find("Time1").GetComponent<Text>().text = string.Format("{0}分钟", info.duration / 60);
+            slot.Find("Time2").GetComponent<Text>().text = string.Format("{0}分钟", info.duration / 60);
+            slot.Find("Count").GetComponent<Text>().text = info.reward.ToString();
+            slot.Find("Count").gameObject.SetActive(true);
 
             if (info.duration <= SignInCtro.signInData.onlineTimes)
             {
-                obj.Find("Time1").gameObject.SetActive(false);
-                obj.Find("Time2").gameObject.SetActive(true);
+                slot.Find("Time1").gameObject.SetActive(false);
+                slot.Find("Time2").gameObject.SetActive(true);
                 // A reached slot fills its whole share: one unit for the first slot, two for each
                 // later one.
                 onlinePro += 1f / proCount * (i == 0 ? 1 : 2);
 
                 if (SignInCtro.signInData.getOnlineGrade > i)
                 {
-                    obj.Find("Count").gameObject.SetActive(false); //已经领过了
+                    slot.Find("Count").gameObject.SetActive(false); //已经领过了
                 }
 
                 if (SignInCtro.signInData.getOnlineGrade > i)
                 {
-                    obj.Find("getFlag").gameObject.SetActive(true);
+                    slot.Find("getFlag").gameObject.SetActive(true);
                     currMask[i].SetActive(false);
                 }
                 else if (SignInCtro.signInData.getOnlineGrade == i)
                 {
-                    obj.Find("getFlag").gameObject.SetActive(false);
+                    slot.Find("getFlag").gameObject.SetActive(false);
                     currMask[i].SetActive(true);
                 }
                 else
                 {
-                    obj.Find("getFlag").gameObject.SetActive(false);
+                    slot.Find("getFlag").gameObject.SetActive(false);
                     currMask[i].SetActive(false);
                 }
             }
             else
             {
                 currMask[i].SetActive(false);
-                obj.Find("Time1").gameObject.SetActive(true);
-                obj.Find("Time2").gameObject.SetActive(false);
+                slot.Find("Time1").gameObject.SetActive(true);
+                slot.Find("Time2").gameObject.SetActive(false);
 
-                obj.Find("getFlag").gameObject.SetActive(false);
+                slot.Find("getFlag").gameObject.SetActive(false);
 
                 // Only the first unreached slot adds partial fill. Example: durations of 300 and
                 // 600 with 450 s online, 7 units: 1/7 + 2/7 * 150/300 = 2/7.
-                if (!IsFindFlag)
+                if (!partialAdded)
                 {
                     if (i == 0)
                     {
@@ -230,7 +230,7 @@ public class UISignInPage : UIBase
                         onlinePro += 2f / proCount * (((float) SignInCtro.signInData.onlineTimes - (float) onLineConfigs[i - 1].duration) / (info.duration - onLineConfigs[i - 1].duration));
                     }
 
-                    IsFindFlag = true;
+                    partialAdded = true;
                 }
             }
         }

@@ -353,18 +353,18 @@ public class VegPlotScript : EquipBase
             pro = CSingleton<StaticData>.Instance.upVegConfigDic[key].UpPro;
         }
 
-        float pro1 = 1;
+        float plotYieldPro = 1;
         for (int i = 0; i < equipConfig.UpKey.Length; i++)
         {
             // Upgrade key 3 marks the yield bonus, stored as a percentage in UpPar[1].
             if (equipConfig.UpKey[i] == (int)LockUpType.VegPlotYield)
             {
-                pro1 = equipConfig.UpPar[1] / 100f;
+                plotYieldPro = equipConfig.UpPar[1] / 100f;
                 break;
             }
         }
 
-        return count * pro * pro1;
+        return count * pro * plotYieldPro;
     }
     /// <summary> 收获回调--播放动画界面，收获数量自动增加，结束动画 </summary>
     private void PickCallback(float count)
@@ -523,7 +523,7 @@ public class VegPlotData : EquipBaseData
     /// <summary>
     /// New plot data starts without a red reward.
     /// </summary>
-    public VegPlotData(EquipType type, bool l, bool plant = false) : base(type, l)
+    public VegPlotData(EquipType type, bool locked, bool plant = false) : base(type, locked)
     {
         isPlant = plant;
         isRed = false;

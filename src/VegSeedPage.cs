@@ -181,10 +181,10 @@ public class VegSeedPage : UIBase
                 // clamped to 1698 and the first three rows stay at the top.
                 MonoSingleton<TimerSystem>.Instance.AddFrameTask(() =>
                 {
-                    float normalized = Mathf.Abs(itemList[i].transform.GetRectTransform().anchoredPosition.y + 261);
-                    if (normalized > 1698) normalized = 1698;
-                    if (i < 3) normalized = 0;
-                    cont.anchoredPosition = new Vector2(0, normalized);
+                    float offsetY = Mathf.Abs(itemList[i].transform.GetRectTransform().anchoredPosition.y + 261);
+                    if (offsetY > 1698) offsetY = 1698;
+                    if (i < 3) offsetY = 0;
+                    cont.anchoredPosition = new Vector2(0, offsetY);
 
 
                 }, 1);

@@ -24,8 +24,8 @@ public class WalletItemScript : MonoBehaviour
         // clear.
         EventSystem.Register(EventDefine.WXMoneyLook, (o) =>
         {
-            var lst = (WalletConfig) o;
-            isChoose = lst.Id == config.Id;
+            var chosen = (WalletConfig) o;
+            isChoose = chosen.Id == config.Id;
             if (isChoose)
             {
                 UIManager.Instance.GetBase<WalletPage>().tabInd = curInd;

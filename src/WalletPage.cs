@@ -129,23 +129,23 @@ public class WalletPage : UIBase
 
     /// <summary>
     /// Sets diNum to the smallest tier still above the balance. Tiers are sorted largest first and
-    /// each match overwrites val, so the last match wins: tiers 1, 0.5 and 0.3 with 4000 券 (0.4
+    /// each match overwrites nextTier, so the last match wins: tiers 1, 0.5 and 0.3 with 4000 券 (0.4
     /// yuan) give 0.5. If the balance reaches every tier, diNum stays 0.
     /// </summary>
     public void GetDiNum()
     {
         var list = StaticData.Instance.GetInfoList<WalletConfig>();
         list.Sort((p1, p2) => { return p2.Mon.CompareTo(p1.Mon); });
-        float val = 0;
+        float nextTier = 0;
         for (int i = 0; i < list.Count; i++)
         {
             if (WalletCtro.walletData.money / 10000f < list[i].Mon)
             {
-                val = list[i].Mon;
+                nextTier = list[i].Mon;
             }
         }
         
-        WalletCtro.walletData.diNum = val;
+        WalletCtro.walletData.diNum = nextTier;
         // needAd is the whole tier in 券 divided by the reward per ad, rounded up. 0.5 yuan is
         // 5000, and with redRew 300 that is 16.67, so 17. With no packet rolled yet in this run the
         // reward per ad is rolled here.

@@ -21,8 +21,8 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
 
     int targetIndex;
 
-    int[] array1 = new int[] { -1, 0, 1, 2, -2, -4, 5, 4, 3, -3, -5, 6, 7, 8, -6 ,-4, 5, 4, 3, -3};
-    int[] array2 = new int[] { -1, 0, 1, 2, -2, -4, 5, 4, 3, -3, -5, 6, 7, 8, -6, -4, 5, 4, 3, -3};
+    int[] limitedRoute = new int[] { -1, 0, 1, 2, -2, -4, 5, 4, 3, -3, -5, 6, 7, 8, -6 ,-4, 5, 4, 3, -3};
+    int[] unlimitedRoute = new int[] { -1, 0, 1, 2, -2, -4, 5, 4, 3, -3, -5, 6, 7, 8, -6, -4, 5, 4, 3, -3};
     int[] currArray;
     public float d1;
     int showId = -1;
@@ -31,7 +31,7 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
     public Button peoBt;
     public Text talkTF;
     public Animator ani;
-    bool isFir;
+    bool talkOpen;
     public Transform box;
     bool isWorking;
 
@@ -49,7 +49,7 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
                 }
                 // If the bubble is already open, it is reset first and the new line appears 0.3
                 // seconds later.
-                if (isFir)
+                if (talkOpen)
                 {
                     ani.SetTrigger("reset");
                     TimerSystem.Instance.AddTimeTask(() => {
@@ -61,12 +61,12 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
                     GetTalk();
                 }
                 ani.SetBool("isOpen", true);
-                isFir = true;
+                talkOpen = true;
                 // The bubble closes after 2 seconds, and any earlier close timer was cancelled
                 // above.
                 showId = TimerSystem.Instance.AddTimeTask(() => {
                     ani.SetBool("isOpen", false);
-                    isFir = false;
+                    talkOpen = false;
                     showId = -1;
                 }, 2);
             }
@@ -119,11 +119,11 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
         limit = MainPlayManager.playData.lockPlotIndex <= 9;
         if (limit)
         {
-            currArray = array1;
+            currArray = limitedRoute;
         }
         else
         {
-            currArray = array2;
+            currArray = unlimitedRoute;
         }
         // The first payout happens 60 seconds after Show, then again every 60 seconds; cancelling
         // first keeps a repeated Show from running two payouts at once.
@@ -240,10 +240,10 @@ public class XiaoPiCtro : MonoSingleton<XiaoPiCtro>
 
             if (limit)
             {
-                currArray = array1;
+                currArray = limitedRoute;
             }else
             {
-                currArray = array1;
+                currArray = limitedRoute;
             }
         }
         toTran = pointDic[currArray[targetIndex]];

@@ -237,8 +237,8 @@ namespace UnityEngine
                     else if (go.trans is RectTransform rt && (Special(k, main, "sizeDelta") || Special(k, main, "pivot") || Special(k, main, "anchorMin") || Special(k, main, "anchorMax")))
                     {
                         var val = (Vector2)ToStruct(v, typeof(Vector2));
-                        var kk = k.TrimStart('$');
-                        if (kk == "sizeDelta") rt.sizeDelta = val; else if (kk == "pivot") rt.pivot = val; else if (kk == "anchorMin") rt.anchorMin = val; else rt.anchorMax = val;
+                        var plain = k.TrimStart('$');
+                        if (plain == "sizeDelta") rt.sizeDelta = val; else if (plain == "pivot") rt.pivot = val; else if (plain == "anchorMin") rt.anchorMin = val; else rt.anchorMax = val;
                     }
                     else if (main == null) Console.Error.WriteLine("view data: no component for '" + k + "' on " + go.name);
                     else SetField(main, k, v, go);
