@@ -266,7 +266,7 @@ public class ComponentTests : InProcessGame
         string output = session.Run("wait 2\nclick UIRoot/MainPage/eventTestBtn\n" + string.Join("\n",
             new[] { "btn2", "btn6", "btn7", "btn13", "btn16", "changeBt", "btn14" }.Select(b => "click UIRoot/EventTest/" + b))
             + "\nwait 1\ntree UIRoot/MainPage\ntree UIRoot/OffLineEarnings\nclick UIRoot/EventTest/refreshBtn\nwait 1");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.All(new[] { "  goldTF: 90.0M\n", "  desTF: Sell to 3 guests\n", "  ecpm: 100\n", "  totalMoneyText: ×5.2K\n" }, s => Assert.Contains(s, output));
         JObject play = session.Save("MainPlay.dat");
         Assert.Equal(38, (int)play["starNum"]);
@@ -285,7 +285,7 @@ public class ComponentTests : InProcessGame
             + "send AndroidHelper CallBackExtraParams 5#3#tx_half\nsend AndroidHelper ShowTipForAD no-ad\n"
             + "send AndroidHelper AndroidToUnityBack showRwAd_complete\ntree UIRoot/MainPage/ecpm\ntree UIRoot/TipScript\nsend AndroidHelper ShowAwake\n"
             + "send AndroidHelper GetAverEcpm\nsend AndroidHelper GetDyn");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.DoesNotContain("单词广告ecpm120", output);
         Assert.All(new[] { "单词广告ecpm30", "tx_half5=========3", "ecpm: 30\n", "text: no-ad\n", "showRwAd_complete________RUN", "ShowRedPage" },
             s => Assert.Contains(s, output));

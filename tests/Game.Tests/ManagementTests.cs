@@ -38,7 +38,7 @@ public class ManagementTests
         using var session = HostSession.BehindTutorial();
         session.Edit("TaskData.dat", task => task["taskNum"] = 3);
         string output = session.Run("tree UIRoot/InitEquip/Peo\n" + Unlock(17, 0, "tree UIRoot/EquipPage\n") + "tree UIRoot/InitEquip/Peo\ntree UIRoot/MainPage/MainTaskPage/proTF");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         // The page opens on one tab with its one mark; the scarecrow's ring shows once it is in use.
         Assert.Single(Regex.Matches(output, "\n    Selected\n"));
         Assert.Single(Regex.Matches(output, "\n  viewArray"));
@@ -82,7 +82,7 @@ public class ManagementTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run("wait 2\nclick UIRoot/InitEquip/Table2/lockBt\nwait 0.5\nclick UIRoot/LockTipPage/getButton\nwait 1\n" +
             "tree UIRoot/InitEquip/Table2\ntree UIRoot/TipScript/tip");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("Table2\n  pic\n", output);
         Assert.Contains("text: 解锁成功", output);
         Assert.False((bool)session.Save("MainPlay.dat")["equipDic"]["Table2"]["isLock"]);
@@ -99,7 +99,7 @@ public class ManagementTests
         string up = "";
         for (int k = 0; k < 3; k++) up += "click " + con + k + "/upLevelBtn\nwait 0.5\n" + (k == 0 ? "tree " + con + "0\n" : "");
         string output = session.Run(Tab(page) + up + "tree UIRoot/RedPage/desTF");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         JObject play = session.Save("MainPlay.dat");
         Assert.Equal(40, (float)play["vegDic"]["1"]["vegNum"]);
         return (output, play);
@@ -132,7 +132,7 @@ public class ManagementTests
     {
         using var session = Behind(p => { p["starNum"] = 20; p["starIndex"] = 4; });
         string output = session.Run(Assistant(1, "getButton") + "tree UIRoot/EquipPage/assistCon\ntree UIRoot/GridManager");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.Contains("nameTF: Bell\n    workImg\n", output);
         Assert.Contains("  Assistomer(Clone)\n", output);
         JObject bell = (JObject)session.Save("MainPlay.dat")["assistDic"]["2"];
@@ -174,7 +174,7 @@ public class ManagementTests
         using var session = HostSession.BehindTutorial();
         string output = session.Run("wait 2\ntree UIRoot/MainPage/farm/XiaoPiCtro\nwait 61\n" +
             "tree UIRoot/MainPage/farm/XiaoPiCtro");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.Equal(50, (float)session.Save("MainPlay.dat")["xiaoPiAllGlod"]);
         string[] trees = output.Split("XiaoPiCtro\n");
         Assert.DoesNotContain("glodBtn", trees[1]);

@@ -25,7 +25,7 @@ public class MiniGameTests
             (h, m) => string.Concat(Enumerable.Repeat("click UIRoot/UISmallGameTwo/holes" + h + "/" + m + "/btn\n", 2))));
         string output = session.Run("wait 1\nclick UIRoot/MainPage/playDiglettBtn\nclick UIRoot/UISmallGameTwo/startBtn\n" + taps +
             "wait 1\ntree UIRoot/UISmallGameTwo\nwait 30\ntree UIRoot/UISmallGameTwo/endBox\nclick UIRoot/UISmallGameTwo/endBox/getBtn\nwait 3");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         string hit = Regex.Matches(output, "\n {6}scoreText: (.+)").Single().Groups[1].Value;
         Assert.Contains(hit, new[] { "-5", "+5", "+1" });
         int score = int.Parse(hit);
@@ -60,7 +60,7 @@ public class MiniGameTests
         string throws = string.Concat(Enumerable.Repeat("wait 0.5\nclick UIRoot/UISmallGameOne/throwBtn\n", 6));
         string output = session.Run("wait 1\nclick UIRoot/MainPage/flyCutterBtn\nclick UIRoot/UISmallGameOne/startBtn\n" + throws +
             "wait 1\ntree UIRoot/UISmallGameOne\nclick UIRoot/UISmallGameOne/endBox/videoBtn\nwait 3");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.Equal("闯关成功", Text(output, "endText"));
         Assert.Equal("2", Text(output, "levelText"));
         Assert.Equal(8, Regex.Matches(output, "\n  FlyCutter").Count);
@@ -77,7 +77,7 @@ public class MiniGameTests
         // The wheel (120 degrees a second) brings the starting knife at the top down after 1.5 s.
         string output = session.Run("wait 1\nclick UIRoot/MainPage/flyCutterBtn\nclick UIRoot/UISmallGameOne/startBtn\nwait 1.4\n" +
             "click UIRoot/UISmallGameOne/throwBtn\nwait 1\ntree UIRoot/UISmallGameOne/endBox");
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.Equal("挑战失败", Text(output, "endText"));
         Assert.DoesNotContain("getBtn", output);
         Assert.Equal(1, (int)session.Save("FlyCutterData.dat")["MaxLevel"]);

@@ -19,7 +19,7 @@ public class TutorialTests
     {
         using var session = new HostSession();
         string output = session.Run(ToSavePoint8 + FromSavePoint8 + "tree UIRoot/UIGuidePanel\nwait 31\ntree UIRoot/UIGuidePanel", 300);
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.True((bool)Guide(session)["isGuided"]);
         Assert.True(File.Exists(session.SavePath("MainPlay.dat")));
         Assert.Contains("ShowPiggyBankUI", output);
@@ -37,7 +37,7 @@ public class TutorialTests
         Assert.Equal(8, (int)Guide(session)["guideIndex"]);
         Assert.False((bool)Guide(session)["isGuided"]);
         string output = session.Run("wait 0.6\n" + FromSavePoint8, 300);
-        Assert.DoesNotContain("Error:", output);
+        HostSession.AssertNoErrors(output);
         Assert.True((bool)Guide(session)["isGuided"]);
     }
 }
