@@ -45,8 +45,7 @@ public class RunLightCtro : CSingleton<RunLightCtro>
     {
         if (runLight.vegDic.Keys.Count == 0)
         {
-            var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
-            o = o ?? LastOrder();
+            var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order) ?? LastOrder();
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))
@@ -67,8 +66,7 @@ public class RunLightCtro : CSingleton<RunLightCtro>
         runLight.vegDic.Clear();
         if (runLight.vegDic.Keys.Count == 0)
         {
-            var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order);
-            o = o ?? LastOrder();
+            var o = CSingleton<StaticData>.Instance.GetInfo<EasyExcelGenerated.OrderConfig>(runLight.order) ?? LastOrder();
             for (int i = 0; i < o.VegId.Length; i++)
             {
                 if (!runLight.vegDic.ContainsKey(o.VegId[i]))
